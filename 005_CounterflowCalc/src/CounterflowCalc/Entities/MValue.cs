@@ -1,0 +1,48 @@
+using CounterflowCalc.Entities.Attributes;
+using CounterflowCalc.Helper;
+using CounterflowCalc.Logic;
+using System;
+using System.Runtime.CompilerServices;
+
+namespace CounterflowCalc.Entities
+{
+    /// <summary>
+    /// Holds a number together with its unit symbol and kind of measure, so the number only means
+    /// something alongside Measure.
+    /// </summary>
+    public class MValue
+    {
+        public string Measure
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+
+        public double Value
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+
+        /// <summary>
+        /// Should match the kind given by the MeasureType attribute on the property holding this
+        /// value.
+        /// </summary>
+        public MConvertor.MType Type
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public MValue()
+        {
+        }
+    }
+}

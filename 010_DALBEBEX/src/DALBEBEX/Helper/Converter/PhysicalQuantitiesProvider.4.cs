@@ -1,0 +1,106 @@
+using System;
+using DALBEBEX.Abstracts;
+
+namespace DALBEBEX.Helper.Converter
+{
+    internal partial class PhysicalQuantitiesProvider : IPhysicalQuantitiesProvider
+    {
+        /// <summary>
+        /// Deg C to Deg F
+        /// </summary>
+        /// <param name="value"></param>
+        /// <returns></returns>
+        private dynamic ConvertCelsiusToFahrenheit(dynamic value)
+        {
+            // With dynamic, an int argument keeps integer arithmetic, so the division truncates: 1
+            // gives 1*9/5 = 1, then 33, not 33.8. Double input gives exact results.
+            return value * 9 / 5 + 32;
+        }
+
+        /// <summary>
+        /// Deg F to Deg C
+        /// </summary>
+        /// <param name="value"></param>
+        /// <returns></returns>
+        private dynamic ConvertFahrenheitToCelsius(dynamic value)
+        {
+            // The division truncates for integer input, e.g. 40 gives 8*5/9 = 4, not 4.44.
+            return (value - 32) * 5 / 9;
+        }
+
+        /// <summary>
+        /// Deg F to K
+        /// </summary>
+        /// <param name="value"></param>
+        /// <returns></returns>
+        private dynamic ConvertFahrenheitToKelvin(dynamic value)
+        {
+            // For integer input, 5*(value-32)/9 is truncated before 273.15 makes the result
+            // double.
+            return 5 * (value - 32) / 9 + 273.15;
+        }
+
+        /// <summary>
+        /// K to Deg F
+        /// </summary>
+        /// <param name="value"></param>
+        /// <returns></returns>
+        private dynamic ConvertKelvinToFahrenheit(dynamic value)
+        {
+            return 9 * (value - 273.15) / 5 + 32;
+        }
+
+        /// <summary>
+        /// Pa to inH2O
+        /// </summary>
+        /// <param name="value"></param>
+        /// <returns></returns>
+        private dynamic ScaleByInverseFactor(dynamic value)
+        {
+            // Reciprocal of the factor in ScaleByFactor: 249.0889 * 0.0040146 is about 1.
+            return value * 0.00401463078662;
+        }
+
+        /// <summary>
+        /// inH2O to Pa
+        /// </summary>
+        /// <param name="value"></param>
+        /// <returns></returns>
+        private dynamic ScaleByFactor(dynamic value)
+        {
+            return value * 249.08890833319208;
+        }
+
+        /// <summary>
+        /// Kg to Lb
+        /// </summary>
+        /// <param name="value"></param>
+        /// <returns></returns>
+        private dynamic ConvertKilogramsToPounds(dynamic value)
+        {
+            return value * 2.20462262185;
+        }
+
+        /// <summary>
+        /// Lb to Kg
+        /// </summary>
+        /// <param name="value"></param>
+        /// <returns></returns>
+        private dynamic ConvertPoundsToKilograms(dynamic value)
+        {
+            return value * 0.45359237;
+        }
+
+        private dynamic ConvertStonesToPounds(dynamic value)
+        {
+            // The result keeps the argument's numeric type, so integer input stays integer.
+            return value * 7;
+        }
+
+        private dynamic ConvertPoundsToStones(dynamic value)
+        {
+            // 0.142857 is rounded from 1/7, so 7 stones in and back out gives 6.999999.
+            return value * 0.142857;
+        }
+    }
+}

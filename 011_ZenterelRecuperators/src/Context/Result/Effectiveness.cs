@@ -1,0 +1,33 @@
+using System.ComponentModel;
+
+namespace Zenterel.Recuperators.Context.Result
+{
+    [TypeConverter(typeof(ExpandableObjectConverter))]
+    public class Effectiveness
+    {
+        public double Dry { get; internal set; }
+
+        public double SensibleFreshAir { get; internal set; }
+
+        public double LatentFreshAir { get; internal set; }
+
+        public double SensibleWasteAir { get; internal set; }
+
+        public double LatentWasteAir { get; internal set; }
+
+        public double Enthalphy { get; internal set; }
+
+        public Effectiveness(double eDroog, HeatTransferred heatTransferred, PotentialHeatTransferred potentialHeatTransferred)
+        {
+            Dry = 100 * eDroog;
+            SensibleFreshAir = 100 * heatTransferred.IncreaseSensible / potentialHeatTransferred.SensibleDelta;
+            // Divides by LatentDelta, which is zero when both sides hold equal moisture, giving
+            // infinity or NaN.
+            LatentFreshAir = 100 * heatTransferred.IncreaseLatent / potentialHeatTransferred.LatentDelta;
+
+            SensibleWasteAir = 100 * heatTransferred.DecreaseSensisble / potentialHeatTransferred.SensibleDelta;
+            LatentWasteAir = 100 * heatTransferred.DecreaseLatent / potentialHeatTransferred.LatentDelta;
+            Enthalphy = 100 * heatTransferred.Transferred / potentialHeatTransferred.Total;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System.ComponentModel;
+
+namespace Zenterel.Recuperators.Context.Result
+{
+    [TypeConverter(typeof(ExpandableObjectConverter))]
+    public class FreshOverview : OverviewPosition
+    {
+
+
+    }
+}
