@@ -45,22 +45,22 @@ namespace CounterflowCalcWrapper {
 	        int IvedDuom_Type) { 
 			// A new calculator is built on each call, and the handler is attached to that instance
 			// only.
-			var _counterflowCalc = new Builder().Build();          
+			var _counterflowCalc = new PICalculationPlatformBuilder().Build();          
 			// The handler has to be attached before Calculate runs, or the message codes raised
 			// during the calculation are never collected into slot 42.
 			_counterflowCalc.OnMessageCodeListener += _counterflowCalc_OnCalculationListener;
 
-			ResultData rezultatas = new ResultData();
+			PIMResultData rezultatas = new PIMResultData();
 			// The array always has 49 slots and every slot is filled. COM callers read values by
 			// position, so adding, removing or reordering entries breaks them.
 			String[] rezultatai = new String[49];
 
 			Season sez = (Season)0;
 
-			// Any index below 0 or past the last entry of Types falls back to entry 0. For
+			// Any index below 0 or past the last entry of Dimensions falls back to entry 0. For
 			// example, with 4 types an index of 4 or -1 becomes 0, and the calculation runs
 			// without any error being reported.
-			if((IvedDuom_Type<0) || (IvedDuom_Type>_counterflowCalc.Types.Length-1)) {
+			if((IvedDuom_Type<0) || (IvedDuom_Type>_counterflowCalc.Dimensions.Length-1)) {
 				IvedDuom_Type = 0; //If wrong type index, then set to default
 			}
 
@@ -72,9 +72,9 @@ namespace CounterflowCalcWrapper {
 				sez = (Season)0;
 			}
 
-			InputData ivedimoDuomenys;
+			PIInputData ivedimoDuomenys;
 		 
-			ivedimoDuomenys = new InputData
+			ivedimoDuomenys = new PIInputData
 			{
 				S_Airflow = IvedDuom_S_Airflow,
 				S_Temperature = IvedDuom_S_Temperature,
@@ -87,7 +87,7 @@ namespace CounterflowCalcWrapper {
 				Width = IvedDuom_Width,
 				Bypass = IvedDuom_Bypass,
 				Season = sez,
-				Type = (Dimension)_counterflowCalc.Types.GetValue((int)IvedDuom_Type)
+				SelectedDimension = (Dimension)_counterflowCalc.Dimensions.GetValue((int)IvedDuom_Type)
 			};
 
 			rezultatas = _counterflowCalc.Calculate(ivedimoDuomenys);
@@ -125,7 +125,7 @@ namespace CounterflowCalcWrapper {
 			rezultatai[28] = rezultatas.IS_StandardAirflow.ToString();
 			rezultatai[29] = rezultatas.IS_TemperatureBeforeHeatExchanger.ToString();
 			rezultatai[30] = rezultatas.IS_WaterContentBeforeHeatExchanger.ToString();
-			rezultatai[31] = rezultatas.Measurement.ToString();
+			rezultatai[31] = MeasurementSystem.SI.ToString();
 			rezultatai[32] = rezultatas.OE_ActualAirflow.ToString();
 			rezultatai[33] = rezultatas.OE_EntalphyAfterExchangers.ToString();
 			rezultatai[34] = rezultatas.OE_RelativeHumidityAfterExchanger.ToString();
@@ -141,7 +141,7 @@ namespace CounterflowCalcWrapper {
 			// space, so a non-empty value ends in a trailing space.
 			rezultatai[42] = klaidosPranesimas;
 			rezultatai[43] = rezultatas.Season.ToString();
-			rezultatai[44] = rezultatas.Type.ToString();
+			rezultatai[44] = rezultatas.SelectedDimension.TypeName;
 			rezultatai[45] = rezultatas.TotalPrice.ToString();
 			rezultatai[46] = rezultatas.TotalWeight.ToString();
 			rezultatai[47] = rezultatas.WeightPerBlock.ToString();

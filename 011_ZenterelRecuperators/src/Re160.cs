@@ -103,7 +103,7 @@ namespace Zenterel.Recuperators
             _context = context;
 
             // Product of three context values, fixed at construction and fed into the EDroog fit.
-            _h4 = context.Ml*context.RationHe*context.RationMcp;
+            _h4 = context.Ml*context.RatioHe*context.RationMcp;
 
             // The dry effectiveness passed to the estimate comes from Rs160, not from this class's
             // own EDroog property.
@@ -204,7 +204,7 @@ namespace Zenterel.Recuperators
         {
             // Flow corrected by viscosity, waste-temperature volume ratio, RationHe and moisture
             // before it enters the pressure fit.
-            get { return (_context.Flow*_context.RatioVisc*_context.RatioVolFl(Twaste)*_context.RationHe*_context.RatioMoist); }
+            get { return (_context.Flow*_context.RatioVisc*_context.RatioVolFl(Twaste)*_context.RatioHe*_context.RatioMoist); }
         }
 
         public double PressureDrop

@@ -98,7 +98,7 @@ namespace Zenterel.Recuperators
 
 			_context = context;
 			// Must be assigned before EDroog is read in the next statement.
-			_h4 = context.Ml * context.RationHe * context.RationMcp;
+			_h4 = context.Ml * context.RatioHe * context.RationMcp;
 			_estimationOfEffectiveness = new EstimationOfEffectiveness(EDroog, context.Tcold,
 				context.Thot, context.TcHot, context.Mcp,
 				273.15d,
@@ -167,7 +167,7 @@ namespace Zenterel.Recuperators
 			get
 			{
 				// Corrected volume flow, evaluated at the waste-side temperature.
-				return _context.Flow * _context.RatioVisc * _context.RatioVolFl(Twaste) * _context.RationHe * _context.RatioMoist;
+				return _context.Flow * _context.RatioVisc * _context.RatioVolFl(Twaste) * _context.RatioHe * _context.RatioMoist;
 			}
 		}
 

@@ -166,7 +166,7 @@ namespace Zenterel.Recuperators
         private double VolFlow(double tWaste)
         {
             // Same flow correction as Re160 with an extra constant factor of about 0.2092.
-            return (_context.Flow*_context.RatioVisc*_context.RatioVolFl(tWaste)*_context.RationHe*_context.RatioMoist*0.20918367346938777);
+            return (_context.Flow*_context.RatioVisc*_context.RatioVolFl(tWaste)*_context.RatioHe*_context.RatioMoist*0.20918367346938777);
         }
 
         public double PressureDrop

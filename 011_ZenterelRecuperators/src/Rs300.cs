@@ -104,7 +104,7 @@ namespace Zenterel.Recuperators
 			_context = context;
 			// _h4 must be assigned before EDroog is read on the next line. EDroog reads _h4, so
 			// reordering these lines would feed it zero.
-			_h4 = context.Ml * context.RationHe * context.RationMcp;
+			_h4 = context.Ml * context.RatioHe * context.RationMcp;
 			_estimationOfEffectiveness = new EstimationOfEffectiveness(EDroog, context.Tcold,
 				context.Thot, context.TcHot, context.Mcp,
 				273.15d,
@@ -158,7 +158,7 @@ namespace Zenterel.Recuperators
 			{
 				// Volume flow corrected by the context ratios. The correction is evaluated at the
 				// waste-side temperature.
-				return _context.Flow * _context.RatioVisc * _context.RatioVolFl(this.Twaste) * _context.RationHe * _context.RatioMoist;
+				return _context.Flow * _context.RatioVisc * _context.RatioVolFl(this.Twaste) * _context.RatioHe * _context.RatioMoist;
 			}
 		}
 

@@ -122,7 +122,7 @@ namespace HeatExchangerCalculation
         {
             this.dimensions = new List<Dimension>();
 
-            Dimension vue18 = new Dimension(700) { A = 397, B = 172, D = 93 };
+            Dimension vue18 = new Dimension(700) { SectionA = 397, SectionB = 172, SectionD = 93 };
             vue18.SetGap(0.99);
             vue18.TypePrefix = "VUE";
             vue18.TypeNumber = 18;
@@ -132,7 +132,7 @@ namespace HeatExchangerCalculation
             vue18.SetSideThreeSpacing(1.0);
             this.dimensions.Add(vue18);
 
-            Dimension vue25 = new Dimension(700) { A = 455, B = 230, D = 135 };
+            Dimension vue25 = new Dimension(700) { SectionA = 455, SectionB = 230, SectionD = 135 };
             vue25.SetGap(1.05);
             vue25.TypePrefix = "VUE";
             vue25.TypeNumber = 25;
@@ -142,7 +142,7 @@ namespace HeatExchangerCalculation
             vue25.SetSideThreeSpacing(1.2);
             this.dimensions.Add(vue25);
 
-            Dimension vue30 = new Dimension(700) { A = 496, B = 271, D = 159 };
+            Dimension vue30 = new Dimension(700) { SectionA = 496, SectionB = 271, SectionD = 159 };
             vue30.SetGap(1.0908);
             vue30.TypePrefix = "VUE";
             vue30.TypeNumber = 30;
@@ -152,7 +152,7 @@ namespace HeatExchangerCalculation
             vue30.SetSideThreeSpacing(1.05);
             this.dimensions.Add(vue30);
 
-            Dimension vue35 = new Dimension(700) { A = 537, B = 312, D = 193 };
+            Dimension vue35 = new Dimension(700) { SectionA = 537, SectionB = 312, SectionD = 193 };
             vue35.SetGap(1.1020);
             vue35.TypePrefix = "VUE";
             vue35.TypeNumber = 35;
@@ -162,7 +162,7 @@ namespace HeatExchangerCalculation
             vue35.SetSideThreeSpacing(1.0);
             this.dimensions.Add(vue35);
 
-            Dimension vue45 = new Dimension(700) { A = 619, B = 394, D = 247 };
+            Dimension vue45 = new Dimension(700) { SectionA = 619, SectionB = 394, SectionD = 247 };
             vue45.SetGap(1.2276);
             vue45.TypePrefix = "VUE";
             vue45.TypeNumber = 45;
@@ -172,7 +172,7 @@ namespace HeatExchangerCalculation
             vue45.SetSideThreeSpacing(1.1);
             this.dimensions.Add(vue45);
 
-            Dimension vue62 = new Dimension(700) { A = 758, B = 533, D = 347 };
+            Dimension vue62 = new Dimension(700) { SectionA = 758, SectionB = 533, SectionD = 347 };
             vue62.SetGap(1.43117);
             vue62.TypePrefix = "VUE";
             vue62.TypeNumber = 62;
@@ -184,7 +184,7 @@ namespace HeatExchangerCalculation
 
             // Types 80 and up use the smaller constructor value, a non-zero SideFourSpacing (extra
             // efficiency at 492), and the 5 mm frame allowance at 2137.
-            Dimension vue80 = new Dimension(500) { A = 899, B = 674, D = 447 };
+            Dimension vue80 = new Dimension(500) { SectionA = 899, SectionB = 674, SectionD = 447 };
             vue80.SetGap(1.68);
             vue80.TypePrefix = "VUE";
             vue80.TypeNumber = 80;
@@ -194,7 +194,7 @@ namespace HeatExchangerCalculation
             vue80.SetSideThreeSpacing(1.0);
             this.dimensions.Add(vue80);
 
-            Dimension vue95 = new Dimension(500) { A = 1040, B = 815, D = 547 };
+            Dimension vue95 = new Dimension(500) { SectionA = 1040, SectionB = 815, SectionD = 547 };
             vue95.SetGap(1.6625);
             vue95.TypePrefix = "VUE";
             vue95.TypeNumber = 95;
@@ -204,7 +204,7 @@ namespace HeatExchangerCalculation
             vue95.SetSideThreeSpacing(1.0);
             this.dimensions.Add(vue95);
 
-            Dimension vue110 = new Dimension(500) { A = 1182, B = 957, D = 647 };
+            Dimension vue110 = new Dimension(500) { SectionA = 1182, SectionB = 957, SectionD = 647 };
             vue110.SetGap(1.862);
             vue110.TypePrefix = "VUE";
             vue110.TypeNumber = 110;
@@ -405,9 +405,9 @@ namespace HeatExchangerCalculation
                 // The split travels in the generic parameter object. Precision holds the block
                 // count, Scale the block width and Offset the requested width. TryCalculate reads
                 // them back in that meaning at 430–432.
-                split.set_Precision((Int32)splitCount);
-                split.set_Scale(splitWidth);
-                split.set_Offset(width);
+                split.Precision = (Int32)splitCount;
+                split.Scale = splitWidth;
+                split.Offset = width;
                 return split;
             }
             catch (Exception ex)
@@ -505,9 +505,9 @@ namespace HeatExchangerCalculation
                 // is replaced at 440. The reported inlet humidity therefore stays 0.
                 result.Bypass = data.Bypass;
                 result.BarometricPressure = this.barometricPressure;
-                result.WidthOfSplit = split.get_Scale();
-                result.InputWidth = split.get_Offset();
-                result.BlocksCount = split.get_Precision();
+                result.WidthOfSplit = split.Scale;
+                result.InputWidth = split.Offset;
+                result.BlocksCount = split.Precision;
                 result.IS_StandardAirflow = data.S_Airflow;
                 result.IE_StandardAirflow = data.E_Airflow;
                 result.IS_TemperatureBeforeHeatExchanger = data.S_Temperature;
@@ -593,9 +593,9 @@ namespace HeatExchangerCalculation
 
                 // Heat recovery is reported in kW, rounded to 2 decimals.
                 result.DS_HeatRecoveryDry = Math.Round(this.CalculateDryHeatRecovery(data, AirStream.Supply) / 1000, 2);
-                // Exhaust dry recovery is the supply value with its sign forced negative, so the
-                // two always have equal magnitude.
-                result.DE_HeatRecoveryDry = result.DS_HeatRecoveryDry > 0 ? -result.DS_HeatRecoveryDry : result.DS_HeatRecoveryDry;
+                // Exhaust dry recovery is the supply value with the opposite sign, so the two
+                // always have equal magnitude.
+                result.DE_HeatRecoveryDry = -result.DS_HeatRecoveryDry;
 
                 result.DS_HeatRecoveryWet = this.CalculateWetHeatRecovery(data, AirStream.Supply);
                 result.DE_HeatRecoveryWet = this.CalculateWetHeatRecovery(data, AirStream.Exhaust);
@@ -624,7 +624,7 @@ namespace HeatExchangerCalculation
 
                 // Weight is per block, so it uses the block width from the split, not the total
                 // width.
-                result.WeightPerBlock = this.CalculateWeight(data.SelectedDimension, split.get_Scale());
+                result.WeightPerBlock = this.CalculateWeight(data.SelectedDimension, split.Scale);
 
                 // Price is looked up only if the price manager has already been created through
                 // the PriceManager property and has a file loaded. Otherwise PricePerBlock is left
@@ -635,7 +635,7 @@ namespace HeatExchangerCalculation
                     OperationMessage priceMessage;
                     result.License = this.priceManager.GetLicenseInformation(out priceMessage);
 
-                    Double price = this.priceManager.GetPrice(data.SelectedDimension.TypeName, split.get_Scale(), out priceMessage);
+                    Double price = this.priceManager.GetPrice(data.SelectedDimension.TypeName, split.Scale, out priceMessage);
                     // A price of 0 together with a message is forwarded like any other message:
                     // first as a code, then as text if no handler processed the code. In that case
                     // no price is stored.
@@ -931,7 +931,7 @@ namespace HeatExchangerCalculation
                 // Face velocity uses the full block face, width times D, both converted from mm to
                 // m. It takes no frame or open-area factor, so it is lower than the channel
                 // velocity at 2139.
-                Double velocity = actualAirflow / (width / 1000 * dimension.D / 1000) / 3600;
+                Double velocity = actualAirflow / (width / 1000 * dimension.SectionD / 1000) / 3600;
                 return velocity;
             }
             catch (Exception ex)
@@ -2357,7 +2357,7 @@ namespace HeatExchangerCalculation
                 // Velocity in the channels, in m/s. The area is 0.45 * B (in m) * width less the
                 // frame allowances (in m). VUE30 (B = 271) at width 1000 and 2000 m³/h: 2000 /
                 // (0.45 * 0.271 * 1.0) / 3600 ≈ 4.56 m/s.
-                Double velocity = actualAirflow / (0.45 * (dimension.B / 1000) * (width - largeFrameWidth - smallFrameWidth) / 1000) / 3600;
+                Double velocity = actualAirflow / (0.45 * (dimension.SectionB / 1000) * (width - largeFrameWidth - smallFrameWidth) / 1000) / 3600;
                 
                 return velocity;
             }

@@ -57,7 +57,7 @@ namespace Zenterel.Recuperators.Models
         {
             get
             {
-                return _context.ChangeFlows? _estimationOfEffectiveness._rh2[6]: _estimationOfEffectiveness.RH4;
+                return _context.ChangeFlows? _estimationOfEffectiveness.RH4: _estimationOfEffectiveness._rh2[6];
             }
         }
 
@@ -65,7 +65,7 @@ namespace Zenterel.Recuperators.Models
         {
             get
             {
-                return _context.ChangeFlows? _estimationOfEffectiveness.RH4: _estimationOfEffectiveness._rh2[6];
+                return _context.ChangeFlows? _estimationOfEffectiveness._rh2[6]: _estimationOfEffectiveness.RH4;
             }
         }
 

@@ -63,7 +63,7 @@ namespace Zenterel.Recuperators.Models
         {
             get
             {
-                return _context.ChangeFlows? _estimationOfEffectiveness._rh2[6]: _estimationOfEffectiveness.RH4;
+                return _context.ChangeFlows? _estimationOfEffectiveness.RH4: _estimationOfEffectiveness._rh2[6];
             }
         }
 
@@ -71,7 +71,7 @@ namespace Zenterel.Recuperators.Models
         {
             get
             {
-                return _context.ChangeFlows? _estimationOfEffectiveness.RH4: _estimationOfEffectiveness._rh2[6];
+                return _context.ChangeFlows? _estimationOfEffectiveness._rh2[6]: _estimationOfEffectiveness.RH4;
             }
         }
 

@@ -1,6 +1,5 @@
 using CounterflowCalc.Entities.Attributes;
 using CounterflowCalc.Helper;
-using CounterflowCalc.Logic;
 using System;
 using System.Runtime.CompilerServices;
 
@@ -43,6 +42,14 @@ namespace CounterflowCalc.Entities
         [MethodImpl(MethodImplOptions.NoInlining)]
         public MValue()
         {
+        }
+
+        /// <summary>
+        /// The number alone, so that a caller printing the value gets the value, not the class.
+        /// </summary>
+        public override string ToString()
+        {
+            return Value.ToString();
         }
     }
 }

@@ -101,6 +101,7 @@ namespace Zenterel.Recuperators.Context.Result
             // The recursion fills indices 0 to 6; each pass reads only the fixed Mdamp2, T2,
             // QSense and QLatent from the constructor, so all passes yield the same values.
             CalculateMetrics(calculateMetricsParameters, 0);
+            RH4 = _RV4RH[MaxIndex - 1];
         }
 
         private void CalculateMetrics(Parameters p, int index)

@@ -1,0 +1,85 @@
+// The one start: does the selection program's part and no more. It calls the job's entry point
+// with the given input and prints what it returns.
+using System;
+using System.ComponentModel;
+using System.Globalization;
+using System.Threading;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
+using Zenterel.Recuperators;
+using Zenterel.Recuperators.Context;
+using Zenterel.Recuperators.Input;
+using Zenterel.Recuperators.Models;
+
+namespace Example
+{
+    public static class Program
+    {
+        private static double D(string s) => double.Parse(s, CultureInfo.InvariantCulture);
+
+        private static int I(string s) => int.Parse(s, CultureInfo.InvariantCulture);
+
+        public static int Main(string[] args)
+        {
+            Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+            try
+            {
+                Print(Run(args));
+                return 0;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+                return 1;
+            }
+        }
+
+        private static object Run(string[] a)
+        {
+            switch (a.Length > 0 ? a[0] : "")
+            {
+                case "counterflow":
+                    return new CounterflowCalcWrapper.CounterflowCalcWrapperClass().IvedimoDuomenys(
+                        D(a[1]), I(a[2]), I(a[3]), D(a[4]), I(a[5]), I(a[6]), D(a[7]), D(a[8]), bool.Parse(a[9]), I(a[10]));
+                case "recuperator":
+                    var context = new RecuperatorContext(new InputParameters
+                    {
+                        Troom = I(a[2]), Tout = I(a[3]), RHroom = D(a[4]), RhOut = D(a[5]), Height = D(a[6]), Flow = I(a[7])
+                    });
+                    switch (a[1])
+                    {
+                        case "Rc160": return new Rc160(context).Calculate();
+                        case "Rs160": return new Zenterel.Recuperators.Models.Rs160(context).Calculate();
+                        case "Rs220": return new Zenterel.Recuperators.Models.Rs220(context).Calculate();
+                        case "Rs300": return new Zenterel.Recuperators.Models.Rs300(context).Calculate();
+                        case "Ru160": return new Ru160(context).Calculate();
+                        case "Re160": return new Re160(context).Calculate();
+                    }
+                    throw new ArgumentException("Unknown recuperator model: " + a[1]);
+            }
+            throw new ArgumentException("Unknown job; see README.md for the jobs and their arguments.");
+        }
+
+        private static void Print(object result)
+        {
+            if (result is string text)
+                Console.WriteLine(text);
+            else if (result is Array array)
+                for (int i = 0; i < array.Length; i++)
+                    Console.WriteLine(i + ": " + array.GetValue(i));
+            else
+                Console.WriteLine(JsonConvert.SerializeObject(result, Formatting.Indented,
+                    new JsonSerializerSettings { ContractResolver = new PropertiesResolver() }));
+        }
+
+        /// <summary>
+        /// Writes result parts that carry an expandable type converter as objects, not as their
+        /// type name.
+        /// </summary>
+        private class PropertiesResolver : DefaultContractResolver
+        {
+            protected override JsonContract CreateContract(Type objectType) =>
+                TypeDescriptor.GetConverter(objectType) is ExpandableObjectConverter ? CreateObjectContract(objectType) : base.CreateContract(objectType);
+        }
+    }
+}
