@@ -41,6 +41,9 @@ namespace Example
                 case "counterflow":
                     return new CounterflowCalcWrapper.CounterflowCalcWrapperClass().IvedimoDuomenys(
                         D(a[1]), I(a[2]), I(a[3]), D(a[4]), I(a[5]), I(a[6]), D(a[7]), D(a[8]), bool.Parse(a[9]), I(a[10]));
+                case "combi":
+                    return new CounterflowCombiCalcWrapper.CounterflowCombiCalcWrapperClass().IvedimoDuomenys(
+                        D(a[1]), I(a[2]), I(a[3]), D(a[4]), I(a[5]), I(a[6]), D(a[7]), bool.Parse(a[8]), I(a[9]));
                 case "recuperator":
                     var context = new RecuperatorContext(new InputParameters
                     {

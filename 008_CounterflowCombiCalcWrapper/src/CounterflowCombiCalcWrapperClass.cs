@@ -31,17 +31,17 @@ namespace CounterflowCombiCalcWrapper
 			// Slots 1 and 31 hold constants ("0" and "SI") rather than results; keep them so the
 			// caller's indexes stay aligned.
 			string[] indeksuMasyvas = new string[49];
-			Season varSeason = Season.Winter;
+			Season varSeason = Season.WINTER;
 
 			// true selects summer and false selects winter; the initial winter value is never left
 			// in place by either branch.
 			if (IvedDuom_Season)
 			{
-				varSeason = Season.Summer;
+				varSeason = Season.SUMMER;
 			}
 			else
 			{
-				varSeason = Season.Winter;
+				varSeason = Season.WINTER;
 			}
 
 			var calc = new EvneTiaInputData
@@ -55,8 +55,8 @@ namespace CounterflowCombiCalcWrapper
 				Width = IvedDuom_Width,
 				Season = varSeason,
 				ModelNumber = IvedDuom_Type,
-				BypassType = BypassType.None,
-				MaterialType = MaterialType.Plastic,
+				BypassType = BypassType.WITHOUT,
+				MaterialType = MaterialType.PLAIN_ALUMINIUM,
             };
 			// Every nullable result below is read through Value, so a null in any of them throws
 			// and the caller gets no array.

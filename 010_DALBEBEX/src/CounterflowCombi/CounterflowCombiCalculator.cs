@@ -331,7 +331,7 @@ namespace CounterflowCombi
         #region Function
         /// <summary>
         /// Converts the value from the user's unit to pascal and truncates it to whole pascals.
-        /// Out-of-range values only send a message.
+        /// Out-of-range values send a message and are refused: the standard pressure stands.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool ChangeBarometricPressure(double value)
@@ -340,7 +340,7 @@ namespace CounterflowCombi
             {
                 double pressure = value;
                 pressure = (int)quantitiesProvider.Convert(PhysicalQuantitiesProvider.Get(PhysicalQuantityType.PRESSURE), PhysicalQuantitiesProvider.PASCAL, value);
-                PhysicalQuantity rejectedPressure = null;
+                PhysicalQuantity rejectedPressure = (pressure < 36930 || pressure > 108257) ? quantitiesProvider.ConvertToPhysicalQuantity(PhysicalQuantitiesProvider.PASCAL, PhysicalQuantitiesProvider.Get(PhysicalQuantityType.PRESSURE), pressure) : null;
                 if (pressure < 36930)
                     SendMessage(MessageCode.CCEC_ERROR_CODE_4, MinimumBarometricPressure.ToString(2));
                 else if (pressure > 108257)
@@ -374,7 +374,7 @@ namespace CounterflowCombi
         public DALBEBEX.Entities.EvneTiaMResultData Calculate(DALBEBEX.Entities.EvneTiaInputData data, out DALBEBEX.Entities.EvneTiaOperationMessage response)
         {
             DALBEBEX.Entities.EvneTiaInputData siInput = new DALBEBEX.Entities.EvneTiaInputData();
-            DALBEBEX.Entities.EvneTiaResultData siResult = new DALBEBEX.Entities.EvneTiaResultData();
+            DALBEBEX.Entities.EvneTiaResultData siResult = null;
             PropertyInfo[] sourceProperties = data.GetType().GetProperties();
             foreach (PropertyInfo targetProperty in siInput.GetType().GetProperties())
             {
@@ -559,9 +559,7 @@ namespace CounterflowCombi
                     return SendMessage(MessageCode.CCEC_ERROR_CODE_9, 0, 100);
                 if (inputData.S_Airflow < 1 || inputData.E_Airflow < 1)
                 {
-                    // The minimum shown to the user is built from METER_PER_SECOND, while the
-                    // check itself is on airflow.
-                    PhysicalQuantity minimumAirflow = quantitiesProvider.ConvertToPhysicalQuantity(quantitiesProvider.METER_PER_SECOND, quantitiesProvider.Get(PhysicalQuantityType.AIRFLOW), 1);
+                    PhysicalQuantity minimumAirflow = quantitiesProvider.ConvertToPhysicalQuantity(quantitiesProvider.CUBIC_METER_PER_HOUR, quantitiesProvider.Get(PhysicalQuantityType.AIRFLOW), 1);
                     return SendMessage(MessageCode.CCEC_ERROR_CODE_10, minimumAirflow.ToString(0));
                 }
                 // The bypass must be sized first, because block layout subtracts it and

@@ -57,9 +57,10 @@ namespace DALBEBEX.Abstracts
         string Get(PhysicalQuantityType type, PhysicalQuantitiesSystem system);
 
         /// <summary>
-        /// value and result are object so that COM callers can pass any variant type.
+        /// value is object so that COM callers can pass any variant type; the result is dynamic,
+        /// so a caller's cast converts the number instead of unboxing it.
         /// </summary>
-        object Convert(string from, string to, object value);
+        dynamic Convert(string from, string to, object value);
 
         string[] GetPhysicalQuantityTypeMeasures(PhysicalQuantityType type);
 

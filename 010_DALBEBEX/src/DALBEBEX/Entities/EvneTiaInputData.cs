@@ -1,4 +1,3 @@
-using DALBEBEX.AbstractBase;
 using DALBEBEX.Enums;
 using DALBEBEX.Entities.Attributes;
 using DALBEBEX.Helper.Converter.Enums;

@@ -1,11 +1,7 @@
 using System;
-using DALBEBEX.AbstractBase;
-using DALBEBEX.Helper.Tables;
 using DALBEBEX.Enums;
-using DALBEBEX.Data;
 using DALBEBEX.Helper.Converter;
 using DALBEBEX.Helper.Converter.Enums;
-using ExtensionMethods;
 using ExtendedFormulas;
 using sysmath = System.Math;
 

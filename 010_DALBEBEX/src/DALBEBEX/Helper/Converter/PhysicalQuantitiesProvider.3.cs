@@ -3,7 +3,6 @@
 using System;
 using System.Runtime.CompilerServices;
 using DALBEBEX.Abstracts;
-using DALBEBEX.Enum;
 
 #endregion
 

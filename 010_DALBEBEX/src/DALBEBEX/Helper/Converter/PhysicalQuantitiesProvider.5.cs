@@ -55,19 +55,19 @@ namespace DALBEBEX.Helper.Converter
 
         /// <summary>
         /// Chained conversion from inches of water gauge to feet of head. The unit steps go through
-        /// Convert, but the pascal-to-metre step depends on ConvertPascalToMeterFor, so the result
+        /// Convert, but the pascal-to-metre step depends on AltitudeFromPressure, so the result
         /// follows whatever that method assumes.
         /// </summary>
         private dynamic ConvertPressureViaMeters(dynamic value)
         {
             var pascalvalue = this.Convert(INCH_WATER_GAUGE, PASCAL, value);
-            var metervalue = this.ConvertPascalToMeterFor(pascalvalue);
+            var metervalue = this.AltitudeFromPressure(pascalvalue);
             return this.Convert(METER, FOOT, metervalue);
         }
         private dynamic ConvertLengthViaMetresToPressure(dynamic value)
         {
             var metervalue = this.Convert(FOOT, METER, value);
-            var pascalvalue = this.ConvertMeterToPascalFor(metervalue);
+            var pascalvalue = this.PressureFromAltitude(metervalue);
             return this.Convert(PASCAL, INCH_WATER_GAUGE, pascalvalue);
         }
         /// <summary>
@@ -76,7 +76,7 @@ namespace DALBEBEX.Helper.Converter
         private dynamic ConvertLengthViaInches(dynamic value)
         {
             var pascalvalue = this.Convert(INCH_WATER_GAUGE, PASCAL, value);
-            var metervalue = this.ConvertPascalToMeterFor(pascalvalue);
+            var metervalue = this.AltitudeFromPressure(pascalvalue);
             return this.Convert(METER, INCH, metervalue);
         }
     }

@@ -14,13 +14,13 @@ namespace DALBEBEX.Helper.Converter
         {
             // Feet and inches are reached by first bringing the value to metres, so only
             // metre-based conversion entries are needed for these two helpers.
-            return Convert(METER, FOOT, ToMeter(value));
+            return Convert(METER, FOOT, AltitudeFromPressure(value));
         }
         private dynamic ToInches(dynamic value)
         {
-            return Convert(METER, INCH, ToMeter(value));
+            return Convert(METER, INCH, AltitudeFromPressure(value));
         }
-        public object Convert(string from, string to, dynamic value)
+        public dynamic Convert(string from, string to, dynamic value)
         {
             // 동일 측정단위 확인
             if (from.Equals(to))
@@ -41,7 +41,7 @@ namespace DALBEBEX.Helper.Converter
                 string.Format("Cannot find physical quantity type info\nA:{0}, C:{1}", from, to));
 
             // The first matching entry wins; duplicate from/to pairs after it are ignored.
-            return relation.GetConvertFunction()(value);
+            return relation.GetConverter()(value);
         }
 
         public PhysicalQuantity ConvertToPhysicalQuantity(string from, string to, dynamic value)

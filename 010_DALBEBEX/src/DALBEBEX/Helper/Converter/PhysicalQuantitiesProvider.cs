@@ -3,11 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using DALBEBEX.Abstracts;
-using DALBEBEX.Abstracts.Enums;
-using DALBEBEX.Abstracts.Exceptions;
 using DALBEBEX.Helper.Converter.Enums;
-using DALBEBEX.Helper.Converter.EventsContainer;
-using DALBEBEX.Helper.Converter.PhysicalQuantitiesRelations;
 using QuantityConversion;
 
 namespace DALBEBEX.Helper.Converter
