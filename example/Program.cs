@@ -44,6 +44,17 @@ namespace Example
                 case "combi":
                     return new CounterflowCombiCalcWrapper.CounterflowCombiCalcWrapperClass().IvedimoDuomenys(
                         D(a[1]), I(a[2]), I(a[3]), D(a[4]), I(a[5]), I(a[6]), D(a[7]), bool.Parse(a[8]), I(a[9]));
+                case "torvavio":
+                    string calculation = "";
+                    new TorvaVio.TorvaVioClass().Skaiciavimas(a[1], ref calculation);
+                    return calculation;
+                case "torvavio-price":
+                    string price = "";
+                    new TorvaVio.TorvaVioClass().Kaina(a[1], ref price);
+                    return price;
+                case "miviria":
+                    return new MiviRia.MiviRiaClass().IvedimoDuomenys(
+                        D(a[1]), D(a[2]), D(a[3]), D(a[4]), D(a[5]), D(a[6]), D(a[7]), D(a[8]), I(a[9]));
                 case "recuperator":
                     var context = new RecuperatorContext(new InputParameters
                     {
