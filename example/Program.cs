@@ -3,9 +3,13 @@
 using System;
 using System.ComponentModel;
 using System.Globalization;
+using System.IO;
 using System.Threading;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
+using PriroTor;
 using Zenterel.Recuperators;
 using Zenterel.Recuperators.Context;
 using Zenterel.Recuperators.Input;
@@ -55,6 +59,12 @@ namespace Example
                 case "miviria":
                     return new MiviRia.MiviRiaClass().IvedimoDuomenys(
                         D(a[1]), D(a[2]), D(a[3]), D(a[4]), D(a[5]), D(a[6]), D(a[7]), D(a[8]), I(a[9]));
+                case "rotor":
+                    JObject rotor = JObject.Parse(File.ReadAllText(a[1]));
+                    return new PriroTor.Calculation(rotor["freshData"].ToObject<AirStateData>(), rotor["supplyData"].ToObject<AirStateData>(),
+                        rotor["extractData"].ToObject<AirStateData>(), (double)rotor["rotorDiameter"], rotor["rotorWheel"].ToObject<WaveFoil>(),
+                        rotor["housingData"].ToObject<HousingData>(), (int)rotor["deltaP"], rotor["pricePassword"].ToObject<PricePassword>(),
+                        (double?)rotor["effCorrection"] ?? 0);
                 case "recuperator":
                     var context = new RecuperatorContext(new InputParameters
                     {
@@ -83,7 +93,7 @@ namespace Example
                     Console.WriteLine(i + ": " + array.GetValue(i));
             else
                 Console.WriteLine(JsonConvert.SerializeObject(result, Formatting.Indented,
-                    new JsonSerializerSettings { ContractResolver = new PropertiesResolver() }));
+                    new JsonSerializerSettings { ContractResolver = new PropertiesResolver(), Converters = { new StringEnumConverter() } }));
         }
 
         /// <summary>

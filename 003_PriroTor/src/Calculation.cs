@@ -60,6 +60,7 @@ namespace PriroTor
             if (RD == null)
             {
                 RD = new RotorModel { FactoringStatus = FactoringStatus.NoSuchWave };
+                RotorOutputData.Status = RD.FactoringStatus;
                 return;
             }
             // The status is copied before the drive check, so a drive error still reports the
@@ -477,19 +478,20 @@ namespace PriroTor
         }
 
         /// <summary>
-        /// Unknown codes price at 0. The coefficient is multiplied in place, so each call compounds
-        /// it for code 3.
+        /// Unknown codes price at 0. The coefficient is scaled in a local copy, so the caller's
+        /// password is left as it was.
         /// </summary>
         internal double GetPrice()
         {
+            double priceCoefficient;
             switch (PricePassword.PriceCode)
             {
                 case "PRICE_CODE_1":
                 case "PRICE_CODE_2":
-                    PricePassword.PriceCoefficient *= 1;
+                    priceCoefficient = PricePassword.PriceCoefficient * 1;
                     break;
                 case "PRICE_CODE_3":
-                        PricePassword.PriceCoefficient *= 3;
+                        priceCoefficient = PricePassword.PriceCoefficient * 3;
                     break;
                 default:
                     return 0;
@@ -571,7 +573,7 @@ namespace PriroTor
                         cost += (1 - 0.01 * temp) * RotorDB.Purge_price[index] + 0.01 * temp * RotorDB.Purge_price[index + 1];
                 }
             }
-            return cost * PricePassword.PriceCoefficient;
+            return cost * priceCoefficient;
         }
 
         /// <summary>
