@@ -65,6 +65,14 @@ namespace Example
                         rotor["extractData"].ToObject<AirStateData>(), (double)rotor["rotorDiameter"], rotor["rotorWheel"].ToObject<WaveFoil>(),
                         rotor["housingData"].ToObject<HousingData>(), (int)rotor["deltaP"], rotor["pricePassword"].ToObject<PricePassword>(),
                         (double?)rotor["effCorrection"] ?? 0);
+                case "verso":
+                    string verso = a[1];
+                    QuavaVio.Calculation.ExtCalculateRHP(ref verso);
+                    return verso;
+                case "domekt":
+                    string domekt = a[1];
+                    QuavaVio.Calculation.ExtCalculateDomektRHP(ref domekt);
+                    return domekt;
                 case "recuperator":
                     var context = new RecuperatorContext(new InputParameters
                     {

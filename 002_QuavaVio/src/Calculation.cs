@@ -4,9 +4,7 @@ using System.Text;
 using System.Linq;
 
 using CalcCoil;
-using CalcCoil.DBCommunication;
 using CalcCoil.Coils.Freon;
-using CalcCoil.Coils.Freon.Compressors;
 using CalcCoil.States;
 using System.Globalization;
 

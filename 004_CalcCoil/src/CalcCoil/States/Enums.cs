@@ -174,7 +174,8 @@ namespace CalcCoil.States
         R1234YF,
         R454C,
         R290,
-        R454B
+        R454B,
+        R422D
     }
 	
     /// <summary>

@@ -1,0 +1,87 @@
+using System.Globalization;
+using CalcCoil;
+using CalcCoil.States;
+using QuavaVio;
+using Xunit;
+
+namespace Tests
+{
+    public class QuavaVioTests
+    {
+        private static string[] Verso(string input)
+        {
+            QuavaVio.Calculation.ExtCalculateRHP(ref input);
+            return input.Split(';');
+        }
+
+        private static string[] Domekt(string input)
+        {
+            QuavaVio.Calculation.ExtCalculateDomektRHP(ref input);
+            return input.Split(';');
+        }
+
+        private static double Field(string[] fields, int index) => double.Parse(fields[index], CultureInfo.CurrentCulture);
+
+        [Theory]
+        [InlineData("2;12;40;22;40;25;5000;5000;0;0", 3, 25, 4, 9)]
+        [InlineData("2;28;40;24;50;18;5000;5000;1;0", 9, 18, 2, 6)]
+        public void VersoReachesTheRequestedSupplyTemperature(string input, int supplyField, double requested, double minCop, double maxCop)
+        {
+            string[] fields = Verso(input);
+
+            Assert.Equal(26, fields.Length);
+            Assert.Equal("0", fields[0]);
+            Assert.InRange(Field(fields, supplyField), requested - 0.5, requested + 0.5);
+            Assert.InRange(Field(fields, 22), minCop, maxCop);
+        }
+
+        [Theory]
+        [InlineData("3;12;40;22;40;25;1300;1300;0;0", 3, 25, 3, 7)]
+        [InlineData("4;28;40;24;50;18;1700;1700;1;0", 9, 18, 2, 6)]
+        public void DomektReachesTheRequestedSupplyTemperature(string input, int supplyField, double requested, double minCop, double maxCop)
+        {
+            string[] fields = Domekt(input);
+
+            Assert.Equal(26, fields.Length);
+            Assert.Equal("0", fields[0]);
+            Assert.InRange(Field(fields, supplyField), requested - 0.5, requested + 0.5);
+            Assert.InRange(Field(fields, 22), minCop, maxCop);
+            Assert.Equal("1", fields[25]);
+        }
+
+        [Fact]
+        public void DomektSwitchesToTheLargerCompressorWhenTheMainOneIsTooWeak()
+        {
+            string[] fields = Domekt("0;12;40;22;40;25;430;430;0;0");
+
+            Assert.Equal("1", fields[0]);
+            Assert.Equal("2", fields[25]);
+            Assert.True(Field(fields, 2) > 0);
+        }
+
+        [Fact]
+        public void AirflowOutsideEveryCompressorsRangeIsRefused()
+        {
+            string[] fields = Domekt("0;12;40;22;40;25;1000;1000;0;0");
+            HeatPumpUnitVerso verso = QuavaVio.Calculation.CalculateVersoRHP(2, 12, 40, 22, 40, 25, 7000, 7000, RefrigerantType.R410A, 0);
+
+            Assert.Equal("2", fields[0]);
+            Assert.All(fields[1..^1], field => Assert.Equal("0", field));
+            Assert.Equal(1, verso.ErrorCode);
+            Assert.Null(verso.Condenser);
+        }
+
+        [Fact]
+        public void RootFindingReturnsAPointItEvaluated()
+        {
+            var evaluated = new System.Collections.Generic.List<double>();
+            double inside = NumMethods.RootFinding(x => { evaluated.Add(x); return x * x - 2; }, 0, 2, 1e-6, true);
+            double outside = NumMethods.RootFinding(x => { evaluated.Add(x); return x - 5; }, 0, 2, 1e-6, true);
+
+            Assert.Equal(1.41421356, inside, 5);
+            Assert.Contains(inside, evaluated);
+            Assert.Equal(2, outside);
+            Assert.Equal(outside, evaluated[^1]);
+        }
+    }
+}
