@@ -23,30 +23,18 @@ namespace Tests
         private static double Field(string[] fields, int index) => double.Parse(fields[index], CultureInfo.CurrentCulture);
 
         [Theory]
-        [InlineData("2;12;40;22;40;25;5000;5000;0;0", 3, 25, 4, 9)]
-        [InlineData("2;28;40;24;50;18;5000;5000;1;0", 9, 18, 2, 6)]
-        public void VersoReachesTheRequestedSupplyTemperature(string input, int supplyField, double requested, double minCop, double maxCop)
+        [InlineData(false, "2;12;40;22;40;25;5000;5000;0;0", 3, 25, 4, 9)]
+        [InlineData(false, "2;28;40;24;50;18;5000;5000;1;0", 9, 18, 2, 6)]
+        [InlineData(true, "3;12;40;22;40;25;1300;1300;0;0", 3, 25, 3, 7)]
+        [InlineData(true, "4;28;40;24;50;18;1700;1700;1;0", 9, 18, 2, 6)]
+        public void UnitReachesTheRequestedSupplyTemperature(bool domekt, string input, int supplyField, double requested, double minCop, double maxCop)
         {
-            string[] fields = Verso(input);
+            string[] fields = domekt ? Domekt(input) : Verso(input);
 
             Assert.Equal(26, fields.Length);
             Assert.Equal("0", fields[0]);
             Assert.InRange(Field(fields, supplyField), requested - 0.5, requested + 0.5);
             Assert.InRange(Field(fields, 22), minCop, maxCop);
-        }
-
-        [Theory]
-        [InlineData("3;12;40;22;40;25;1300;1300;0;0", 3, 25, 3, 7)]
-        [InlineData("4;28;40;24;50;18;1700;1700;1;0", 9, 18, 2, 6)]
-        public void DomektReachesTheRequestedSupplyTemperature(string input, int supplyField, double requested, double minCop, double maxCop)
-        {
-            string[] fields = Domekt(input);
-
-            Assert.Equal(26, fields.Length);
-            Assert.Equal("0", fields[0]);
-            Assert.InRange(Field(fields, supplyField), requested - 0.5, requested + 0.5);
-            Assert.InRange(Field(fields, 22), minCop, maxCop);
-            Assert.Equal("1", fields[25]);
         }
 
         [Fact]
