@@ -9,6 +9,9 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
+using AKompakt.Classes;
+using AKompakt.Enums;
+using AKompakt.Structures;
 using PriroTor;
 using Zenterel.Recuperators;
 using Zenterel.Recuperators.Context;
@@ -73,6 +76,8 @@ namespace Example
                     string domekt = a[1];
                     QuavaVio.Calculation.ExtCalculateDomektRHP(ref domekt);
                     return domekt;
+                case "ecodesign":
+                    return Ecodesign(JObject.Parse(File.ReadAllText(a[1])));
                 case "recuperator":
                     var context = new RecuperatorContext(new InputParameters
                     {
@@ -90,6 +95,47 @@ namespace Example
                     throw new ArgumentException("Unknown recuperator model: " + a[1]);
             }
             throw new ArgumentException("Unknown job; see README.md for the jobs and their arguments.");
+        }
+
+        /// <summary>
+        /// The selection program's part for the ecodesign data: the unit from its selection and
+        /// operation data, its exchanger and fans calculated for each season used, then the
+        /// ecodesign figures from the DomektSpecificData arguments.
+        /// </summary>
+        public static DomektSpecificData Ecodesign(JObject unit)
+        {
+            JToken arg = unit["Arguments"];
+            var ahu = new ObrobexAhu(unit["SelectUnitData"].ToObject<SelectUnitData>());
+            var operation = unit["UnitOperationData"].ToObject<UnitOperationData>();
+            CalculationUnitData data = ahu.CalculationUnitData;
+            data.SetUnitOperationData(operation);
+            if (operation.WinterFlowPressData.IsUsed)
+            {
+                data.SetWinterMode();
+                CalculateSeason(ahu, arg, operation.WinterFlowPressData, operation.WinterTempHumidData, data.WinterHed, data.WinterVd, true);
+            }
+            if (operation.SummerFlowPressData.IsUsed)
+            {
+                data.SetSummerMode();
+                CalculateSeason(ahu, arg, operation.SummerFlowPressData, operation.SummerTempHumidData, data.SummerHed, data.SummerVd, false);
+            }
+            return new DomektSpecificData(ahu, (double)arg["kRot"], (double)arg["kHw"], arg["kFilterSupply"].ToObject<double[]>(), arg["kFilterExhaust"].ToObject<double[]>(),
+                arg["casingPolynom"].ToObject<double[]>(), arg["fanPolynom"].ToObject<double[]>(), (int)arg["maxFlow"], arg["suppressionElements"].ToObject<string[]>(),
+                (int)arg["fanManufacturer"], (int)arg["fanId"], (string)arg["inputPower"], (string)arg["fanData"], (int)arg["heatExchManufacturer"],
+                (string)arg["heatExchCalcString"], (string)arg["unitCategory"]);
+        }
+
+        private static void CalculateSeason(ObrobexAhu ahu, JToken arg, FlowPressData flows, TempHumidData states, HeatExchangerData exchanger, VentilatorData fans, bool winter)
+        {
+            int errorCode = 0;
+            exchanger.GetData(flows, states, (int)arg["heatExchManufacturer"], (string)arg["heatExchCalcString"], (string)arg["rhpCalcString"] ?? "",
+                ahu.SelectUnitData.AhuOptionsData.RotorWave, winter, true, ahu.SelectUnitData.AhuOptionsData.RotorWave != RotorWave.None, flows.SupplyPress, 0, false,
+                ahu.SelectUnitData.AhuShortCode, ref errorCode);
+            fans.GetData(flows, states, (int)arg["fanManufacturer"], (int)arg["fanId"], "", (string)arg["inputPower"], 0, (string)arg["fanData"], 0,
+                arg["fanPolynom"].ToObject<double[]>(), arg["casingPolynom"].ToObject<double[]>(), ahu.SelectUnitData.AhuGeneralData.FilterClassSupply,
+                ahu.SelectUnitData.AhuGeneralData.FilterClassExhaust, arg["kFilterSupply"].ToObject<double[]>(), arg["kFilterExhaust"].ToObject<double[]>(), 0,
+                (double)arg["kHw"], 0, (double)arg["kRot"], arg["suppressionElements"].ToObject<string[]>(), ahu.SelectUnitData.AhuOldCode,
+                ahu.SelectUnitData.AhuGeneralData.PanelThickness, true, exchanger, 0);
         }
 
         private static void Print(object result)

@@ -226,6 +226,15 @@ namespace AKompakt.Structures
         {
         }
         
+        /// <summary>
+        /// Initializes a new instance of the <see cref="TempHumidData"/> class with the outdoor
+        /// and room states only.
+        /// </summary>
+        public TempHumidData(double outsideTemp, double outsideRh, double insideTemp, double insideRh)
+            : this(outsideTemp, outsideRh, insideTemp, insideRh, 0, 0, false, 0, 0, 0, 0, 0, 0)
+        {
+        }
+
         // ReSharper disable StyleCop.SA1305
         // Parameters are not in camelCase format.
         
