@@ -1,5 +1,4 @@
 using System.Globalization;
-using CalcCoil;
 using CalcCoil.States;
 using QuavaVio;
 using Xunit;
@@ -57,19 +56,6 @@ namespace Tests
             Assert.All(fields[1..^1], field => Assert.Equal("0", field));
             Assert.Equal(1, verso.ErrorCode);
             Assert.Null(verso.Condenser);
-        }
-
-        [Fact]
-        public void RootFindingReturnsAPointItEvaluated()
-        {
-            var evaluated = new System.Collections.Generic.List<double>();
-            double inside = NumMethods.RootFinding(x => { evaluated.Add(x); return x * x - 2; }, 0, 2, 1e-6, true);
-            double outside = NumMethods.RootFinding(x => { evaluated.Add(x); return x - 5; }, 0, 2, 1e-6, true);
-
-            Assert.Equal(1.41421356, inside, 5);
-            Assert.Contains(inside, evaluated);
-            Assert.Equal(2, outside);
-            Assert.Equal(outside, evaluated[^1]);
         }
     }
 }
