@@ -38,7 +38,7 @@ namespace AKompakt.Classes
             string ahuShortCode, ref int errorCode)
         {
             ObrobexAhu._heatExchCalcString = calcString;
-            double[] selection = calcString.Split(';').Skip(manufacturer == 5 ? 1 : 0).Select(s => double.Parse(s, CultureInfo.InvariantCulture)).ToArray();
+            Func<int, double> selection = index => double.Parse(calcString.Split(';')[index], CultureInfo.InvariantCulture);
             Func<int, double[]> calculate = exhaustFlow =>
             {
                 double supplyFlow = flowPressData.SupplyFlow, tOut = tempHumidData.OutdoorTemp, rhOut = tempHumidData.OutdoorRh;
@@ -50,7 +50,7 @@ namespace AKompakt.Classes
                         {
                             S_Airflow = supplyFlow, S_Temperature = (int)Math.Round(tOut), S_RelativeHumidity = rhOut,
                             E_Airflow = exhaustFlow, E_Temperature = (int)Math.Round(tRoom), E_RelativeHumidity = rhRoom,
-                            Width = selection[1], SelectedDimensionNumber = (int)selection[0],
+                            Width = selection(1), SelectedDimensionNumber = (int)selection(0),
                             Season = isWinter ? CounterflowCalc.Enums.Season.WINTER : CounterflowCalc.Enums.Season.SUMMER
                         }) ?? throw new InvalidOperationException("The counterflow calculator refused " + calcString);
                         return new[] { counterflow.DS_ExchangersEfficiencyDry, counterflow.DS_PressureDrop.Value, counterflow.DE_PressureDrop.Value };
@@ -59,17 +59,17 @@ namespace AKompakt.Classes
                         {
                             S_Airflow = supplyFlow, S_Temperature = tOut, S_RelativeHumidity = rhOut,
                             E_Airflow = exhaustFlow, E_Temperature = tRoom, E_RelativeHumidity = rhRoom,
-                            ModelNumber = (int)selection[0], Width = selection[1], UseStandardAirflow = useStandardAirflow,
+                            ModelNumber = (int)selection(0), Width = selection(1), UseStandardAirflow = useStandardAirflow,
                             Season = isWinter ? DALBEBEX.Enums.Season.WINTER : DALBEBEX.Enums.Season.SUMMER
                         }) ?? throw new InvalidOperationException("The combi calculator refused " + calcString);
                         return new[] { combi.DS_ExchangeEfficiencyDry.Value, combi.DS_PressureDrop.Value, combi.DE_PressureDrop.Value };
                     case 3:
                         string crossFlow = "";
-                        new TorvaVio.TorvaVioClass().Skaiciavimas(string.Join(";", new[] { selection[0], selection[1], supplyFlow, tOut, rhOut, exhaustFlow, tRoom, rhRoom, selection[2], selection[3], 0, 0, 0, 0, 0, 0 }), ref crossFlow);
+                        new TorvaVio.TorvaVioClass().Skaiciavimas(string.Join(";", new[] { selection(0), selection(1), supplyFlow, tOut, rhOut, exhaustFlow, tRoom, rhRoom, selection(2), selection(3), 0, 0, 0, 0, 0, 0 }), ref crossFlow);
                         double[] slots = crossFlow.Split(';').Where(s => s != "").Select(double.Parse).ToArray();
                         return slots.Length > 9 ? new[] { slots[4], slots[8], slots[9] } : throw new InvalidOperationException("The cross-flow calculation refused " + calcString);
                     case 4:
-                        string[] rek = new MiviRia.MiviRiaClass().IvedimoDuomenys(supplyFlow, tOut, rhOut, exhaustFlow, tRoom, rhRoom, selection[0], selection[1], (int)selection[2]);
+                        string[] rek = new MiviRia.MiviRiaClass().IvedimoDuomenys(supplyFlow, tOut, rhOut, exhaustFlow, tRoom, rhRoom, selection(0), selection(1), (int)selection(2));
                         return rek[12] != null ? new[] { double.Parse(rek[12]), double.Parse(rek[16]), double.Parse(rek[8]) } : throw new InvalidOperationException("The REK+ calculation refused " + calcString);
                     case 5:
                         var context = new Zenterel.Recuperators.Context.RecuperatorContext(new Zenterel.Recuperators.Input.InputParameters
@@ -85,7 +85,7 @@ namespace AKompakt.Classes
                             new PriroTor.AirStateData { Temperature = tOut, RelHumidity = rhOut, AtmPressure = 101325 },
                             new PriroTor.AirStateData { VolumeFlowrateStandard = supplyFlow, AtmPressure = 101325 },
                             new PriroTor.AirStateData { VolumeFlowrateStandard = exhaustFlow, Temperature = tRoom, RelHumidity = rhRoom, AtmPressure = 101325 },
-                            selection[0], new PriroTor.WaveFoil { WaveType = rotorWave == RotorWave.W19 ? PriroTor.WaveType.W19 : PriroTor.WaveType.W15, FoilType = PriroTor.FoilType.Regenerative, WheelDepth = PriroTor.WheelDepth.Wheel200 },
+                            selection(0), new PriroTor.WaveFoil { WaveType = rotorWave == RotorWave.W19 ? PriroTor.WaveType.W19 : PriroTor.WaveType.W15, FoilType = PriroTor.FoilType.Regenerative, WheelDepth = PriroTor.WheelDepth.Wheel200 },
                             new PriroTor.HousingData { HasHousing = hasHousing, PurgeType = purge ? PriroTor.PurgeType.RightFront : PriroTor.PurgeType.None },
                             (int)deltaP, new PriroTor.PricePassword(), effCorrection);
                         return new[] { rotor.SupplyOutputData.TemperatureEfficiency, rotor.SupplyOutputData.PressureDrop, rotor.ExhaustOutputData.PressureDrop };
