@@ -1,6 +1,4 @@
 using System.Globalization;
-using CalcCoil.States;
-using QuavaVio;
 using Xunit;
 
 namespace Tests
@@ -50,12 +48,13 @@ namespace Tests
         public void AirflowOutsideEveryCompressorsRangeIsRefused()
         {
             string[] fields = Domekt("0;12;40;22;40;25;1000;1000;0;0");
-            HeatPumpUnitVerso verso = QuavaVio.Calculation.CalculateVersoRHP(2, 12, 40, 22, 40, 25, 7000, 7000, RefrigerantType.R410A, 0);
+            string[] verso = Verso("2;12;40;22;40;25;7000;7000;0;0");
 
             Assert.Equal("2", fields[0]);
             Assert.All(fields[1..^1], field => Assert.Equal("0", field));
-            Assert.Equal(1, verso.ErrorCode);
-            Assert.Null(verso.Condenser);
+            Assert.Equal("1", verso[0]);
+            Assert.Equal(fields.Length, verso.Length);
+            Assert.All(verso[1..^1], field => Assert.Equal("0", field));
         }
     }
 }

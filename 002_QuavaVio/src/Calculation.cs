@@ -170,9 +170,9 @@ namespace QuavaVio
       // rest.
       sb.Append(hpuVerso.ErrorCode).Append(';');
 
-      // Error codes 2 to 6 leave no usable coil results, so zeros are written instead of reading
+      // Error codes 1 to 6 leave no usable coil results, so zeros are written instead of reading
       // the condenser and evaporator.
-      if ((hpuVerso.ErrorCode > 1) && (hpuVerso.ErrorCode < 7))
+      if ((hpuVerso.ErrorCode > 0) && (hpuVerso.ErrorCode < 7))
       {
         sb.Append(0).Append(';');  //a1
         sb.Append(0).Append(';');  //b1
