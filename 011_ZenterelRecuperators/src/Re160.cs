@@ -202,7 +202,7 @@ namespace Zenterel.Recuperators
 
         private double VolFlow
         {
-            // Flow corrected by viscosity, waste-temperature volume ratio, RationHe and moisture
+            // Flow corrected by viscosity, waste-temperature volume ratio, RatioHe and moisture
             // before it enters the pressure fit.
             get { return (_context.Flow*_context.RatioVisc*_context.RatioVolFl(Twaste)*_context.RatioHe*_context.RatioMoist); }
         }
