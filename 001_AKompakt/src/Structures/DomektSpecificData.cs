@@ -135,7 +135,7 @@ namespace AKompakt.Structures
 		public double FaceVelocitySummer { get; private set; }
 
 		[JsonProperty("UnitCategory")]
-		public double UnitCategory { get; private set; }
+		public string UnitCategory { get; private set; }
 
 		[JsonProperty("ZenterelWarning")]
 		public bool ZenterelWarning { get; set; }
@@ -234,13 +234,13 @@ namespace AKompakt.Structures
 
                 if (isDuctChangeover)
                 {
-                    // An electric winter coil sends this to the summer duct coil's drop, or adds
-                    // nothing when summer is unused.
-                    if (!isWinterElectric && winterIsUsed)
+                    // An electric winter coil, or a missing winter record, sends this to the summer
+                    // duct coil's drop, or adds nothing when summer is unused or has no record.
+                    if (!isWinterElectric && winterIsUsed && ahu.CalculationUnitData.WinterDuctChangeoverDHCW != null)
                     {
                         filterDirtyPress += ahu.CalculationUnitData.WinterDuctChangeoverDHCW.AirPressDrop;
                     }
-                    else if (summerIsUsed)
+                    else if (summerIsUsed && ahu.CalculationUnitData.SummerDuctChangeoverDHCW != null)
                     {
                         filterDirtyPress += ahu.CalculationUnitData.SummerDuctChangeoverDHCW.AirPressDrop;
                     }
@@ -696,9 +696,7 @@ namespace AKompakt.Structures
             // Scales Spi to W per m3/s after every use of the kW form.
             Spi *= 1000.0;
             
-            // Assigning the parameter has no effect outside the constructor, and the UnitCategory
-            // property stays unset.
-            unitCategory = "UVU";
+            UnitCategory = unitCategory;
 
             // For this heat-exchanger maker, the warning is raised whenever supply and exhaust
             // flows differ in either season, including a season that is not used.
