@@ -4,16 +4,17 @@ using CounterflowCalc;
 using CounterflowCalc.Abstracts;
 using CounterflowCalc.Entities;
 using CounterflowCalc.Enums;
+using CounterflowCalc.Helper;
 using Xunit;
 
 namespace Tests
 {
     public class CounterflowCalcTests
     {
-        private static PIInputData Input(double width = 1000, double supplyHumidity = 90) => new PIInputData
+        private static PIInputData Input(double width = 1000, double supplyHumidity = 90, int supplyTemperature = -10, double exhaustHumidity = 40) => new PIInputData
         {
-            S_Airflow = 1000, S_Temperature = -10, S_RelativeHumidity = supplyHumidity,
-            E_Airflow = 1000, E_Temperature = 22, E_RelativeHumidity = 40,
+            S_Airflow = 1000, S_Temperature = supplyTemperature, S_RelativeHumidity = supplyHumidity,
+            E_Airflow = 1000, E_Temperature = 22, E_RelativeHumidity = exhaustHumidity,
             Width = width, Season = Season.WINTER, SelectedDimensionNumber = 30
         };
 
@@ -47,7 +48,46 @@ namespace Tests
             PIMResultData result = calculator.Calculate(Input());
 
             Assert.Equal(90000, result.BarometricPressure.Value);
+            // -10 °C at 90 % over ice: 234 Pa of vapour at 90000 Pa give 1.62 g/kg.
+            Assert.InRange(result.IS_WaterContentBeforeHeatExchanger.Value, 1.60, 1.64);
             Assert.Contains("PI_CCL_MESSAGE_CODE_7", codes);
+        }
+
+        [Theory]
+        [InlineData(-10)]
+        [InlineData(-25)]
+        public void CondensingExhaustLeavesSaturatedWithTheSupplysHeat(int supplyTemperature)
+        {
+            PIMResultData result = new PICalculationPlatformBuilder().Build().Calculate(Input(supplyTemperature: supplyTemperature, exhaustHumidity: 60));
+
+            double supplyGain = result.OS_EntalphyAfterExchangers.Value - result.IS_EntalphyBeforeExchangers.Value;
+            double exhaustLoss = result.IE_EntalphyBeforeExchangers.Value - result.OE_EntalphyAfterExchangers.Value;
+            Assert.InRange(result.OE_RelativeHumidityAfterExchanger, 99, 101);
+            Assert.InRange(exhaustLoss / supplyGain, 0.95, 1.05);
+        }
+
+        [Theory]
+        [InlineData("m³/h", "l/s", 3600, 1000)]
+        [InlineData("l/h", "l/s", 3600, 1)]
+        [InlineData("cfm", "m³/h", 100, 169.9)]
+        [InlineData("m³/h", "cfm", 169.9, 100)]
+        [InlineData("l/s", "l/h", 1, 3600)]
+        [InlineData("l/h", "m³/h", 1000, 1)]
+        [InlineData("BTU/lb", "kJ/kg", 1, 2.326)]
+        public void UnitsConvertByTheirFactors(string from, string to, double value, double expected)
+        {
+            Assert.Equal(expected, (double)MConvertor.Convert(from, to, value), 1);
+        }
+
+        [Theory]
+        [InlineData(MeasurementSystem.SI, MeasurementSystem.IMPERIAL, MeasurementType.VOLUME, 1, 2118.9)]
+        [InlineData(MeasurementSystem.IMPERIAL, MeasurementSystem.SI, MeasurementType.VOLUME, 2118.9, 1)]
+        [InlineData(MeasurementSystem.IMPERIAL, MeasurementSystem.SI, MeasurementType.ENERGY, 1, 2.326)]
+        [InlineData(MeasurementSystem.SI, MeasurementSystem.IMPERIAL, MeasurementType.PRESSURE, 1, 4)]
+        [InlineData(MeasurementSystem.IMPERIAL, MeasurementSystem.SI, MeasurementType.PRESSURE, 4, 1)]
+        public void SystemsConvertByTheLabelledUnits(MeasurementSystem from, MeasurementSystem to, MeasurementType type, double value, double expected)
+        {
+            Assert.Equal(expected, new MeasurementConvertor().Convert(from, to, type, value), 1);
         }
 
         [Fact]

@@ -227,8 +227,8 @@ namespace HeatExchangerCalculation
                 // A temperature of -500 is a sentinel for "not given" and is replaced by 20 °C.
                 if (temperature.Equals(-500)) { temperature = 20.0; }
 
-                height = MConvertor.Convert(MConvertor.Get(MConvertor.MType.LENGHT), "m", height);
-                temperature = MConvertor.Convert(MConvertor.Get(MConvertor.MType.TEMPERATURE), "C", temperature);
+                height = MConvertor.Convert(MConvertor.Get(MConvertor.MType.LENGHT), MConvertor.MILLIMETER, height) / 1000;
+                temperature = MConvertor.Convert(MConvertor.Get(MConvertor.MType.TEMPERATURE), MConvertor.CELSIUM, temperature);
 
                 // Exponential drop of pressure with height, with the temperature in kelvin. At
                 // height 0 the exponent is 0, and 760 * 133.32236842105263 = 101325 Pa.
@@ -236,7 +236,7 @@ namespace HeatExchangerCalculation
                 Double pressure = 760 * Math.Exp(exponent);
                 pressure = pressure * 133.32236842105263;
 
-                return MConvertor.Convert("mmHg", MConvertor.Get(MConvertor.MType.PRESSURE), pressure);
+                return MConvertor.Convert(MConvertor.PASCAL, MConvertor.Get(MConvertor.MType.PRESSURE), pressure);
             }
             catch (Exception ex)
             {
@@ -969,11 +969,11 @@ namespace HeatExchangerCalculation
                 // the ice branch.
                 if (temperature > 0)
                 {
-                    waterPressure = this.barometricPressure * Math.Pow(10, PublicVaporPressureCoefficientA - PublicVaporPressureCoefficientB / kelvin - 5.02808 * Math.Log10(kelvin) - PublicVaporPressureCoefficientD * Math.Pow(10, -kelvin / VaporPressureCoefficientE) + PublicVaporPressureCoefficientF * Math.Pow(10, -PublicVaporPressureCoefficientG / kelvin));
+                    waterPressure = StandardPressure * Math.Pow(10, PublicVaporPressureCoefficientA - PublicVaporPressureCoefficientB / kelvin - 5.02808 * Math.Log10(kelvin) - PublicVaporPressureCoefficientD * Math.Pow(10, -kelvin / VaporPressureCoefficientE) + PublicVaporPressureCoefficientF * Math.Pow(10, -PublicVaporPressureCoefficientG / kelvin));
                     return waterPressure;
                 }
 
-                Double icePressure = this.barometricPressure * Math.Pow(10, -PublicVaporPressureCoefficientH - PublicVaporPressureCoefficientI / kelvin + PublicVaporPressureCoefficientJ * Math.Log10(kelvin) - (kelvin / PublicVaporPressureCoefficientK));
+                Double icePressure = StandardPressure * Math.Pow(10, -PublicVaporPressureCoefficientH - PublicVaporPressureCoefficientI / kelvin + PublicVaporPressureCoefficientJ * Math.Log10(kelvin) - (kelvin / PublicVaporPressureCoefficientK));
                 return icePressure;
             }
             catch (Exception ex)
@@ -2014,13 +2014,13 @@ namespace HeatExchangerCalculation
                     Double powerE = -kelvin / PublicVaporPressureCoefficientE;
                     Double powerG = -PublicVaporPressureCoefficientG / kelvin;
                     Double exponent = PublicVaporPressureCoefficientA - PublicVaporPressureCoefficientB / kelvin - 5.02808 * Math.Log10(kelvin) - PublicVaporPressureCoefficientD * Math.Pow(10, powerE) + PublicVaporPressureCoefficientF * Math.Pow(10, powerG);
-                    Double waterPressure = this.barometricPressure * Math.Pow(10, exponent);
+                    Double waterPressure = StandardPressure * Math.Pow(10, exponent);
                     return waterPressure;
                 }
                 else
                 {
                     Double exponent = -PublicVaporPressureCoefficientH - PublicVaporPressureCoefficientI / kelvin + PublicVaporPressureCoefficientJ * Math.Log10(kelvin) - (kelvin / PublicVaporPressureCoefficientK);
-                    Double icePressure = this.barometricPressure * Math.Pow(10, exponent);
+                    Double icePressure = StandardPressure * Math.Pow(10, exponent);
 
                     return icePressure;
                 }
@@ -2636,21 +2636,20 @@ namespace HeatExchangerCalculation
                 Double kelvin = ToKelvin(temperature);
                 Double logKelvin = Math.Log10(kelvin);
 
-                if (airflow > 0)
+                if (temperature > 0)
                 {
                     Double powerE = Math.Pow(10, -kelvin / PublicVaporPressureCoefficientE);
                     Double powerG = Math.Pow(10, -VaporPressureCoefficientG / kelvin);
                     Double exponent = PublicVaporPressureCoefficientA - PublicVaporPressureCoefficientB / kelvin - 5.02808 * logKelvin - PublicVaporPressureCoefficientD * powerE + PublicVaporPressureCoefficientF * powerG;
-                    // The correlation gives saturation pressure as a fraction of the pressure
-                    // passed in (here the barometric value), which is why the result is multiplied
-                    // by it.
-                    Double waterPressure = barometricPressure * Math.Pow(10, exponent);
+                    // The correlation gives saturation pressure as a fraction of the standard
+                    // atmosphere, which is why the result is multiplied by it.
+                    Double waterPressure = StandardPressure * Math.Pow(10, exponent);
                     return waterPressure;
                 }
                 else
                 {
                     Double exponent = -PublicVaporPressureCoefficientH - PublicVaporPressureCoefficientI / kelvin + PublicVaporPressureCoefficientJ * logKelvin - kelvin / PublicVaporPressureCoefficientK;
-                    Double icePressure = barometricPressure * Math.Pow(10, exponent);
+                    Double icePressure = StandardPressure * Math.Pow(10, exponent);
                     return icePressure;
                 }
             }
@@ -2748,15 +2747,14 @@ namespace HeatExchangerCalculation
                 if (celsius > 0)
                 {
                     Double exponent = PublicVaporPressureCoefficientA - PublicVaporPressureCoefficientB / kelvin - PublicVaporPressureCoefficientC * Math.Log10(kelvin) - Math.Pow(10, -(kelvin / PublicVaporPressureCoefficientE)) * PublicVaporPressureCoefficientD + Math.Pow(10, -(PublicVaporPressureCoefficientG / kelvin)) * PublicVaporPressureCoefficientF;
-                    // The saturation pressure scales with the pressure argument, not with the
-                    // stored barometric pressure. This lets FindOutletTemperature work at any
-                    // pressure it is given.
-                    return pressure * Math.Pow(10, exponent);
+                    // The saturation pressure depends on the temperature alone; the correlation
+                    // gives it as a fraction of the standard atmosphere.
+                    return StandardPressure * Math.Pow(10, exponent);
                 }
                 else
                 {
                     Double exponent = -PublicVaporPressureCoefficientH - PublicVaporPressureCoefficientI / kelvin + PublicVaporPressureCoefficientJ * Math.Log10(kelvin) - kelvin / PublicVaporPressureCoefficientK;
-                    return pressure * Math.Pow(10, exponent);
+                    return StandardPressure * Math.Pow(10, exponent);
                 }
             }
             catch (Exception ex)
@@ -2795,12 +2793,12 @@ namespace HeatExchangerCalculation
                 else if (temperature >= 0)
                 {
                     // Saturated air at or above 0 °C uses the saturation humidity ratio for the
-                    // vapour and adds a 4.19 * t term for liquid water.
-                    return 1.006 * temperature + saturationHumidityRatio * (2501 + 1.8 * temperature) + 4.19 * temperature;
+                    // vapour and adds 4.19 * t for each kg of liquid water beyond saturation.
+                    return 1.006 * temperature + saturationHumidityRatio * (2501 + 1.8 * temperature) + (actualHumidityRatio - saturationHumidityRatio) * 4.19 * temperature;
                 }
                 else
                 {
-                    return 1.006 * temperature + saturationHumidityRatio * (2501 + 1.8 * temperature) * (actualHumidityRatio - saturationHumidityRatio) * (2.05 * temperature - 334);
+                    return 1.006 * temperature + saturationHumidityRatio * (2501 + 1.8 * temperature) + (actualHumidityRatio - saturationHumidityRatio) * (2.05 * temperature - 334);
                 }
             }
             catch (Exception ex)

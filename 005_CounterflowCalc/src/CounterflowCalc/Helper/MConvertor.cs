@@ -95,12 +95,12 @@ namespace CounterflowCalc.Helper
                 new MRelation(
                     CUBIC_METER_PER_HOUR,
                     LITER_PER_SECOND,
-                    from => from * 0.5886
+                    from => from * 0.2777777777777778
                 ),
                 new MRelation(
                     LITER_PER_HOUR,
                     LITER_PER_SECOND,
-                    from => from * 1.699
+                    from => from * 0.0002777777777777778
                 ),
                 new MRelation(
                     LITER_PER_SECOND,
@@ -110,12 +110,12 @@ namespace CounterflowCalc.Helper
                 new MRelation(
                     CUBIC_FOOT_PER_MINUTE,
                     CUBIC_METER_PER_HOUR,
-                    from => from * 0.2777777777777778
+                    from => from * 1.69901082
                 ),
                 new MRelation(
                     CUBIC_METER_PER_HOUR,
                     CUBIC_FOOT_PER_MINUTE,
-                    from => from * 0.471947443
+                    from => from * 0.588577770211
                 ),
                 new MRelation(
                     LITER_PER_SECOND,
@@ -130,7 +130,7 @@ namespace CounterflowCalc.Helper
                 new MRelation(
                     LITER_PER_SECOND,
                     LITER_PER_HOUR,
-                    from => from * 1699.0108200000634
+                    from => from * 3600
                 ),
                 new MRelation(
                     LITER_PER_SECOND,
@@ -150,7 +150,7 @@ namespace CounterflowCalc.Helper
                 new MRelation(
                     LITER_PER_HOUR,
                     CUBIC_METER_PER_HOUR,
-                    from => from * 0.0002777778
+                    from => from * 0.001
                 ),
                 new MRelation(
                     LITER_PER_HOUR,
@@ -237,7 +237,7 @@ namespace CounterflowCalc.Helper
                 new MRelation(
                     BRITISH_THERMAL_UNIT_PER_POUND,
                     KILOJOULES_PER_KILOGRAM,
-                    from => from * 0.00029307103866
+                    from => from * 2.326
                 ),
 
                 // Weight

@@ -339,11 +339,11 @@ namespace CounterflowCalc.Helper
                 else if (from.Equals(MeasurementSystem.SI) && to.Equals(MeasurementSystem.IMPERIAL))
                 {
                     // Factors in each direction are separate literals and are not exact
-                    // reciprocals, so a round trip can drift slightly, e.g. volume 1 × 0.5886 ×
-                    // 1.699 ≈ 1.00003.
+                    // reciprocals, so a round trip can drift slightly, e.g. volume 1 × 2118.88 ×
+                    // 0.000471947443 ≈ 1.0000.
                     if (type.Equals(MeasurementType.VOLUME))
                     {
-                        return value * 0.5886;
+                        return value * 2118.88;
 
                     }
                     else if (type.Equals(MeasurementType.TEMPERATURE))
@@ -382,9 +382,9 @@ namespace CounterflowCalc.Helper
                     }
                     else if (type.Equals(MeasurementType.PRESSURE))
                     {
-                        // Pairs with the ×250 factor below, since 0.004 × 250 = 1; 500 kPa gives
+                        // Pairs with the ×0.25 factor below, since 4 × 0.25 = 1; 0.5 kPa gives
                         // 2.
-                        return value * 0.004;
+                        return value * 4;
 
                     }
                     else if (type.Equals(MeasurementType.WEIGHT))
@@ -401,7 +401,7 @@ namespace CounterflowCalc.Helper
                 {
                     if (type.Equals(MeasurementType.VOLUME))
                     {
-                        return value * 1.699;
+                        return value * 0.000471947443;
 
                     }
                     else if (type.Equals(MeasurementType.TEMPERATURE))
@@ -418,7 +418,7 @@ namespace CounterflowCalc.Helper
                     }
                     else if (type.Equals(MeasurementType.ENERGY))
                     {
-                        return value * 0.00029307103866;
+                        return value * 2.326;
 
                     }
                     else if (type.Equals(MeasurementType.MASS_EFF))
@@ -441,7 +441,7 @@ namespace CounterflowCalc.Helper
                     }
                     else if (type.Equals(MeasurementType.PRESSURE))
                     {
-                        return value * 250;
+                        return value * 0.25;
 
                     }
                     else if (type.Equals(MeasurementType.WEIGHT))
