@@ -28,7 +28,10 @@ namespace Tests
         [Fact]
         public void SummerSizingCoolsTheSupplyAndWarmsTheExhaust()
         {
-            string[] slots = new CounterflowCalcWrapperClass().IvedimoDuomenys(1000, 30, 50, 1000, 24, 50, 600, 0, true, 2);
+            // The same instance first runs a winter call that raises a message code.
+            var wrapper = new CounterflowCalcWrapperClass();
+            wrapper.IvedimoDuomenys(1000, -10, 90, 1000, 22, 40, 1000, 0, false, 2);
+            string[] slots = wrapper.IvedimoDuomenys(1000, 30, 50, 1000, 24, 50, 600, 0, true, 2);
 
             Assert.Equal("1", slots[2]);
             Assert.Equal("SUMMER", slots[43]);

@@ -49,6 +49,7 @@ namespace CounterflowCalcWrapper {
 			// The handler has to be attached before Calculate runs, or the message codes raised
 			// during the calculation are never collected into slot 42.
 			_counterflowCalc.OnMessageCodeListener += _counterflowCalc_OnCalculationListener;
+			klaidosPranesimas = "";
 
 			PIMResultData rezultatas = new PIMResultData();
 			// The array always has 49 slots and every slot is filled. COM callers read values by
@@ -136,9 +137,8 @@ namespace CounterflowCalcWrapper {
 			rezultatai[39] = rezultatas.OS_RelativeHumidityAfterExchanger.ToString();
 			rezultatai[40] = rezultatas.OS_TemperatureAfterHeatExchanger.ToString();
 			rezultatai[41] = rezultatas.OS_WaterContentAfterHeatExchanger.ToString();
-			// Every call adds to this field and nothing in the class clears it, so the codes from
-			// earlier calls on the same instance stay here too. Each code is followed by one
-			// space, so a non-empty value ends in a trailing space.
+			// Each call starts this field empty, so it holds this call's codes only. Each code is
+			// followed by one space, so a non-empty value ends in a trailing space.
 			rezultatai[42] = klaidosPranesimas;
 			rezultatai[43] = rezultatas.Season.ToString();
 			rezultatai[44] = rezultatas.SelectedDimension.TypeName;
