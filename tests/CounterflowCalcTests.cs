@@ -66,6 +66,14 @@ namespace Tests
             Assert.InRange(exhaustLoss / supplyGain, 0.95, 1.05);
         }
 
+        [Fact]
+        public void FaceVelocityFollowsTheActualAirflow()
+        {
+            PIMResultData result = new PICalculationPlatformBuilder().Build().Calculate(Input());
+
+            Assert.Equal(result.IS_ActualAirflow.Value / result.IE_ActualAirflow.Value, result.DS_VelocityFace.Value / result.DE_VelocityFace.Value, 6);
+        }
+
         [Theory]
         [InlineData("m³/h", "l/s", 3600, 1000)]
         [InlineData("l/h", "l/s", 3600, 1)]

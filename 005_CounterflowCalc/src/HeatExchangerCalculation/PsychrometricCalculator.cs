@@ -556,8 +556,8 @@ namespace HeatExchangerCalculation
                 result.OS_EntalphyAfterExchangers = this.CalculateEnthalpy(result.OS_TemperatureAfterHeatExchanger, result.OS_WaterContentAfterHeatExchanger);
                 result.OE_EntalphyAfterExchangers = this.CalculateEnthalpy(result.OE_TemperatureAfterHeatExchanger, result.OE_WaterContentAfterHeatExchanger);
 
-                result.DS_VelocityFace = this.CalculateFaceVelocity(supplyAirflow, data.S_RelativeHumidity, data.S_Temperature, data.SelectedDimension, data.Width);
-                result.DE_VelocityFace = this.CalculateFaceVelocity(exhaustAirflow, data.E_RelativeHumidity, data.E_Temperature, data.SelectedDimension, data.Width);
+                result.DS_VelocityFace = this.CalculateFaceVelocity(data.S_Airflow, data.S_RelativeHumidity, data.S_Temperature, data.SelectedDimension, data.Width);
+                result.DE_VelocityFace = this.CalculateFaceVelocity(data.E_Airflow, data.E_RelativeHumidity, data.E_Temperature, data.SelectedDimension, data.Width);
 
                 result.DS_PressureDrop = this.CalculatePressureDrop(data, AirStream.Supply);
                 result.DE_PressureDrop = this.CalculatePressureDrop(data, AirStream.Exhaust);
