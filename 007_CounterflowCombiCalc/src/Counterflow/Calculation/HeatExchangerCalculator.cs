@@ -35,7 +35,7 @@ namespace Counterflow.Calculation {
         internal const int MaxHumidity = 100;
         /// <summary>
         /// A to G feed the saturation pressure expression used on the above-zero branch, and H to K
-        /// feed the other branch. Each result is scaled by the barometric pressure in pascals.
+        /// feed the other branch. Each result is scaled by the standard atmosphere in pascals.
         /// </summary>
         internal const double VaporPressureCoefA = 20.82648355;
         internal const double VaporPressureCoefB = 2948.997118;
@@ -423,8 +423,8 @@ namespace Counterflow.Calculation {
             try {
 
                 ResultData resData = new ResultData() { Season = inData.Season, Measurement = measurement };
-                // Inputs are converted to SI before any calculation. The result is converted back
-                // afterwards, even when TryCalculate reported failure.
+                // Inputs are converted to SI before any calculation. A successful result is
+                // converted back afterwards.
                 if(!measurement.Equals(MeasurementSystem.SI)) {
                     ConvertInputToSi(ref inData, measurement);
                 }
@@ -434,7 +434,7 @@ namespace Counterflow.Calculation {
                 // caller then gets null and an error code 1 message.
                 bool res = TryCalculate(inData, ref resData);
 
-                if(!measurement.Equals(MeasurementSystem.SI)) {
+                if(res && !measurement.Equals(MeasurementSystem.SI)) {
                     ConvertResultFromSi(ref resData, measurement);
                 }
 
@@ -694,8 +694,8 @@ namespace Counterflow.Calculation {
                 resData.IE_ActualAirflow = CalculateActualAirflow(inData.E_Airflow, inData.E_RelativeHumidity, inData.E_Temperature);
 
 
-                // Below 6 °C supply temperature, or at a non-standard barometer, water content,
-                // enthalpy and face velocity use actual airflow instead of standard airflow.
+                // Below 6 °C supply temperature, or at a non-standard barometer, water content
+                // and enthalpy use actual airflow instead of standard airflow.
                 bool setAF = inData.S_Temperature < 6 ? true : isInvBarometer;
 
                 double IS_af = setAF ? resData.IS_ActualAirflow : inData.S_Airflow;
@@ -730,8 +730,8 @@ namespace Counterflow.Calculation {
                 // multiplied by 1000 above.
                 resData.OS_EntalphyAfterExchangers = CalculateEnthalpy(resData.OS_TemperatureAfterHeatExchanger, resData.OS_WaterContentAfterHeatExchanger);
                 resData.OE_EntalphyAfterExchangers = CalculateEnthalpy(resData.OE_TemperatureAfterHeatExchanger, resData.OE_WaterContentAfterHeatExchanger);
-                resData.DS_VelocityFace = CalculateFaceVelocity(IS_af, inData.S_RelativeHumidity, inData.S_Temperature, inData.Type, inData.Width);
-                resData.DE_VelocityFace = CalculateFaceVelocity(IE_af, inData.E_RelativeHumidity, inData.E_Temperature, inData.Type, inData.Width);
+                resData.DS_VelocityFace = CalculateFaceVelocity(inData.S_Airflow, inData.S_RelativeHumidity, inData.S_Temperature, inData.Type, inData.Width);
+                resData.DE_VelocityFace = CalculateFaceVelocity(inData.E_Airflow, inData.E_RelativeHumidity, inData.E_Temperature, inData.Type, inData.Width);
                 // A fixed 15 is added to each calculated pressure drop.
                 resData.DS_PressureDrop = CalculatePressureDrop(inData, ExchangerSide.SUPPLY_AIR) + 15;
                 resData.DE_PressureDrop = CalculatePressureDrop(inData, ExchangerSide.EXTRACT_AIR) + 15;
@@ -1029,13 +1029,13 @@ namespace Counterflow.Calculation {
                 // The branch depends on the outlet temperature in °C. T is the same temperature in
                 // kelvin.
                 if(t > 0) {
-                    psd = currentPressure *
+                    psd = DefaultPressure *
                         Math.Pow(10.0, VaporPressureCoefA - VaporPressureCoefB / T - VaporPressureCoefC * Math.Log10(T) - VaporPressureCoefD *
                         Math.Pow(10.0, -T / VaporPressureCoefE) + VaporPressureCoefF * Math.Pow(10.0, -VaporPressureCoefG / T));
                     return psd;
                 }
 
-                double psn = currentPressure *
+                double psn = DefaultPressure *
                             Math.Pow(10.0, -VaporPressureCoefH - VaporPressureCoefI / T + VaporPressureCoefJ * Math.Log10(T) - T / VaporPressureCoefK);
                 return psn;
             } catch(Exception ex) {
@@ -1826,12 +1826,12 @@ namespace Counterflow.Calculation {
                     double psd = VaporPressureCoefA - VaporPressureCoefB / T - VaporPressureCoefC * Math.Log10(T)
                             - VaporPressureCoefD * Math.Pow(10.0, t1)
                             + VaporPressureCoefF * Math.Pow(10.0, t2);
-                    return currentPressure * Math.Pow(10, psd);
+                    return DefaultPressure * Math.Pow(10, psd);
 
                 }
 
                 double ps_sn = -VaporPressureCoefH - VaporPressureCoefI / T + VaporPressureCoefJ * Math.Log10(T) - T / VaporPressureCoefK;
-                return currentPressure * Math.Pow(10, ps_sn);
+                return DefaultPressure * Math.Pow(10, ps_sn);
             } catch(Exception ex) {
                 this.RaiseException(ex);
                 return 0;
@@ -1968,9 +1968,9 @@ namespace Counterflow.Calculation {
         private double CalculateMeanTemperature(InputData inData, ExchangerSide opn) {
             try {
                 var start = (opn == ExchangerSide.EXTRACT_AIR) ? inData.E_Temperature : inData.S_Temperature;
-                // The supply side gets the mean of both inlets. The extract side gets the extract
-                // inlet plus half the difference. Example: S=-10 and E=20 give 5 and 35.
-                double Tm = start + 0.5 * (inData.E_Temperature - inData.S_Temperature);
+                // Both sides get the mean of both inlets. Example: S=-10 and E=20 give 5 for
+                // each.
+                double Tm = start + ((opn == ExchangerSide.EXTRACT_AIR) ? -0.5 : 0.5) * (inData.E_Temperature - inData.S_Temperature);
                 return Tm;
             } catch(Exception ex) {
                 this.RaiseException(ex);
@@ -2301,20 +2301,18 @@ namespace Counterflow.Calculation {
             try {
                 double T = ToKelvin(t);
                 var T_ = Math.Log10(T);
-                // The branch is chosen by the sign of the airflow, not by temperature. Validated
-                // airflow is at least 1, so the first expression is used for every input that
-                // reaches it from Calculate.
-                if(af > 0) {
+                // Above 0 °C the formula over water, else the one over ice.
+                if(t > 0) {
                     double t1 = -T / VaporPressureCoefE;
                     double t2 = -VaporPressureCoefG / T;
                     double ps = (VaporPressureCoefA - VaporPressureCoefB / T - VaporPressureCoefC * T_
                                 - VaporPressureCoefD * Math.Pow(10, t1)
                                 + VaporPressureCoefF * Math.Pow(10, t2));
-                    return currentPressure * Math.Pow(10, ps);
+                    return DefaultPressure * Math.Pow(10, ps);
                 }
 
                 var ps_1 = -VaporPressureCoefH - VaporPressureCoefI / T + VaporPressureCoefJ * T_ - T / VaporPressureCoefK;
-                return currentPressure * Math.Pow(10, ps_1);
+                return DefaultPressure * Math.Pow(10, ps_1);
             } catch(Exception ex) {
                 this.RaiseException(ex);
                 return 0;
@@ -2394,11 +2392,11 @@ namespace Counterflow.Calculation {
                 double G = temperature;
                 double F = G + 273.15;
                 if(G > 0) {
-                    double variable = VaporPressureCoefA - VaporPressureCoefB / F - VaporPressureCoefC * Math.Log10(F) - Math.Pow(VaporPressureCoefD * 10, -(F / VaporPressureCoefE)) + Math.Pow(VaporPressureCoefF * 10, -(VaporPressureCoefG / F));
-                    return pressure * Math.Pow(10, variable);
+                    double variable = VaporPressureCoefA - VaporPressureCoefB / F - VaporPressureCoefC * Math.Log10(F) - VaporPressureCoefD * Math.Pow(10, -(F / VaporPressureCoefE)) + VaporPressureCoefF * Math.Pow(10, -(VaporPressureCoefG / F));
+                    return DefaultPressure * Math.Pow(10, variable);
                 } else {
                     double variable = (-VaporPressureCoefH - VaporPressureCoefI / F + VaporPressureCoefJ * Math.Log10(F) - F / VaporPressureCoefK);
-                    return pressure * Math.Pow(10, variable);
+                    return DefaultPressure * Math.Pow(10, variable);
                 }
 
             } catch(Exception ex) {
@@ -2429,9 +2427,9 @@ namespace Counterflow.Calculation {
                     return 1.006 * temperature + ratio * (2501 + 1.8 * temperature);
                 }
                 if(temperature >= 0) {
-                    return 1.006 * temperature + saturatedRatio * (2501 + 1.8 * temperature) + 4.19 * temperature;
+                    return 1.006 * temperature + saturatedRatio * (2501 + 1.8 * temperature) + (ratio - saturatedRatio) * 4.19 * temperature;
                 }
-                return 1.006 * temperature + saturatedRatio * (2501 + 1.8 * temperature) * (ratio - saturatedRatio) * (2.05 * temperature - 334);
+                return 1.006 * temperature + saturatedRatio * (2501 + 1.8 * temperature) + (ratio - saturatedRatio) * (2.05 * temperature - 334);
             } catch(Exception ex) {
                 this.RaiseException(ex);
                 return 0;

@@ -264,9 +264,9 @@ namespace CounterflowCombiCalc.Helper {
                                                 }
                                                 else {
                                                     if (type.Equals(MeasurementType.PRESSURE)) {
-                                                        // Pairs with the reverse factor 250 (0.004 × 250 =
-                                                        // 1). For example 250 Pa × 0.004 = 1 Psi here.
-                                                        val = (value * 0.004);
+                                                        // Pairs with the reverse factor 6894.757 (0.000145038 ×
+                                                        // 6894.757 ≈ 1). For example 6894.757 Pa × 0.000145038 ≈ 1 Psi.
+                                                        val = (value * 0.000145038);
                                                     }
                                                     else {
                                                         if (type.Equals(MeasurementType.WEIGHT)) {
@@ -274,10 +274,10 @@ namespace CounterflowCombiCalc.Helper {
                                                         }
                                                         else {
                                                             if (type.Equals(MeasurementType.LENGHT)) {
-                                                                // For example 25.4 × 0.0393700787 ≈ 1.0. This is the
-                                                                // exact inverse of the 25.4 used in the reverse
+                                                                // For example 0.0254 × 39.3700787 ≈ 1.0. This is the
+                                                                // exact inverse of the 0.0254 used in the reverse
                                                                 // branch.
-                                                                val = (value * 0.0393700787);
+                                                                val = (value * 39.3700787);
                                                             }
                                                             else {
                                                                 val = Double.NaN;
@@ -312,11 +312,9 @@ namespace CounterflowCombiCalc.Helper {
                                     }
                                     else {
                                         if (type.Equals(MeasurementType.ENERGY)) {
-                                            // These two factors are not reciprocals of the forward
-                                            // factor, so a round trip does not return the input.
-                                            // For example 1000 × 0.429922614 × 0.00029307103866 ≈
-                                            // 0.126.
-                                            val = (value * 0.00029307103866);
+                                            // The reciprocal of the forward factor: 1000 ×
+                                            // 0.429922614 × 2.326 ≈ 1000.
+                                            val = (value * 2.326);
                                         }
                                         else {
                                             if (type.Equals(MeasurementType.MASS_EFF)) {
@@ -334,7 +332,7 @@ namespace CounterflowCombiCalc.Helper {
                                                     }
                                                     else {
                                                         if (type.Equals(MeasurementType.PRESSURE)) {
-                                                            val = (value * 250);
+                                                            val = (value * 6894.757);
                                                         }
                                                         else {
                                                             if (type.Equals(MeasurementType.WEIGHT)) {
@@ -346,7 +344,7 @@ namespace CounterflowCombiCalc.Helper {
                                                             }
                                                             else {
                                                                 if (type.Equals(MeasurementType.LENGHT)) {
-                                                                    val = (value * 25.4);
+                                                                    val = (value * 0.0254);
                                                                 }
                                                                 else {
                                                                     val = Double.NaN;
