@@ -27,7 +27,8 @@ namespace CounterflowCombi
         readonly MessageCatalog.MessageRegistry messageRegistry;
         readonly DALBEBEX.Helper.Converter.PhysicalQuantitiesProvider quantitiesProvider;
         /// <summary>
-        /// Held in pascal. Every humidity, density and saturation formula scales by it.
+        /// Held in pascal. Every humidity and density formula scales by it; the saturation pressure
+        /// depends on the temperature alone.
         /// </summary>
         double barometricPressure;
         readonly List<DALBEBEX.Entities.EvneTiaModel> models;
@@ -1100,10 +1101,10 @@ namespace CounterflowCombi
                 double saturationPressure;
                 if (outletTemperature > 0)
                 {
-                    saturationPressure = barometricPressure * (Math.Pow(10, 20.82648355 - (2948.997118) / temperatureK - 5.02808 * Math.Log10(temperatureK) - 29811.33781 * Math.Pow(10, -temperatureK / 32.923061) + 25.21934913 * Math.Pow(10, -1302.8503 / temperatureK)));
+                    saturationPressure = 101325 * (Math.Pow(10, 20.82648355 - (2948.997118) / temperatureK - 5.02808 * Math.Log10(temperatureK) - 29811.33781 * Math.Pow(10, -temperatureK / 32.923061) + 25.21934913 * Math.Pow(10, -1302.8503 / temperatureK)));
                     return saturationPressure;
                 }
-                saturationPressure = barometricPressure * (Math.Pow(10, -0.935424358 - (2484.919038) / temperatureK + 3.56654 * Math.Log10(temperatureK) - temperatureK / 311.5359305));
+                saturationPressure = 101325 * (Math.Pow(10, -0.935424358 - (2484.919038) / temperatureK + 3.56654 * Math.Log10(temperatureK) - temperatureK / 311.5359305));
                 return saturationPressure;
             }
             catch (Exception ex)
@@ -2181,11 +2182,11 @@ namespace CounterflowCombi
                     double firstExponent = (-temperatureK / 32.923061);
                     double secondExponent = (-1302.8503 / temperatureK);
                     double exponent = (20.82648355 - (2948.997118) / temperatureK - 5.02808 * Math.Log10(temperatureK) - 29811.33781 * Math.Pow(10, firstExponent) + 25.21934913 * Math.Pow(10, secondExponent));
-                    double saturationPressure = barometricPressure * (Math.Pow(10, exponent));
+                    double saturationPressure = 101325 * (Math.Pow(10, exponent));
                     return saturationPressure;
                 }
                 double iceExponent = (-0.935424358 - (2484.919038) / temperatureK + 3.56654 * Math.Log10(temperatureK) - temperatureK / 311.5359305);
-                double iceSaturationPressure = barometricPressure * (Math.Pow(10, iceExponent));
+                double iceSaturationPressure = 101325 * (Math.Pow(10, iceExponent));
                 return iceSaturationPressure;
             }
             catch (Exception ex)
@@ -2375,8 +2376,8 @@ namespace CounterflowCombi
         }
         /// <summary>
         /// Mean air temperature for property lookups: halfway between inlet and outlet, assuming
-        /// the stream moves halfway toward the other one. The sign flips for the side that cools in
-        /// each season.
+        /// the stream moves halfway toward the other one, so both sides get the mean of the two
+        /// inlets in either season.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         double ComputeMeanTemperature(DALBEBEX.Entities.EvneTiaInputData inputData, AirSide control)
@@ -2384,9 +2385,7 @@ namespace CounterflowCombi
             try
             {
                 double temperature = AirSide.Supply.Equals(control) ? inputData.S_Temperature : inputData.E_Temperature;
-                double factor =
-                    (inputData.Season.Equals(Season.SUMMER) && AirSide.Supply.Equals(control)) ||
-                    (inputData.Season.Equals(Season.WINTER) && AirSide.Exhaust.Equals(control)) ? -0.5 : 0.5;
+                double factor = AirSide.Exhaust.Equals(control) ? -0.5 : 0.5;
                 double meanTemperature = temperature + factor * (inputData.E_Temperature - inputData.S_Temperature);
                 return meanTemperature;
             }
@@ -2829,8 +2828,8 @@ namespace CounterflowCombi
         }
         /// <summary>
         /// Same saturation formula as ComputeSaturationPressure, but the Kelvin value is first
-        /// rounded to 0.1 K (midpoint away from zero). The result is scaled by the current
-        /// barometric pressure, so changing the pressure shifts every humidity figure.
+        /// rounded to 0.1 K (midpoint away from zero). The exponent yields a fraction of the
+        /// 101325 Pa standard atmosphere, whatever the barometric pressure.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         double ComputeSaturationVapourPressure(double temp)
@@ -2844,10 +2843,10 @@ namespace CounterflowCombi
                     double firstTerm = Math.Pow(10, -temperatureK / 32.923061);
                     double secondTerm = Math.Pow(10, -1302.8503 / temperatureK);
                     double exponent = 20.82648355 - (2948.997118) / temperatureK - 5.02808 * logTemperature - 29811.33781 * firstTerm + 25.21934913 * secondTerm;
-                    return barometricPressure * Math.Pow(10, exponent);
+                    return 101325 * Math.Pow(10, exponent);
                 }
                 double iceExponent = -0.935424358 - (2484.919038) / temperatureK + 3.56654 * logTemperature - temperatureK / 311.5359305;
-                return barometricPressure * Math.Pow(10, iceExponent);
+                return 101325 * Math.Pow(10, iceExponent);
             }
             catch (Exception ex)
             {
@@ -2930,8 +2929,8 @@ namespace CounterflowCombi
             }
         }
         /// <summary>
-        /// Returns saturation vapour pressure as a multiple of p, because the exponent expression
-        /// yields a ratio. The branch point is strictly above 0 °C; exactly 0 °C takes the second
+        /// Returns saturation vapour pressure as a multiple of the 101325 Pa standard atmosphere,
+        /// because the exponent expression yields that ratio; p does not enter it. The branch point is strictly above 0 °C; exactly 0 °C takes the second
         /// formula.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -2946,10 +2945,10 @@ namespace CounterflowCombi
                     double firstTerm = Math.Pow(10, -temperatureK / 32.923061);
                     double secondTerm = Math.Pow(10, -1302.8503 / temperatureK);
                     double exponent = 20.82648355 - (2948.997118) / temperatureK - 5.02808 * Math.Log10(temperatureK) - 29811.33781 * firstTerm + 25.21934913 * secondTerm;
-                    return p * Math.Pow(10, exponent);
+                    return 101325 * Math.Pow(10, exponent);
                 }
                 double iceExponent = -0.935424358 - (2484.919038) / temperatureK + 3.56654 * Math.Log10(temperatureK) - temperatureK / 311.5359305;
-                return p * Math.Pow(10, iceExponent);
+                return 101325 * Math.Pow(10, iceExponent);
             }
             catch (Exception ex)
             {
@@ -2988,13 +2987,13 @@ namespace CounterflowCombi
                 double saturationHumidity = ComputeSaturationHumidityRatio(temperature, 100, p);
                 if (temperature >= 100 || humidityRatio < saturationHumidity)
                     return 1.006 * temperature + humidityRatio * (2501 + 1.8 * temperature);
-                // At or above 0 °C, the saturated branch adds a 4.19 × temperature term on top of
-                // the saturated-air enthalpy.
+                // At or above 0 °C, the saturated branch adds 4.19 × temperature for each kg of
+                // liquid water (ratio minus saturation ratio) on top of the saturated-air enthalpy.
                 if (temperature >= 0)
-                    return 1.006 * temperature + saturationHumidity * (2501 + 1.8 * temperature) + 4.19 * temperature;
-                // Below 0 °C, the saturated branch uses the excess humidity (ratio minus
-                // saturation ratio) together with a (2.05·t − 334) term.
-                return 1.006 * temperature + saturationHumidity * (2501 + 1.8 * temperature) * (humidityRatio - saturationHumidity) * (2.05 * temperature - 334);
+                    return 1.006 * temperature + saturationHumidity * (2501 + 1.8 * temperature) + (humidityRatio - saturationHumidity) * 4.19 * temperature;
+                // Below 0 °C, the saturated branch adds the excess humidity (ratio minus
+                // saturation ratio) as ice, with a (2.05·t − 334) term.
+                return 1.006 * temperature + saturationHumidity * (2501 + 1.8 * temperature) + (humidityRatio - saturationHumidity) * (2.05 * temperature - 334);
             }
             catch (Exception ex)
             {

@@ -44,16 +44,15 @@ namespace MessageCatalog
         {
             try
             {
-                // The registry returns its own stored instance, not a copy, so the arguments set
-                // here stay on the shared catalog entry and every later caller of the same code
-                // sees them.
+                // The registry returns a copy of its stored entry, so the arguments set here
+                // belong to this caller alone and the catalog entry keeps none.
                 DALBEBEX.Entities.EvneTiaOperationMessage message = this.messages.FirstOrDefault(el => el.Code.Equals(messageCode));
 
                 if (!object.ReferenceEquals(message, null))
                 {
+                    message = new DALBEBEX.Entities.EvneTiaOperationMessage() { Code = message.Code, IsError = message.IsError, Message = message.Message };
                     // A call with no extra arguments passes an empty array, not null, so this
-                    // branch still runs and clears any arguments left by an earlier call; only an
-                    // explicit null array skips it.
+                    // branch still runs; only an explicit null array skips it.
                     if (!object.ReferenceEquals(args, null))
                     {
                         message.Arguments.Clear();

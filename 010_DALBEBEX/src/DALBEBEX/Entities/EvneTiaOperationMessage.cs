@@ -31,22 +31,21 @@ namespace DALBEBEX.Entities
         { 
             get
             {                                
-                // A message built from an exception takes the exception's text the first time it
-                // is read and caches it, so later reads keep that text even if arguments are
-                // added.
+                // A message built from an exception, with no text set, reads the exception's text
+                // as it is on every read, even if arguments are added.
                 if (string.IsNullOrEmpty(this.message) && this.IsException)
                 {                    
-                    this.message = this.exception.Message;
-                    return this.message;                      
+                    return this.exception.Message;                      
                 }
                 else
                 {                    
                     // Arguments never returns null because its getter creates the list, so every
-                    // non-exception read passes through string.Format; braces in a catalog text
+                    // read of a set text passes through string.Format; braces in a catalog text
                     // must therefore be valid format placeholders or the read throws
                     // FormatException. An empty list formats a text with no placeholders
-                    // unchanged, e.g. "Error interno." stays as it is.
-                    if (!object.ReferenceEquals(this.Arguments, null))
+                    // unchanged, e.g. "Error interno." stays as it is. A text never set reads as
+                    // null.
+                    if (!object.ReferenceEquals(this.Arguments, null) && !object.ReferenceEquals(this.message, null))
                     {                           
                         return string.Format(this.message, this.Arguments.ToArray());
                     }

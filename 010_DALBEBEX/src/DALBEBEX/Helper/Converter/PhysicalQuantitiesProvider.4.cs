@@ -12,9 +12,8 @@ namespace DALBEBEX.Helper.Converter
         /// <returns></returns>
         private dynamic ConvertCelsiusToFahrenheit(dynamic value)
         {
-            // With dynamic, an int argument keeps integer arithmetic, so the division truncates: 1
-            // gives 1*9/5 = 1, then 33, not 33.8. Double input gives exact results.
-            return value * 9 / 5 + 32;
+            // The double factor keeps an int argument from integer division: 1 gives 33.8.
+            return value * 9.0 / 5 + 32;
         }
 
         /// <summary>
@@ -24,8 +23,8 @@ namespace DALBEBEX.Helper.Converter
         /// <returns></returns>
         private dynamic ConvertFahrenheitToCelsius(dynamic value)
         {
-            // The division truncates for integer input, e.g. 40 gives 8*5/9 = 4, not 4.44.
-            return (value - 32) * 5 / 9;
+            // The double factor keeps integer input from truncating: 40 gives 4.44.
+            return (value - 32) * 5.0 / 9;
         }
 
         /// <summary>
@@ -35,9 +34,8 @@ namespace DALBEBEX.Helper.Converter
         /// <returns></returns>
         private dynamic ConvertFahrenheitToKelvin(dynamic value)
         {
-            // For integer input, 5*(value-32)/9 is truncated before 273.15 makes the result
-            // double.
-            return 5 * (value - 32) / 9 + 273.15;
+            // The double factor keeps integer input from truncating before 273.15 is added.
+            return 5.0 * (value - 32) / 9 + 273.15;
         }
 
         /// <summary>

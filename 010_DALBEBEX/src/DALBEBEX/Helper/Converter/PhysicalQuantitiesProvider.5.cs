@@ -16,7 +16,7 @@ namespace DALBEBEX.Helper.Converter
         }
         private dynamic ScaleBtuToKilowattHour(dynamic value)
         {
-            return value * 0.00029307103866;
+            return value * 2.326;
         }
         private dynamic ScaleMetersPerSecondToFeetPerMinute(dynamic value)
         {

@@ -105,10 +105,8 @@ namespace DALBEBEX.Helper.Converter
             }
             ConversionRequest[] items = conversions.Where(el => el.GetQuantityType().Equals(type)).ToArray();
             var r = new List<string>();
-            // A unit is added once per distinct source unit; a rounded entry is never added,
-            // because the rounded check sits inside the Exists test and any rounded element counts
-            // as already present.
-            foreach (var v in items.Where(el => !r.Exists(a => a.Equals(el.GetSourceUnit()) || el.GetIsRounded()))) r.Add(v.GetSourceUnit());
+            // A unit is added once per distinct source unit; a rounded entry is never added.
+            foreach (var v in items.Where(el => !el.GetIsRounded() && !r.Exists(a => a.Equals(el.GetSourceUnit())))) r.Add(v.GetSourceUnit());
             return r.ToArray();
         }
 

@@ -56,7 +56,7 @@ namespace DALBEBEX.Helper.Converter {
                 decimals);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public string ToString() {
+        public override string ToString() {
             // The localized format string receives the value as argument {0} and the unit as
             // argument {1}.
             return string.Format(Localization.StringTable.GetString(668),
@@ -225,7 +225,8 @@ namespace DALBEBEX.Helper.Converter {
             PhysicalQuantity mv2) {
             if (object.ReferenceEquals((object)mv1,
                 null)) {
-                return false;
+                return object.ReferenceEquals((object)mv2,
+                    null);
             }
             // Equality compares unit, value and quantity kind, not references, so two separately
             // built instances with the same fields are equal.
@@ -236,7 +237,8 @@ namespace DALBEBEX.Helper.Converter {
             PhysicalQuantity mv2) {
             if (object.ReferenceEquals((object)mv1,
                 null)) {
-                return false;
+                return !object.ReferenceEquals((object)mv2,
+                    null);
             }
             return !mv1.Equals(mv2);
         }
