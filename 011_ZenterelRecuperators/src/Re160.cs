@@ -278,9 +278,9 @@ namespace Zenterel.Recuperators
 
             fresh.EnthalphyFlow = tFreshEnthalpy;
 
-            // Divides by Mdamp1 (the indoor moisture) even for this stream, then by 1000 to give
-            // kJ per kg.
-            fresh.Enthalphy = tFreshEnthalpy / (_context.Mdamp1 + _context.MlDry3) / 1000.0;
+            // Divides by this stream's own moisture and dry-air flow, then by 1000 to give kJ per
+            // kg.
+            fresh.Enthalphy = tFreshEnthalpy / (mdampTf1 + _context.MlDry3) / 1000.0;
 
             // Inverse of the saturation fit: the temperature at which the present partial pressure
             // is saturated, i.e. where condensation begins; it is NaN when the partial pressure is
@@ -312,7 +312,7 @@ namespace Zenterel.Recuperators
 
             outside.EnthalphyFlow = tOutsideEnthalpy;
 
-            outside.Enthalphy = tOutsideEnthalpy / (_context.Mdamp1 + _context.MlDry3) / 1000.0;
+            outside.Enthalphy = tOutsideEnthalpy / (_context.Mdamp3 + _context.MlDry3) / 1000.0;
 
             double partialPressureH20Outside = _context.Psat3 * _context.RHout;
             outside.PartialPressureH2O = partialPressureH20Outside;
@@ -356,7 +356,7 @@ namespace Zenterel.Recuperators
 
             waste.EnthalphyFlow = tWasteEnthalpy;
 
-            waste.Enthalphy = tWasteEnthalpy / (_context.Mdamp1 + _context.MlDry1) / 1000.0;
+            waste.Enthalphy = tWasteEnthalpy / (mdampTe1 + _context.MlDry1) / 1000.0;
             
             waste.StartCondensation = Math.Exp(1.0 / 1.27095 * Math.Log(19513.7 / (17.433 - Math.Log(ppartTe1 / 100.0)))) - 273.15;
 

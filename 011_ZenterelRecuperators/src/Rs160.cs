@@ -227,7 +227,7 @@ namespace Zenterel.Recuperators
 			var hstroom = _context.Mcp * Tfresh + 2454110.7086 * my3;
 			fresh.EnthalphyFlow = hstroom;
 
-			fresh.Enthalphy = hstroom / (_context.Mdamp1 + _context.MlDry3) / 1000.0;
+			fresh.Enthalphy = hstroom / (my3 + _context.MlDry3) / 1000.0;
 
 			// Dew point. When the relative humidity is zero, the result is −273.15.
 			fresh.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(p2 / 100.0))))
@@ -257,7 +257,7 @@ namespace Zenterel.Recuperators
 			var hstroom = _context.Mcp * outside.Temperature + 2454110.7086 * _context.Mdamp3;
 			outside.EnthalphyFlow = hstroom;
 
-			outside.Enthalphy = hstroom / (_context.Mdamp1 + _context.MlDry3) / 1000.0;
+			outside.Enthalphy = hstroom / (_context.Mdamp3 + _context.MlDry3) / 1000.0;
 
 			// Only the partial pressure is rebuilt here, for the dew point. The moisture flow is
 			// taken from the context.
@@ -301,7 +301,7 @@ namespace Zenterel.Recuperators
 			var hstroom = _context.Mcp * Twaste + 2454110.7086 * my1;
 			waste.EnthalphyFlow = hstroom;
 
-			waste.Enthalphy = hstroom / (_context.Mdamp1 + _context.MlDry1) / 1000.0;
+			waste.Enthalphy = hstroom / (my1 + _context.MlDry1) / 1000.0;
 
 			waste.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(p2 / 100.0))))
 				- 273.15;

@@ -224,9 +224,8 @@ namespace Zenterel.Recuperators
 
             fresh.EnthalphyFlow = tFreshEnthalpy;
 
-            // Divides by the indoor moisture Mdamp1 rather than this stream's, then by 1000 for kJ
-            // per kg.
-            fresh.Enthalphy = tFreshEnthalpy / (_context.Mdamp1 + _context.MlDry3) / 1000.0;
+            // Divides by this stream's own moisture and dry-air flow, then by 1000 for kJ per kg.
+            fresh.Enthalphy = tFreshEnthalpy / (mdampTf1 + _context.MlDry3) / 1000.0;
 
             fresh.StartCondensation = Math.Exp(1.0 / 1.27095 * Math.Log(19513.7 / (17.433 - Math.Log(ppartTf1 / 100.0)))) - 273.15;
 
@@ -255,7 +254,7 @@ namespace Zenterel.Recuperators
 
             outside.EnthalphyFlow = tOutsideEnthalpy;
 
-            outside.Enthalphy = tOutsideEnthalpy / (_context.Mdamp1 + _context.MlDry3) / 1000.0;
+            outside.Enthalphy = tOutsideEnthalpy / (_context.Mdamp3 + _context.MlDry3) / 1000.0;
 
             double partialPressureH20Outside = _context.Psat3 * _context.RHout;
             outside.PartialPressureH2O = partialPressureH20Outside;
@@ -298,7 +297,7 @@ namespace Zenterel.Recuperators
 
             waste.EnthalphyFlow = tWasteEnthalpy;
 
-            waste.Enthalphy = tWasteEnthalpy / (_context.Mdamp1 + _context.MlDry1) / 1000.0;
+            waste.Enthalphy = tWasteEnthalpy / (mdampTe1 + _context.MlDry1) / 1000.0;
 
             // Dew point from the inverse of the saturation fit; it is NaN when the partial
             // pressure is zero.

@@ -222,7 +222,7 @@ namespace Zenterel.Recuperators
 			var hstroom = _context.Mcp * Tfresh + 2454110.7086 * my3;
 			fresh.EnthalphyFlow = hstroom;
 
-			fresh.Enthalphy = hstroom / (_context.Mdamp1 + _context.MlDry3) / 1000;
+			fresh.Enthalphy = hstroom / (my3 + _context.MlDry3) / 1000;
 
 			// Dew point from the partial pressure. When the relative humidity is zero, p2 is 0 and
 			// the logs collapse the result to −273.15.
@@ -252,7 +252,7 @@ namespace Zenterel.Recuperators
 			var hstroom = _context.Mcp * outside.Temperature + 2454110.7086 * _context.Mdamp3;
 			outside.EnthalphyFlow = hstroom;
 
-			outside.Enthalphy = hstroom / (_context.Mdamp1 + _context.MlDry3) / 1000;
+			outside.Enthalphy = hstroom / (_context.Mdamp3 + _context.MlDry3) / 1000;
 
 			// Outside moisture mass flow comes directly from the context. Only the partial
 			// pressure is rebuilt here, for the dew point.
@@ -297,7 +297,7 @@ namespace Zenterel.Recuperators
 			var hstroom = _context.Mcp * Twaste + 2454110.7086 * my1;
 			waste.EnthalphyFlow = hstroom;
 
-			waste.Enthalphy = hstroom / (_context.Mdamp1 + _context.MlDry1) / 1000;
+			waste.Enthalphy = hstroom / (my1 + _context.MlDry1) / 1000;
 
 			waste.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(p2 / 100.0)))) - 273.15;
 

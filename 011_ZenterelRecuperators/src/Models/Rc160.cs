@@ -196,8 +196,8 @@ namespace Zenterel.Recuperators.Models
 
             double enthalphyFlow = _context.Mcp * Tfresh + 2.454111E+06 * massflowMoisture;
             result.EnthalphyFlow = enthalphyFlow;
-            // The denominator uses the indoor moisture flow Mdamp1, as in every stream.
-            result.Enthalphy = enthalphyFlow / (_context.Mdamp1 + _context.MlDry3) / 1000;
+            // The denominator is this stream's own moisture and dry-air flow, as in every stream.
+            result.Enthalphy = enthalphyFlow / (massflowMoisture + _context.MlDry3) / 1000;
             // Dew point in °C from the inverted saturation curve; zero humidity gives NaN.
             result.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - 273.15;
             return result;
@@ -228,7 +228,7 @@ namespace Zenterel.Recuperators.Models
 
             double enthalphyFlow = _context.Mcp * result.Temperature + 2.454111E+06 * _context.Mdamp3;
             result.EnthalphyFlow = enthalphyFlow;
-            result.Enthalphy = enthalphyFlow / (_context.Mdamp1 + _context.MlDry3) / 1000;
+            result.Enthalphy = enthalphyFlow / (_context.Mdamp3 + _context.MlDry3) / 1000;
 
 
             double partialPressureH2O = _context.Psat3 * _context.RHout;
@@ -267,7 +267,7 @@ namespace Zenterel.Recuperators.Models
 
             double enthalphyFlow = _context.Mcp * Twaste + 2.454111E+06 * massflowMoisture;
             result.EnthalphyFlow = enthalphyFlow;
-            result.Enthalphy = enthalphyFlow / (_context.Mdamp1 + _context.MlDry1) / 1000;
+            result.Enthalphy = enthalphyFlow / (massflowMoisture + _context.MlDry1) / 1000;
             result.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - 273.15;
             return result;
         }

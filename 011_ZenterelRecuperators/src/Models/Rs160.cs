@@ -259,7 +259,7 @@ namespace Zenterel.Recuperators.Models
 
                 fresh.EnthalphyFlow = enthalphyFlow;
 
-                fresh.Enthalphy = enthalphyFlow / (_context.Mdamp1 + _context.MlDry3) / 1000;
+                fresh.Enthalphy = enthalphyFlow / (massflowMoisture + _context.MlDry3) / 1000;
 
                 // Dew point by inverting the saturation formula, since 0.78681… equals 1/1.27095.
                 // Zero humidity gives −273.15.
@@ -294,7 +294,7 @@ namespace Zenterel.Recuperators.Models
 
                 outside.EnthalphyFlow = enthalphyFlow;
 
-                outside.Enthalphy = enthalphyFlow / (_context.Mdamp1 + _context.MlDry3) / 1000;
+                outside.Enthalphy = enthalphyFlow / (_context.Mdamp3 + _context.MlDry3) / 1000;
 
                 var partialPressureH2O = _context.Psat3 * _context.RHout;
 
@@ -345,7 +345,7 @@ namespace Zenterel.Recuperators.Models
 
                 waste.EnthalphyFlow = enthalphyFlow;
 
-                waste.Enthalphy = enthalphyFlow / (_context.Mdamp1 + _context.MlDry1) / 1000;
+                waste.Enthalphy = enthalphyFlow / (massflowMoisture + _context.MlDry1) / 1000;
 
                 waste.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - 273.15;
             };

@@ -288,7 +288,7 @@ namespace Zenterel.Recuperators.Models
 
                 fresh.EnthalphyFlow = enthalphyFlow;
 
-                fresh.Enthalphy = enthalphyFlow / (_context.Mdamp1 + _context.MlDry3) / 1000;
+                fresh.Enthalphy = enthalphyFlow / (massflowMoisture + _context.MlDry3) / 1000;
 
                 // Inverts the saturation formula to get the dew point; 0.78681… is 1/1.27095. At
                 // zero humidity the logs go to −∞, and the result comes out as −273.15.
@@ -320,7 +320,7 @@ namespace Zenterel.Recuperators.Models
 
                 outside.EnthalphyFlow = enthalphyFlow;
 
-                outside.Enthalphy = enthalphyFlow / (_context.Mdamp1 + _context.MlDry3) / 1000;
+                outside.Enthalphy = enthalphyFlow / (_context.Mdamp3 + _context.MlDry3) / 1000;
 
                 var partialPressureH2O = _context.Psat3 * _context.RHout;
 
@@ -367,7 +367,7 @@ namespace Zenterel.Recuperators.Models
 
                 waste.EnthalphyFlow = enthalphyFlow;
 
-                waste.Enthalphy = enthalphyFlow / (_context.Mdamp1 + _context.MlDry1) / 1000;
+                waste.Enthalphy = enthalphyFlow / (massflowMoisture + _context.MlDry1) / 1000;
 
                 waste.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - 273.15;
             };

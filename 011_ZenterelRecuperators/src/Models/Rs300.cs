@@ -224,7 +224,7 @@ namespace Zenterel.Recuperators.Models
 
                 fresh.EnthalphyFlow = enthalphyFlow;
 
-                fresh.Enthalphy = enthalphyFlow / (_context.Mdamp1 + _context.MlDry3) / 1000;
+                fresh.Enthalphy = enthalphyFlow / (massflowMoisture + _context.MlDry3) / 1000;
 
                 // Dew point from inverting the saturation formula (0.78681… = 1/1.27095). Zero
                 // humidity yields −273.15.
@@ -255,7 +255,7 @@ namespace Zenterel.Recuperators.Models
 
                 outside.EnthalphyFlow = enthalphyFlow;
 
-                outside.Enthalphy = enthalphyFlow / (_context.Mdamp1 + _context.MlDry3) / 1000;
+                outside.Enthalphy = enthalphyFlow / (_context.Mdamp3 + _context.MlDry3) / 1000;
 
                 // The outside partial pressure comes from the context's Psat3 rather than from the
                 // formula written below it.
@@ -303,7 +303,7 @@ namespace Zenterel.Recuperators.Models
 
                 waste.EnthalphyFlow = enthalphyFlow;
 
-                waste.Enthalphy = enthalphyFlow / (_context.Mdamp1 + _context.MlDry1) / 1000;
+                waste.Enthalphy = enthalphyFlow / (massflowMoisture + _context.MlDry1) / 1000;
 
                 waste.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - 273.15;
             };

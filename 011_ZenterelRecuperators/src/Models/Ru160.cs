@@ -211,9 +211,8 @@ namespace Zenterel.Recuperators.Models
 
             double enthalphyFlow = _context.Mcp * Tfresh + 2.454111E+06 * massflowMoisture;
             result.EnthalphyFlow = enthalphyFlow;
-            // Divides by Mdamp1, the indoor moisture flow, rather than this stream's own moisture;
-            // the same term is used in all four streams.
-            result.Enthalphy = enthalphyFlow / (_context.Mdamp1 + _context.MlDry3) / 1000;
+            // Divides by this stream's own moisture and dry-air flow, as in all four streams.
+            result.Enthalphy = enthalphyFlow / (massflowMoisture + _context.MlDry3) / 1000;
             // Inverts the saturation curve to give the dew point in °C; the exponent 0.78681 is
             // 1/1.27095. Zero humidity makes the logarithm fail and yields NaN.
             result.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - 273.15;
@@ -245,7 +244,7 @@ namespace Zenterel.Recuperators.Models
 
             double enthalphyFlow = _context.Mcp * result.Temperature + 2.454111E+06 * _context.Mdamp3;
             result.EnthalphyFlow = enthalphyFlow;
-            result.Enthalphy = enthalphyFlow / (_context.Mdamp1 + _context.MlDry3) / 1000;
+            result.Enthalphy = enthalphyFlow / (_context.Mdamp3 + _context.MlDry3) / 1000;
 
 
             double partialPressureH2O = _context.Psat3 * _context.RHout;
@@ -284,7 +283,7 @@ namespace Zenterel.Recuperators.Models
 
             double enthalphyFlow = _context.Mcp * Twaste + 2.454111E+06 * massflowMoisture;
             result.EnthalphyFlow = enthalphyFlow;
-            result.Enthalphy = enthalphyFlow / (_context.Mdamp1 + _context.MlDry1) / 1000;
+            result.Enthalphy = enthalphyFlow / (massflowMoisture + _context.MlDry1) / 1000;
             result.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - 273.15;
             return result;
         }

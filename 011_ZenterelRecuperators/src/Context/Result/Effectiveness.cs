@@ -21,12 +21,12 @@ namespace Zenterel.Recuperators.Context.Result
         {
             Dry = 100 * eDroog;
             SensibleFreshAir = 100 * heatTransferred.IncreaseSensible / potentialHeatTransferred.SensibleDelta;
-            // Divides by LatentDelta, which is zero when both sides hold equal moisture, giving
-            // infinity or NaN.
-            LatentFreshAir = 100 * heatTransferred.IncreaseLatent / potentialHeatTransferred.LatentDelta;
+            // LatentDelta is zero when both sides hold equal moisture; with nothing to transfer,
+            // the latent effectiveness is 0.
+            LatentFreshAir = potentialHeatTransferred.LatentDelta == 0 ? 0 : 100 * heatTransferred.IncreaseLatent / potentialHeatTransferred.LatentDelta;
 
             SensibleWasteAir = 100 * heatTransferred.DecreaseSensisble / potentialHeatTransferred.SensibleDelta;
-            LatentWasteAir = 100 * heatTransferred.DecreaseLatent / potentialHeatTransferred.LatentDelta;
+            LatentWasteAir = potentialHeatTransferred.LatentDelta == 0 ? 0 : 100 * heatTransferred.DecreaseLatent / potentialHeatTransferred.LatentDelta;
             Enthalphy = 100 * heatTransferred.Transferred / potentialHeatTransferred.Total;
         }
     }
