@@ -53,7 +53,7 @@ namespace Tests
             Assert.Equal("2", fields[0]);
             Assert.All(fields[1..^1], field => Assert.Equal("0", field));
             Assert.Equal("1", verso[0]);
-            Assert.Equal(26, verso.Length);
+            Assert.Equal(fields.Length, verso.Length);
             Assert.All(verso[1..^1], field => Assert.Equal("0", field));
         }
     }

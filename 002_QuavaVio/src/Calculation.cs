@@ -201,6 +201,7 @@ namespace QuavaVio
         sb.Append(0).Append(';');  //d1
         sb.Append(0).Append(';');  //e1
         sb.Append(0).Append(';');  //f1
+        sb.Append(0).Append(';');  //f1
       }
       else
       {
