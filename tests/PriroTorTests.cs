@@ -5,10 +5,10 @@ namespace Tests
 {
     public class PriroTorTests
     {
-        private static Calculation Rotor(double diameter, WheelDepth depth)
+        private static Calculation Rotor(double diameter, WheelDepth depth, double supplyFlow = 4000)
         {
             var fresh = new AirStateData { Temperature = -10, RelHumidity = 90, AtmPressure = 101325 };
-            var supply = new AirStateData { VolumeFlowrateStandard = 4000, AtmPressure = 101325 };
+            var supply = new AirStateData { VolumeFlowrateStandard = supplyFlow, AtmPressure = 101325 };
             var extract = new AirStateData { VolumeFlowrateStandard = 4000, Temperature = 22, RelHumidity = 40, AtmPressure = 101325 };
             var wheel = new WaveFoil { WaveType = WaveType.W15, FoilType = FoilType.Hygroscopic, WheelDepth = depth };
             var housing = new HousingData { HasHousing = true, DriveType = DriveType.ST, PurgeType = PurgeType.None, HousingType = HousingType.Vertical };
@@ -28,6 +28,15 @@ namespace Tests
             Assert.Equal("RR-Hygroscopic-1200-W15-O-S(1300x1300x290)-PN-E1-ST", rotor.RotorOutputData.Nomenclature);
             Assert.True(rotor.RotorOutputData.Mass > rotor.DriveInfo.Mass);
             Assert.Equal(0, rotor.RotorOutputData.Price);
+        }
+
+        [Fact]
+        public void SmallerStreamRecoversMoreHeatAndMoisture()
+        {
+            Calculation rotor = Rotor(1200, WheelDepth.Wheel200, 3000);
+
+            Assert.True(rotor.SupplyOutputData.TemperatureEfficiency > rotor.ExhaustOutputData.TemperatureEfficiency);
+            Assert.True(rotor.SupplyOutputData.HumidityEfficiency > rotor.ExhaustOutputData.HumidityEfficiency);
         }
 
         [Fact]

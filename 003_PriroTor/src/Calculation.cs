@@ -290,8 +290,8 @@ namespace PriroTor
             var extractBasicHumEff = Math.Max(RD.HUM_EFF[0] * Math.Pow(1000 * (ExhaustIndoorData.HumRatio - SupplyOutdoorData.HumRatio), 3) + RD.HUM_EFF[1] * Math.Pow(1000 * (ExhaustIndoorData.HumRatio - SupplyOutdoorData.HumRatio), 2) + RD.HUM_EFF[2] * 1000 * (ExhaustIndoorData.HumRatio - SupplyOutdoorData.HumRatio) + RD.HUM_EFF[3] + RD.HUM_EFF[4], 0);
             
             //HumidityEffCorrection - balance/difference correction
-            var supplyHumidityEffCorrection = extractBasicHumEff + extractEffCorrection;
-            var extractHumidityEffCorrection = supplyBasicHumEff + supplyEffCorrection;
+            var supplyHumidityEffCorrection = supplyBasicHumEff + supplyEffCorrection;
+            var extractHumidityEffCorrection = extractBasicHumEff + extractEffCorrection;
             //HumidityEffCorrection - rotor speed correction
             var supplyHumidityEffRotorCorrection = RD.HUM_EFF_CORRECTION_SPEED[0] * Math.Pow(SupplyOutputData.Velocity, 2) + RD.HUM_EFF_CORRECTION_SPEED[1] * SupplyOutputData.Velocity + RD.HUM_EFF_CORRECTION_SPEED[2];
             var extractHumidityEffRotorCorrection = RD.HUM_EFF_CORRECTION_SPEED[0] * Math.Pow(ExhaustOutputData.Velocity, 2) + RD.HUM_EFF_CORRECTION_SPEED[1] * ExhaustOutputData.Velocity + RD.HUM_EFF_CORRECTION_SPEED[2];
