@@ -27,6 +27,7 @@ namespace CounterflowCombiCalcWrapper
 			// so messages raised during the calculation reach this object.
 			ICounterflowCombiCalculator counterflowCombiCalculator = new EvneTiaPlatformBuilder().Build();
 			counterflowCombiCalculator.OnMessageSent += p_OnMessageSent;
+			klaidosPranesimas = "";
 
 			// Slots 1 and 31 hold constants ("0" and "SI") rather than results; keep them so the
 			// caller's indexes stay aligned.
@@ -104,9 +105,8 @@ namespace CounterflowCombiCalcWrapper
 			indeksuMasyvas[39] = vrd.OS_RelativeHumidityAfterHeatExchange.Value.ToString();
 			indeksuMasyvas[40] = vrd.OS_TemperatureAfterHeatExchange.Value.ToString();
 			indeksuMasyvas[41] = vrd.OS_WaterContentAfterHeatExchange.Value.ToString();
-			// Holds the last message code seen by this instance, or an empty string if none was
-			// raised; because the field outlives the call, a code from an earlier call stays until
-			// a new message replaces it.
+			// Holds the last message code raised by this call, or an empty string if none was
+			// raised; the field is cleared at the start of each call.
 			indeksuMasyvas[42] = klaidosPranesimas;
 			indeksuMasyvas[43] = vrd.Season.ToString();
 			indeksuMasyvas[44] = vrd.BypassType.ToString();
