@@ -28,36 +28,21 @@ namespace Tests
             Assert.Equal(result.Indoor.MassflowMoisture, result.Waste.MassflowMoisture, 9);
         }
 
-        private static ICalculationResult Calculate(string model, RecuperatorContext context)
-        {
-            switch (model)
-            {
-                case "Rc160": return new Rc160(context).Calculate();
-                case "Rs160": return new Zenterel.Recuperators.Models.Rs160(context).Calculate();
-                case "Rs220": return new Zenterel.Recuperators.Models.Rs220(context).Calculate();
-                case "Rs300": return new Zenterel.Recuperators.Models.Rs300(context).Calculate();
-                case "Ru160": return new Ru160(context).Calculate();
-                case "older Rs160": return new Zenterel.Recuperators.Rs160(context).Calculate();
-                case "older Rs220": return new Zenterel.Recuperators.Rs220(context).Calculate();
-                case "older Rs300": return new Zenterel.Recuperators.Rs300(context).Calculate();
-                default: return new Re160(context).Calculate();
-            }
-        }
-
         [Theory]
-        [InlineData("Rc160")]
-        [InlineData("Rs160")]
-        [InlineData("Rs220")]
-        [InlineData("Rs300")]
-        [InlineData("Ru160")]
-        [InlineData("older Rs160")]
-        [InlineData("older Rs220")]
-        [InlineData("older Rs300")]
-        [InlineData("Re160")]
-        public void EachStreamsEnthalpyIsPerKilogramOfItsOwnAir(string model)
+        [InlineData(typeof(Rc160))]
+        [InlineData(typeof(Zenterel.Recuperators.Models.Rs160))]
+        [InlineData(typeof(Zenterel.Recuperators.Models.Rs220))]
+        [InlineData(typeof(Zenterel.Recuperators.Models.Rs300))]
+        [InlineData(typeof(Ru160))]
+        [InlineData(typeof(Zenterel.Recuperators.Rs160))]
+        [InlineData(typeof(Zenterel.Recuperators.Rs220))]
+        [InlineData(typeof(Zenterel.Recuperators.Rs300))]
+        [InlineData(typeof(Re160))]
+        public void EachStreamsEnthalpyIsPerKilogramOfItsOwnAir(System.Type model)
         {
             // Humid outdoor air against dry room air; the dry-air flow reads rounded to 4 places.
-            ICalculationResult result = Calculate(model, Context(20, 30, 0.3, 0.7));
+            var recuperator = (IRecuperator)System.Activator.CreateInstance(model, Context(20, 30, 0.3, 0.7));
+            ICalculationResult result = recuperator.Calculate();
 
             foreach (OverviewPosition stream in new OverviewPosition[] { result.Fresh, result.Outside, result.Waste })
             {

@@ -51,11 +51,9 @@ namespace MessageCatalog
                 if (!object.ReferenceEquals(message, null))
                 {
                     message = new DALBEBEX.Entities.EvneTiaOperationMessage() { Code = message.Code, IsError = message.IsError, Message = message.Message };
-                    // A call with no extra arguments passes an empty array, not null, so this
-                    // branch still runs; only an explicit null array skips it.
+                    // An explicit null array adds no arguments.
                     if (!object.ReferenceEquals(args, null))
                     {
-                        message.Arguments.Clear();
                         message.Arguments.AddRange(args);
                     }
 
