@@ -1,13 +1,6 @@
 using System;
-using System.Linq;
 using AKompakt.Classes;
 using AKompakt.Enums;
-
-using Zenterel.Recuperators;
-
-
-
-using AKompakt.Structures;
 
 using Newtonsoft.Json;
 
@@ -157,40 +150,39 @@ namespace AKompakt.Structures
             bool summerIsUsed        = ahu.CalculationUnitData.UnitOperationData.SummerFlowPressData.IsUsed;
             bool isDomektOtk         = ahu.SelectUnitData.AhuOptionsData.AhuType == AhuType.Otk;
             bool isDomektRhpHrs      = ahu.SelectUnitData.AhuOptionsData.AhuType == AhuType.Rhp;
-            double cfugPresSupplyMax = 0;
-            double cfugPresSupplyMin = 0;
+            double filterCorrection2016 = 0;
+            double filterCorrection2018 = 0;
             // An M5 supply filter lowers the SFPint limits below by 200 in the 2016 rule and by
             // 190 in the 2018 rule. Any other filter class leaves both deductions at 0.
             if (ahu.SelectUnitData.AhuGeneralData.FilterClassSupply == FilterClass.M5)
             {
-                cfugPresSupplyMax = 200;
-                cfugPresSupplyMin = 190;
+                filterCorrection2016 = 200;
+                filterCorrection2018 = 190;
             }
-            double supplyFanPressDownStream  = 0;
             double exhaustFanPressDownStream = 0;
             double filterDirtyPress          = 0;
-            double internalWeadSummer        = 0.0;
+            double internalPdSummerCooler    = 0.0;
 
             // Only the unit codes matched below keep the heater pressure drop as a non-ventilation
             // internal drop. Every other unit resets it to 0 and adds its extra components to
             // filterDirtyPress instead.
             IntPressureDropNonVentilationComponents  = (winterIsUsed ? ahu.CalculationUnitData.WinterHcd.AirPressDrop : ahu.CalculationUnitData.SummerHcd.AirPressDrop);
 
-            var SLS = ahu.SelectUnitData.AhuOldCode.Contains("REGO-900") || ahu.SelectUnitData.AhuOldCode.Contains("RECU-900") ||
+            var keepsHeaterDrop = ahu.SelectUnitData.AhuOldCode.Contains("REGO-900") || ahu.SelectUnitData.AhuOldCode.Contains("RECU-900") ||
                 ahu.SelectUnitData.AhuOldCode.Contains("OTK-800") || ahu.SelectUnitData.AhuOldCode.Contains("OTK-1000");
-            if (!SLS)
+            if (!keepsHeaterDrop)
             {
                 IntPressureDropNonVentilationComponents = 0.0;
 
-                //internal wead
+                //internal pressure drop of the summer cooler
                 if (summerIsUsed && ahu.CalculationUnitData.SummerWcd.AirPressDrop != 0.0)
                 {
                     // Fixed 15 Pa allowance, added whenever a summer cooler with a nonzero drop is
                     // present. It is later taken back out of the winter exhaust component drop.
-                    internalWeadSummer = 15.0;
+                    internalPdSummerCooler = 15.0;
                 }
 
-                filterDirtyPress += internalWeadSummer;
+                filterDirtyPress += internalPdSummerCooler;
 
 
                 bool isWaterChangeOver = false;
@@ -325,22 +317,22 @@ namespace AKompakt.Structures
             }
 
 
-            //RHP wenk включить в вычисление давления вентиляторов
-            double supplyFanRhpWenk  = 0.0;
+            //RHP перепад давления включить в вычисление давления вентиляторов
+            double supplyFanRhpPressDrop = 0.0;
             // Both values take the worse season. The exhaust side also carries a fixed 20 Pa on
             // top of the RHP drop.
-            double exhaustFanRhpWenk = 0.0;
+            double exhaustFanRhpPressDrop = 0.0;
             if (isDomektRhpHrs)
             {
                 if (winterIsUsed)
                 {
-                    supplyFanRhpWenk = ahu.CalculationUnitData.WinterHed.SupplyAirPressureDropRHP;
-                    exhaustFanRhpWenk = ahu.CalculationUnitData.WinterHed.ExhaustAirPressureDropRHP + 20.0;
+                    supplyFanRhpPressDrop = ahu.CalculationUnitData.WinterHed.SupplyAirPressureDropRHP;
+                    exhaustFanRhpPressDrop = ahu.CalculationUnitData.WinterHed.ExhaustAirPressureDropRHP + 20.0;
                 }
                 if (summerIsUsed)
                 {
-                    supplyFanRhpWenk = Math.Max(supplyFanRhpWenk, ahu.CalculationUnitData.SummerHed.SupplyAirPressureDropRHP);
-                    exhaustFanRhpWenk = Math.Max(exhaustFanRhpWenk, ahu.CalculationUnitData.SummerHed.ExhaustAirPressureDropRHP + 20.0);
+                    supplyFanRhpPressDrop = Math.Max(supplyFanRhpPressDrop, ahu.CalculationUnitData.SummerHed.SupplyAirPressureDropRHP);
+                    exhaustFanRhpPressDrop = Math.Max(exhaustFanRhpPressDrop, ahu.CalculationUnitData.SummerHed.ExhaustAirPressureDropRHP + 20.0);
                 }
             }
 
@@ -355,7 +347,7 @@ namespace AKompakt.Structures
                                                                     ahu.CalculationUnitData.WinterHed.SupplyPressDrop -
                                                                     ahu.CalculationUnitData.WinterVd.FilterPdSupply -
                                                                     (ahu.CalculationUnitData.UnitOperationData.WinterFlowPressData.SupplyPress + filterDirtyPress) -
-                                                                    supplyFanRhpWenk;
+                                                                    supplyFanRhpPressDrop;
 
                 VentComponentPdWinterSupply =
                     ahu.CalculationUnitData.WinterHed.SupplyPressDrop +
@@ -413,12 +405,12 @@ namespace AKompakt.Structures
                                                                          ahu.CalculationUnitData.WinterVd.FilterPdExhaust -
                                                                          (ahu.CalculationUnitData.UnitOperationData.WinterFlowPressData.ExhaustPress +
                                                                           exhaustFanPressDownStream) -
-                                                                         exhaustFanRhpWenk;
+                                                                         exhaustFanRhpPressDrop;
                     VentComponentPdWinterExhaust =
                         ahu.CalculationUnitData.WinterHed.ExhaustPressDrop +
                         ahu.CalculationUnitData.WinterVd.ExhaustInternalPd +
                         ahu.CalculationUnitData.WinterVd.FilterPdExhaust -
-                        internalWeadSummer;
+                        internalPdSummerCooler;
                     MinimumFanEfficiencyHRSWinter2018 = isDomektRhpHrs ? 68 : 73;
                     double fanEfficiencyExhaust = 100 * ahu.CalculationUnitData.UnitOperationData.WinterFlowPressData.ExhaustFlow *
                                                   ahu.CalculationUnitData.WinterVd.ExhaustFanStaticPress /
@@ -439,8 +431,8 @@ namespace AKompakt.Structures
                     // Below 2 m3/s the limit falls by 150 per m3/s. For example, at flow 1.0 with
                     // no bonus and no M5 filter, the 2016 limit is 1200 − 150 = 1050. At 2 m3/s
                     // and above it is a flat 900.
-                    SfPintlimitWinter2016 = flow < 2.0 ? 1200.0 + additional2016 - 150 * flow - cfugPresSupplyMax : 900.0 + additional2016 - cfugPresSupplyMax;
-                    SfPintlimitWinter2018 = flow < 2.0 ? 1100.0 + additional2018 - 150 * flow - cfugPresSupplyMin : 800.0 + additional2018 - cfugPresSupplyMin;
+                    SfPintlimitWinter2016 = flow < 2.0 ? 1200.0 + additional2016 - 150 * flow - filterCorrection2016 : 900.0 + additional2016 - filterCorrection2016;
+                    SfPintlimitWinter2018 = flow < 2.0 ? 1100.0 + additional2018 - 150 * flow - filterCorrection2018 : 800.0 + additional2018 - filterCorrection2018;
                     // Compliance needs both SFPint under the limit and heat recovery efficiency
                     // above the season's threshold.
                     ComplainsWinter2016 = SfPintWinter < SfPintlimitWinter2016 && ahu.CalculationUnitData.WinterHed.BalancedEfficiency > 67.0;
@@ -454,7 +446,7 @@ namespace AKompakt.Structures
                                                                     ahu.CalculationUnitData.SummerHed.SupplyPressDrop -
                                                                     ahu.CalculationUnitData.SummerVd.FilterPdSupply -
                                                                     (ahu.CalculationUnitData.UnitOperationData.SummerFlowPressData.SupplyPress + filterDirtyPress) -
-                                                                    supplyFanRhpWenk;
+                                                                    supplyFanRhpPressDrop;
 
                 VentComponentPdSummerSupply =
                     ahu.CalculationUnitData.SummerHed.SupplyPressDrop +
@@ -497,7 +489,7 @@ namespace AKompakt.Structures
                                                                          ahu.CalculationUnitData.SummerVd.FilterPdExhaust -
                                                                          (ahu.CalculationUnitData.UnitOperationData.SummerFlowPressData.ExhaustPress +
                                                                           exhaustFanPressDownStream) -
-                                                                         exhaustFanRhpWenk;
+                                                                         exhaustFanRhpPressDrop;
                     VentComponentPdSummerExhaust =
                         ahu.CalculationUnitData.SummerHed.ExhaustPressDrop +
                         ahu.CalculationUnitData.SummerVd.ExhaustInternalPd +
@@ -512,7 +504,7 @@ namespace AKompakt.Structures
                     double flow = 0.5 * (ahu.CalculationUnitData.UnitOperationData.SummerFlowPressData.SupplyFlow / 3600.0 +
                                          ahu.CalculationUnitData.UnitOperationData.SummerFlowPressData.ExhaustFlow / 3600.0);
                     double additional2018 = ahu.CalculationUnitData.SummerHed.BalancedEfficiency > 73.0 ? (ahu.CalculationUnitData.SummerHed.BalancedEfficiency * 0.01 - 0.73) * 3000.0 : 0.0;
-                    SfPintlimitSummer2018 = flow < 2.0 ? 1100.0 + additional2018 - 150 * flow - cfugPresSupplyMin : 800.0 + additional2018 - cfugPresSupplyMin;
+                    SfPintlimitSummer2018 = flow < 2.0 ? 1100.0 + additional2018 - 150 * flow - filterCorrection2018 : 800.0 + additional2018 - filterCorrection2018;
                     ComplainsSummer2018 = SfPintSummer < SfPintlimitSummer2018 && ahu.CalculationUnitData.SummerHed.BalancedEfficiency > 73.0;
                 }
 
@@ -589,11 +581,11 @@ namespace AKompakt.Structures
             ReferFlowRate = 0.7 * MaxFlowRate / 3600.0;
 
             HeatExchangerData heatExchangerDataWinter = new HeatExchangerData();
-            int keck = 0;
+            int errorCode = 0;
             // Heat-exchanger efficiency at the reference flow and 50 Pa, under fixed air states.
-            // keck is passed by reference and not read afterwards.
+            // errorCode is passed by reference and not read afterwards.
             heatExchangerDataWinter.GetData(new FlowPressData((int)(ReferFlowRate * 3600.0), 50, (int)(ReferFlowRate * 3600.0), 50), new TempHumidData(7, 80, 20, 37.7),
-                heatExchManufacturer, heatExchCalcString, "", ahu.SelectUnitData.AhuOptionsData.RotorWave, true, false, false, 0.0, 0.0, false, ahu.SelectUnitData.AhuShortCode, ref keck);
+                heatExchManufacturer, heatExchCalcString, "", ahu.SelectUnitData.AhuOptionsData.RotorWave, true, false, false, 0.0, 0.0, false, ahu.SelectUnitData.AhuShortCode, ref errorCode);
             ThermalEfficiency = heatExchangerDataWinter.SupplyDryTempEfficiency;
 
             ReferPressDiff = 50.0;
