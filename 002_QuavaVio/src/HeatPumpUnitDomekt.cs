@@ -160,20 +160,20 @@ namespace QuavaVio
                 // 10 K. If the outlet air is still warmer than requested, the requested supply
                 // temperature is raised to that value and code 9 is set.
                 double minCapacityCond = CondenserCapacityHeating(UsageData.tAirInSupply + 5.0 + 5.0);
-                if ((double)Condenser.InputData.AirParametersOut.Temperature.Value > UsageData.tAirOutSupply)
+                if (Condenser.InputData.AirParametersOut.Temperature.Value > UsageData.tAirOutSupply)
                 {
                     ErrorCode = 9;
-                    UsageData.tAirOutSupply = (double)Condenser.InputData.AirParametersOut.Temperature.Value;
+                    UsageData.tAirOutSupply = Condenser.InputData.AirParametersOut.Temperature.Value;
                 }
 
                 // Condenser capacity at the highest allowed condensing temperature, hot gas - 3
                 // but at most 70 °C. If even this can't reach the requested temperature, the
                 // target is lowered and code 10 is set. A later code may overwrite 9 or 10.
                 double maxCapacityCond = CondenserCapacityHeating(Math.Min(hotGasTemp - 3.0, 70.0));
-                if ((double)Condenser.InputData.AirParametersOut.Temperature.Value < UsageData.tAirOutSupply)
+                if (Condenser.InputData.AirParametersOut.Temperature.Value < UsageData.tAirOutSupply)
                 {
                     ErrorCode = 10;
-                    UsageData.tAirOutSupply = (double)Condenser.InputData.AirParametersOut.Temperature.Value;
+                    UsageData.tAirOutSupply = Condenser.InputData.AirParametersOut.Temperature.Value;
                 }
 
                 // The first pass uses a looser 2% tolerance because pReikalaujama is still 0.
@@ -315,19 +315,19 @@ namespace QuavaVio
                 // 6). If the outlet air is already colder than requested, the target is raised and
                 // code 7 is set.
                 double minCapacityEvap = EvaporatorCapacity(UsageData.tAirInSupply - 6.0, Math.Min(hotGasTemp - 3.0, 70.0));
-                if ((double)Evaporator.InputData.AirParametersOut.Temperature.Value < UsageData.tAirOutSupply)
+                if (Evaporator.InputData.AirParametersOut.Temperature.Value < UsageData.tAirOutSupply)
                 {
                     ErrorCode = 7;
-                    UsageData.tAirOutSupply = (double)Evaporator.InputData.AirParametersOut.Temperature.Value;
+                    UsageData.tAirOutSupply = Evaporator.InputData.AirParametersOut.Temperature.Value;
                 }
 
                 // Maximum duty, at -15 °C evaporating. If the air can't be cooled to the target,
                 // the target is moved to the reachable value and code 8 is set.
                 double maxCapacityEvap = EvaporatorCapacity(-15.0, UsageData.tAirInExhaust + 5.0 + 5.0);
-                if ((double)Evaporator.InputData.AirParametersOut.Temperature.Value > UsageData.tAirOutSupply)
+                if (Evaporator.InputData.AirParametersOut.Temperature.Value > UsageData.tAirOutSupply)
                 {
                     ErrorCode = 8;
-                    UsageData.tAirOutSupply = (double)Evaporator.InputData.AirParametersOut.Temperature.Value;
+                    UsageData.tAirOutSupply = Evaporator.InputData.AirParametersOut.Temperature.Value;
                 }
 
                 double tol = (pReikalaujama == 0.0) ? 0.02 : 0.01;

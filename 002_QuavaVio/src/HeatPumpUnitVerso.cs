@@ -77,19 +77,19 @@ namespace QuavaVio
                 // This capacity is evaluated at the lowest condensing temperature. If even this
                 // outlet is warmer than the requested supply temperature, the target is raised to
                 // that outlet and error 9 is recorded, but the calculation continues.
-                if ((double)Condenser.InputData.AirParametersOut.Temperature.Value > UsageData.tAirOutSupply)
+                if (Condenser.InputData.AirParametersOut.Temperature.Value > UsageData.tAirOutSupply)
                 {
                     ErrorCode = 9;
-                    UsageData.tAirOutSupply = (double)Condenser.InputData.AirParametersOut.Temperature.Value;        // koreguojam tiekiamo oro temperatūrą pagal kaitintuvo galią
+                    UsageData.tAirOutSupply = Condenser.InputData.AirParametersOut.Temperature.Value;        // koreguojam tiekiamo oro temperatūrą pagal kaitintuvo galią
                 }
 
                 // The condensing temperature is capped by both hot gas minus 3 and 70, so the coil
                 // is never asked above hot gas temperature.
                 double Q_cond_min = CondenserCapacityHeating(Math.Min(hotGasTemp - 3, 70));
-                if ((double)Condenser.InputData.AirParametersOut.Temperature.Value < UsageData.tAirOutSupply)
+                if (Condenser.InputData.AirParametersOut.Temperature.Value < UsageData.tAirOutSupply)
                 {
                     ErrorCode = 10;
-                    UsageData.tAirOutSupply = (double)Condenser.InputData.AirParametersOut.Temperature.Value;         // koreguojam tiekiamo oro temperatūrą pagal kaitintuvo galią
+                    UsageData.tAirOutSupply = Condenser.InputData.AirParametersOut.Temperature.Value;         // koreguojam tiekiamo oro temperatūrą pagal kaitintuvo galią
                 }
 
                 // On the first pass pReikalaujama is still zero, so a looser tolerance, 0.02, is
@@ -187,8 +187,8 @@ namespace QuavaVio
 
                     Console.WriteLine("");
                     Console.WriteLine("speed = {0}, t_evap = {1}", speed, evapTemp);
-                    Console.WriteLine("Q_compr_h = {0}, Q_cond = {1}", (comprCapacity.Sum() + comprInput.Sum()), ((FreonCoil)Condenser).UsageDataFreon.CoilCapacity);
-                    Console.WriteLine("Q_compr_c = {0}, Q_evap = {1}", comprCapacity.Sum(), ((FreonCoil)Evaporator).UsageDataFreon.CoilCapacity);
+                    Console.WriteLine("Q_compr_h = {0}, Q_cond = {1}", (comprCapacity.Sum() + comprInput.Sum()), Condenser.UsageDataFreon.CoilCapacity);
+                    Console.WriteLine("Q_compr_c = {0}, Q_evap = {1}", comprCapacity.Sum(), Evaporator.UsageDataFreon.CoilCapacity);
                     Console.WriteLine("refr_flow = {0}", refrFlow.Sum());
 
                 } while (Math.Abs((comprCapacity.Sum() + comprInput.Sum() - pReikalaujama) / pReikalaujama) > 0.03);
@@ -211,27 +211,27 @@ namespace QuavaVio
             Console.WriteLine("3. Temp. efektyvumas ziema = ?");
 
             Console.WriteLine("4. Tiekiamo oro parametrai:");
-            Console.WriteLine($"\t4.1. {Condenser.UsageData.AirVolFlowrate} m³/h, {((FreonCoil)Condenser).FreonResults.AirVelocity} m/s;");
+            Console.WriteLine($"\t4.1. {Condenser.UsageData.AirVolFlowrate} m³/h, {Condenser.FreonResults.AirVelocity} m/s;");
             Console.WriteLine($"\t4.2. {Condenser.UsageData.CoilCapacity} kW;");
             Console.WriteLine($"\t4.3. Prieš šilumokaitį {Condenser.InputData.AirParametersIn.Temperature} °C {Condenser.InputData.AirParametersIn.RelHumidity} %, po šilumokaičio {Condenser.InputData.AirParametersOut.Temperature} °C {Condenser.InputData.AirParametersOut.RelHumidity} %;");
-            Console.WriteLine($"\t4.4. Šilumokaičio slėgio nuostoliai {((FreonCoil)Condenser).FreonResults.CalculatedAirWetPressureDrop} Pa;");
-            Console.WriteLine($"Kondenserio kodas {((FreonCoil)Condenser).FreonResults.CoilNomenclature}");
+            Console.WriteLine($"\t4.4. Šilumokaičio slėgio nuostoliai {Condenser.FreonResults.CalculatedAirWetPressureDrop} Pa;");
+            Console.WriteLine($"Kondenserio kodas {Condenser.FreonResults.CoilNomenclature}");
 
             Console.WriteLine("5. Šalinamo oro parametrai:");
-            Console.WriteLine($"\t5.1. {Evaporator.UsageData.AirVolFlowrate} m³/h, {((FreonCoil)Evaporator).FreonResults.AirVelocity} m/s;");
+            Console.WriteLine($"\t5.1. {Evaporator.UsageData.AirVolFlowrate} m³/h, {Evaporator.FreonResults.AirVelocity} m/s;");
             // Evaporator capacity is printed in W, while the supply coil line above says kW. The
             // units are as printed.
             Console.WriteLine($"\t5.2. {Evaporator.UsageData.CoilCapacity} W;");
             Console.WriteLine($"\t5.3. Prieš šilumokaitį {Evaporator.InputData.AirParametersIn.Temperature} °C {Evaporator.InputData.AirParametersIn.RelHumidity} %, po šilumokaičio {Evaporator.InputData.AirParametersOut.Temperature} °C {Evaporator.InputData.AirParametersOut.RelHumidity} %;");
-            Console.WriteLine($"\t5.4. Šilumokaičio slėgio nuostoliai {((FreonCoil)Evaporator).FreonResults.CalculatedAirWetPressureDrop} Pa;");
-            Console.WriteLine($"Išgarintojo kodas {((FreonCoil)Evaporator).FreonResults.CoilNomenclature}");
-            Console.WriteLine($"Išgarintojo kodas {((FreonCoil)Evaporator).FreonResults.DistributorCode}");
+            Console.WriteLine($"\t5.4. Šilumokaičio slėgio nuostoliai {Evaporator.FreonResults.CalculatedAirWetPressureDrop} Pa;");
+            Console.WriteLine($"Išgarintojo kodas {Evaporator.FreonResults.CoilNomenclature}");
+            Console.WriteLine($"Išgarintojo kodas {Evaporator.FreonResults.DistributorCode}");
 
             Console.WriteLine("6. Šaltnešio parametrai:");
-            Console.WriteLine($"\t6.1. {((FreonCoil)Evaporator).UsageDataFreon.RefrigerantType};");
-            Console.WriteLine($"\t6.2. {((FreonCoil)Evaporator).UsageDataFreon.StepsConfiguration};");
+            Console.WriteLine($"\t6.1. {Evaporator.UsageDataFreon.RefrigerantType};");
+            Console.WriteLine($"\t6.2. {Evaporator.UsageDataFreon.StepsConfiguration};");
             Console.WriteLine($"\t6.3. {string.Join("+", freonMass.Select(p => p.ToString()).ToArray())} kg;");
-            Console.WriteLine($"\t6.4. Kondensacijos temperatūra {((FreonCoil)Evaporator).UsageDataFreon.CondensationTemperature} °C, išgarinimo temperatūra {((FreonCoil)Evaporator).UsageDataFreon.EvaporationTemperature} °C;");
+            Console.WriteLine($"\t6.4. Kondensacijos temperatūra {Evaporator.UsageDataFreon.CondensationTemperature} °C, išgarinimo temperatūra {Evaporator.UsageDataFreon.EvaporationTemperature} °C;");
 
             Console.WriteLine("7. Šilumos siurblio parametrai:");
             Console.WriteLine($"\t7.1. Kompresoriaus ir galios reguliavimo tipas;");
@@ -266,19 +266,19 @@ namespace QuavaVio
 
                 // šiluminės galios skaičiavimas prie nurodyto debito ir skirtingų temperatūrų režimų
                 double Q_evap_max = EvaporatorCapacity(UsageData.tAirInSupply - 6, Math.Min(hotGasTemp - 3, 70));
-                if ((double)Evaporator.InputData.AirParametersOut.Temperature.Value < UsageData.tAirOutSupply)
+                if (Evaporator.InputData.AirParametersOut.Temperature.Value < UsageData.tAirOutSupply)
                 {
                     ErrorCode = 7;
-                    UsageData.tAirOutSupply = (double)Evaporator.InputData.AirParametersOut.Temperature.Value;          // koreguojam tiekiamo oro temperatūrą pagal šaldytuvo galią
+                    UsageData.tAirOutSupply = Evaporator.InputData.AirParametersOut.Temperature.Value;          // koreguojam tiekiamo oro temperatūrą pagal šaldytuvo galią
                 }
 
                 // Minimum evaporator duty is evaluated at the -15 floor. Raising the requested
                 // supply temperature here records error 8.
                 double Q_evap_min = EvaporatorCapacity(-15, UsageData.tAirInExhaust + 5 + 5);
-                if ((double)Evaporator.InputData.AirParametersOut.Temperature.Value > UsageData.tAirOutSupply)
+                if (Evaporator.InputData.AirParametersOut.Temperature.Value > UsageData.tAirOutSupply)
                 {
                     ErrorCode = 8;
-                    UsageData.tAirOutSupply = (double)Evaporator.InputData.AirParametersOut.Temperature.Value;          // koreguojam tiekiamo oro temperatūrą pagal šaldytuvo galią
+                    UsageData.tAirOutSupply = Evaporator.InputData.AirParametersOut.Temperature.Value;          // koreguojam tiekiamo oro temperatūrą pagal šaldytuvo galią
                 }
 
                 double accuracy = Math.Abs(pReikalaujama);
@@ -438,8 +438,8 @@ namespace QuavaVio
 
                         Console.WriteLine("");
                         Console.WriteLine("speed = {0}, t_evap = {1}", speed, evapTemp);
-                        Console.WriteLine("Q_compr_h = {0}, Q_cond = {1}", (comprCapacity.Sum() + comprInput.Sum()), ((FreonCoil)Condenser).UsageDataFreon.CoilCapacity);
-                        Console.WriteLine("Q_compr_c = {0}, Q_evap = {1}", comprCapacity.Sum(), ((FreonCoil)Evaporator).UsageDataFreon.CoilCapacity);
+                        Console.WriteLine("Q_compr_h = {0}, Q_cond = {1}", (comprCapacity.Sum() + comprInput.Sum()), Condenser.UsageDataFreon.CoilCapacity);
+                        Console.WriteLine("Q_compr_c = {0}, Q_evap = {1}", comprCapacity.Sum(), Evaporator.UsageDataFreon.CoilCapacity);
                         Console.WriteLine("refr_flow = {0}", refrFlow.Sum());
                     } while (Math.Abs((comprCapacity.Sum() - pReikalaujama) / pReikalaujama) > 0.03);
 
@@ -459,25 +459,25 @@ namespace QuavaVio
             Console.WriteLine("3. Temp. efektyvumas ziema = ?");
 
             Console.WriteLine("4. Tiekiamo oro parametrai:");
-            Console.WriteLine($"\t4.1. {Evaporator.UsageData.AirVolFlowrate} m³/h, {((FreonCoil)Evaporator).FreonResults.AirVelocity} m/s;");
+            Console.WriteLine($"\t4.1. {Evaporator.UsageData.AirVolFlowrate} m³/h, {Evaporator.FreonResults.AirVelocity} m/s;");
             Console.WriteLine($"\t4.2. {Evaporator.UsageData.CoilCapacity} kW;");
             Console.WriteLine($"\t4.3. Prieš šilumokaitį {Evaporator.InputData.AirParametersIn.Temperature} °C {Evaporator.InputData.AirParametersIn.RelHumidity} %, po šilumokaičio {Evaporator.InputData.AirParametersOut.Temperature} °C {Evaporator.InputData.AirParametersOut.RelHumidity} %;");
-            Console.WriteLine($"\t4.4. Šilumokaičio slėgio nuostoliai {((FreonCoil)Evaporator).FreonResults.CalculatedAirWetPressureDrop} Pa;");
-            Console.WriteLine($"Garintuvo kodas {((FreonCoil)Evaporator).FreonResults.CoilNomenclature}");
-            Console.WriteLine($"Išgarintojo kodas {((FreonCoil)Evaporator).FreonResults.DistributorCode}");
+            Console.WriteLine($"\t4.4. Šilumokaičio slėgio nuostoliai {Evaporator.FreonResults.CalculatedAirWetPressureDrop} Pa;");
+            Console.WriteLine($"Garintuvo kodas {Evaporator.FreonResults.CoilNomenclature}");
+            Console.WriteLine($"Išgarintojo kodas {Evaporator.FreonResults.DistributorCode}");
 
             Console.WriteLine("5. Šalinamo oro parametrai:");
-            Console.WriteLine($"\t5.1. {Condenser.UsageData.AirVolFlowrate} m³/h, {((FreonCoil)Condenser).FreonResults.AirVelocity} m/s;");
+            Console.WriteLine($"\t5.1. {Condenser.UsageData.AirVolFlowrate} m³/h, {Condenser.FreonResults.AirVelocity} m/s;");
             Console.WriteLine($"\t5.2. {Condenser.UsageData.CoilCapacity} W;");
             Console.WriteLine($"\t5.3. Prieš šilumokaitį {Condenser.InputData.AirParametersIn.Temperature} °C {Condenser.InputData.AirParametersIn.RelHumidity} %, po šilumokaičio {Condenser.InputData.AirParametersOut.Temperature} °C {Condenser.InputData.AirParametersOut.RelHumidity} %;");
-            Console.WriteLine($"\t5.4. Šilumokaičio slėgio nuostoliai {((FreonCoil)Condenser).FreonResults.CalculatedAirWetPressureDrop} Pa;");
-            Console.WriteLine($"Kondenserio kodas {((FreonCoil)Condenser).FreonResults.CoilNomenclature}");
+            Console.WriteLine($"\t5.4. Šilumokaičio slėgio nuostoliai {Condenser.FreonResults.CalculatedAirWetPressureDrop} Pa;");
+            Console.WriteLine($"Kondenserio kodas {Condenser.FreonResults.CoilNomenclature}");
 
             Console.WriteLine("6. Šaltnešio parametrai:");
-            Console.WriteLine($"\t6.1. {((FreonCoil)Evaporator).UsageDataFreon.RefrigerantType};");
-            Console.WriteLine($"\t6.2. {((FreonCoil)Evaporator).UsageDataFreon.StepsConfiguration};");
+            Console.WriteLine($"\t6.1. {Evaporator.UsageDataFreon.RefrigerantType};");
+            Console.WriteLine($"\t6.2. {Evaporator.UsageDataFreon.StepsConfiguration};");
             Console.WriteLine($"\t6.3. {string.Join("+", freonMass.Select(p => p.ToString()).ToArray())} kg;");
-            Console.WriteLine($"\t6.4. Kondensacijos temperatūra {((FreonCoil)Evaporator).UsageDataFreon.CondensationTemperature} °C, išgarinimo temperatūra {((FreonCoil)Evaporator).UsageDataFreon.EvaporationTemperature} °C;");
+            Console.WriteLine($"\t6.4. Kondensacijos temperatūra {Evaporator.UsageDataFreon.CondensationTemperature} °C, išgarinimo temperatūra {Evaporator.UsageDataFreon.EvaporationTemperature} °C;");
 
             Console.WriteLine("7. Šilumos siurblio parametrai:");
             Console.WriteLine($"\t7.1. Kompresoriaus ir galios reguliavimo tipas;");
@@ -930,13 +930,11 @@ namespace QuavaVio
             ref double current,
             ref double flow)
         {
-            int compressorErrorCode = Compressor.StartCal(
+            return Compressor.StartCal(
                 model, voltage, net_frequency, phases, ref_type,
                 evap_temp, cond_temp,
                 subcool, superheat, speed,
                 ref capacity, ref input, ref current, ref flow);
-
-            return compressorErrorCode;
         }
 
         /// <summary>
