@@ -366,13 +366,13 @@ namespace PriroTor
             // EN 13053:2006; 5.2.2.2. Requirements for the method B, which compares internal and external leakages.; pp. 25-26
             // condensation zones
 
-                var condNdryFoilCondensation = 0.010070132516343346;
-                var condNdryFoil_Condensation = 0.004440979841172444;
-                var condNdryWheelCond = 0.003894585480567221;
+                var extractHumRatio = 0.010070132516343346;
+                var extractHumRatioRegenerative = 0.004440979841172444;
+                var outdoorHumRatio = 0.003894585480567221;
 
 
                 // EN 13053:2006; C.2.3.;p.113
-                var deltaHumidityMinFlow = (RotorWheel.FoilType == FoilType.Regenerative ? condNdryFoil_Condensation : condNdryFoilCondensation) - condNdryWheelCond;
+                var deltaHumidityMinFlow = (RotorWheel.FoilType == FoilType.Regenerative ? extractHumRatioRegenerative : extractHumRatio) - outdoorHumRatio;
                 // The supply efficiency is scaled by the flow ratio: with equal flows it is
                 // unchanged, and with supply at twice the extract flow it is multiplied by 1.5.
                 var tempEffEx = SupplyOutputData.TemperatureEfficiency * (1 + SupplyIndoorData.VolumeFlowrateStandard / ExhaustIndoorData.VolumeFlowrateStandard) * 0.5;
@@ -388,15 +388,13 @@ namespace PriroTor
                                                       RD.HUM_EFF[2] * 1000 * Math.Abs(deltaHumidityMinFlow) +
                                                       RD.HUM_EFF[3] + RD.HUM_EFF[4] + supplyHumidityEffRotorCorrection);
 
-                var leavingHumidityRatio = Math.Min((condNdryWheelCond + deltaHumidityMinFlow * Math.Abs(basicHumidityEfficiency) * 0.01),
+                var leavingHumidityRatio = Math.Min((outdoorHumRatio + deltaHumidityMinFlow * Math.Abs(basicHumidityEfficiency) * 0.01),
                                                     CoolProp.HAPropsSI("W", "T", 273.15 + (0.2 * tempEffEx + 5), "R", 1, "P", SupplyIndoorData.AtmPressure));
 
-                var sensibleCapacityCondensation = SensibleAirCapacity(SupplyIndoorData.MassFlowrateKgH / 3600.0, 5, 0.2 * tempEffEx + 5, condNdryWheelCond, leavingHumidityRatio, SupplyIndoorData.AtmPressure);
-
-                var powerInput = powerAppliedFanSupply;
+                var sensibleCapacityCondensation = SensibleAirCapacity(SupplyIndoorData.MassFlowrateKgH / 3600.0, 5, 0.2 * tempEffEx + 5, outdoorHumRatio, leavingHumidityRatio, SupplyIndoorData.AtmPressure);
 
                 // Recovered heat per watt of power input.
-                var ResE = sensibleCapacityCondensation / powerInput;
+                var ResE = sensibleCapacityCondensation / powerAppliedFanSupply;
                 // Example: tempEffEx 75 with ResE 20 gives 71.25, which is class H2.
                 var ResTs = tempEffEx * (1 - 1 / ResE);
 
@@ -488,7 +486,7 @@ namespace PriroTor
             {
                 case "PRICE_CODE_1":
                 case "PRICE_CODE_2":
-                    priceCoefficient = PricePassword.PriceCoefficient * 1;
+                    priceCoefficient = PricePassword.PriceCoefficient;
                     break;
                 case "PRICE_CODE_3":
                         priceCoefficient = PricePassword.PriceCoefficient * 3;
