@@ -61,18 +61,6 @@ namespace HeatExchangerCalculation
         internal const Double SpecificHeatRatio = 1.08;
         internal const Double SixValue = 6.0;
 
-        public const Double PublicVaporPressureCoefficientA = 20.82648355;
-        public const Double PublicVaporPressureCoefficientB = 2948.997118;
-        public const Double PublicVaporPressureCoefficientC = 5.02808;
-        public const Double PublicVaporPressureCoefficientD = 29811.33781;
-        public const Double PublicVaporPressureCoefficientE = 32.923061;
-        public const Double PublicVaporPressureCoefficientF = 25.21934913;
-        public const Double PublicVaporPressureCoefficientG = 1302.8503;
-        public const Double PublicVaporPressureCoefficientH = 0.935424358;
-        public const Double PublicVaporPressureCoefficientI = 2484.919038;
-        public const Double PublicVaporPressureCoefficientJ = 3.56654;
-        public const Double PublicVaporPressureCoefficientK = 311.5359305;
-
         private readonly MeasurementConvertor measurementConvertor;
         private readonly MessageRegistry.MessageRegistry2 messageRegistry;
         
@@ -183,7 +171,7 @@ namespace HeatExchangerCalculation
             this.dimensions.Add(vue62);
 
             // Types 80 and up use the smaller constructor value, a non-zero SideFourSpacing (extra
-            // efficiency at 492), and the 5 mm frame allowance at 2137.
+            // efficiency in TryCalculate), and the 5 mm frame allowance of CalculateChannelVelocity.
             Dimension vue80 = new Dimension(500) { SectionA = 899, SectionB = 674, SectionD = 447 };
             vue80.SetGap(1.68);
             vue80.TypePrefix = "VUE";
@@ -243,7 +231,7 @@ namespace HeatExchangerCalculation
                 this.RaiseException(ex);
                 // On failure the raw Pascal standard value is returned, not one converted to
                 // display units.
-                return 101325;
+                return StandardPressure;
             }
         }
         public Boolean ChangeBarometricPressure(Int32 pressure)
@@ -361,8 +349,7 @@ namespace HeatExchangerCalculation
                     measuredValue.Measure = MConvertor.Get(mattr.MType);
                     measuredValue.Value = MConvertor.Convert(mattr.DefaultMeasure, MConvertor.Get(mattr.MType), prop.GetValue(resultData, null));
                     measuredValue.Type = mattr.MType;
-                    MValue value = measuredValue;
-                    pi.SetValue(measuredResult, value, null);
+                    pi.SetValue(measuredResult, measuredValue, null);
                 }
             }
 
@@ -404,7 +391,7 @@ namespace HeatExchangerCalculation
                 Parameters.CalculationParameters split = new Parameters.CalculationParameters();
                 // The split travels in the generic parameter object. Precision holds the block
                 // count, Scale the block width and Offset the requested width. TryCalculate reads
-                // them back in that meaning at 430–432.
+                // them back in that meaning.
                 split.Precision = (Int32)splitCount;
                 split.Scale = splitWidth;
                 split.Offset = width;
@@ -438,7 +425,7 @@ namespace HeatExchangerCalculation
 
         /// <summary>
         /// Validates the input, splits the width into blocks, then fills the result. The humidity
-        /// ratio and enthalpy steps use the flows chosen at 449; most later steps work from the
+        /// ratio and enthalpy steps use the flows chosen by useActualAirflow; most later steps work from the
         /// input. Any exception raises the exception event and returns false.
         /// </summary>
         private Boolean TryCalculate(PIInputData data, ref PIResultData result)
@@ -446,7 +433,7 @@ namespace HeatExchangerCalculation
             try
             {
                 // Non-standard pressure is reported once per calculation. It also switches the
-                // flows to actual airflow at 449.
+                // flows to actual airflow through useActualAirflow.
                 Boolean isNotStandardPressure = this.barometricPressure != StandardPressure;
                 if (isNotStandardPressure)
                     this.SendMessage(MessageCode.PI_CCL_MESSAGE_CODE_7);
@@ -502,7 +489,7 @@ namespace HeatExchangerCalculation
                 }
 
                 // The unmodified inputs are stored in the result here, before relative humidity 0
-                // is replaced at 440. The reported inlet humidity therefore stays 0.
+                // is replaced below. The reported inlet humidity therefore stays 0.
                 result.Bypass = data.Bypass;
                 result.BarometricPressure = this.barometricPressure;
                 result.WidthOfSplit = split.Scale;
@@ -516,7 +503,7 @@ namespace HeatExchangerCalculation
                 result.IE_RelativeHumidityBeforeExchanger = data.E_RelativeHumidity;
 
                 // A relative humidity of exactly 0 becomes 0.0001. This keeps the vapour pressure
-                // positive for the logarithms in the dew point at 1583 and 1587.
+                // positive for the logarithms in CalculateDewPoint.
                 if (data.S_RelativeHumidity == 0)
                     data.S_RelativeHumidity = 0.0001;
 
@@ -545,7 +532,7 @@ namespace HeatExchangerCalculation
                 result.OS_TemperatureAfterHeatExchanger = this.CalculateOutletTemperature(data, AirStream.Supply);
                 result.OE_TemperatureAfterHeatExchanger = this.CalculateOutletTemperature(data, AirStream.Exhaust);
 
-                // Same kg/kg to g/kg scaling as 454. CalculateEnthalpy at 471 expects g/kg for
+                // Same kg/kg to g/kg scaling as the inlet water content. CalculateEnthalpy expects g/kg for
                 // this reason.
                 result.OS_WaterContentAfterHeatExchanger = this.CalculateOutletHumidityRatio(data, AirStream.Supply) * 1000;
                 result.OE_WaterContentAfterHeatExchanger = this.CalculateOutletHumidityRatio(data, AirStream.Exhaust) * 1000;
@@ -930,7 +917,7 @@ namespace HeatExchangerCalculation
                 Double actualAirflow = this.CalculateActualAirflow(airflow, relativeHumidity, temperature);
                 // Face velocity uses the full block face, width times D, both converted from mm to
                 // m. It takes no frame or open-area factor, so it is lower than the channel
-                // velocity at 2139.
+                // velocity of CalculateChannelVelocity.
                 Double velocity = actualAirflow / (width / 1000 * dimension.SectionD / 1000) / 3600;
                 return velocity;
             }
@@ -945,7 +932,7 @@ namespace HeatExchangerCalculation
             try
             {
                 // Here the water content is in g/kg and is divided by 1000. CalculateInletEnthalpy
-                // at 2346 takes kg/kg directly.
+                // takes kg/kg directly.
                 Double enthalpy = 1.006 * temperature + ((waterContent / 1000) * (2501 + 1.8 * temperature));
                 return enthalpy;
             }
@@ -969,11 +956,11 @@ namespace HeatExchangerCalculation
                 // the ice branch.
                 if (temperature > 0)
                 {
-                    waterPressure = StandardPressure * Math.Pow(10, PublicVaporPressureCoefficientA - PublicVaporPressureCoefficientB / kelvin - 5.02808 * Math.Log10(kelvin) - PublicVaporPressureCoefficientD * Math.Pow(10, -kelvin / VaporPressureCoefficientE) + PublicVaporPressureCoefficientF * Math.Pow(10, -PublicVaporPressureCoefficientG / kelvin));
+                    waterPressure = StandardPressure * Math.Pow(10, VaporPressureCoefficientA - VaporPressureCoefficientB / kelvin - VaporPressureCoefficientC * Math.Log10(kelvin) - VaporPressureCoefficientD * Math.Pow(10, -kelvin / VaporPressureCoefficientE) + VaporPressureCoefficientF * Math.Pow(10, -VaporPressureCoefficientG / kelvin));
                     return waterPressure;
                 }
 
-                Double icePressure = StandardPressure * Math.Pow(10, -PublicVaporPressureCoefficientH - PublicVaporPressureCoefficientI / kelvin + PublicVaporPressureCoefficientJ * Math.Log10(kelvin) - (kelvin / PublicVaporPressureCoefficientK));
+                Double icePressure = StandardPressure * Math.Pow(10, -VaporPressureCoefficientH - VaporPressureCoefficientI / kelvin + VaporPressureCoefficientJ * Math.Log10(kelvin) - (kelvin / VaporPressureCoefficientK));
                 return icePressure;
             }
             catch (Exception ex)
@@ -1421,33 +1408,23 @@ namespace HeatExchangerCalculation
                     switch (stream)
                     {
                         case AirStream.Supply:
-                            Double supplyTemperature = 0;
                             if (isCondensing || isSaturated)
                             {
-                                supplyTemperature = this.CalculateCorrectedOutletTemperature(data, stream);
-                                Double wetTemperature = supplyTemperature;
-                                return wetTemperature;
+                                return this.CalculateCorrectedOutletTemperature(data, stream);
                             }
                             else
                             {
-                                supplyTemperature = this.CalculateDryOutletTemperature(data, stream);
-                                Double dryTemperature = supplyTemperature;
-                                return dryTemperature;
+                                return this.CalculateDryOutletTemperature(data, stream);
                             }
 
                         case AirStream.Exhaust:
-                            Double exhaustTemperature = 0;
                             if (isCondensing || isSaturated)
                             {
-                                exhaustTemperature = this.CalculateWetOutletTemperature(data, stream);
-                                Double wetTemperature = exhaustTemperature;
-                                return wetTemperature;
+                                return this.CalculateWetOutletTemperature(data, stream);
                             }
                             else
                             {
-                                exhaustTemperature = this.CalculateDryOutletTemperature(data, stream);
-                                Double dryTemperature = exhaustTemperature;
-                                return dryTemperature;
+                                return this.CalculateDryOutletTemperature(data, stream);
                             }
                     }
                 }
@@ -1456,33 +1433,23 @@ namespace HeatExchangerCalculation
                     switch (stream)
                     {
                         case AirStream.Supply:
-                            Double supplyTemperature = 0;
                             if (isCondensing || isSaturated)
                             {
-                                supplyTemperature = this.CalculateWetOutletTemperature(data, stream);
-                                Double wetTemperature = supplyTemperature;
-                                return wetTemperature;
+                                return this.CalculateWetOutletTemperature(data, stream);
                             }
                             else
                             {
-                                supplyTemperature = this.CalculateDryOutletTemperature(data, stream);
-                                Double dryTemperature = supplyTemperature;
-                                return dryTemperature;
+                                return this.CalculateDryOutletTemperature(data, stream);
                             }
 
                         case AirStream.Exhaust:
-                            Double exhaustTemperature = 0;
                             if (isCondensing || isSaturated)
                             {
-                                exhaustTemperature = this.CalculateCorrectedOutletTemperature(data, stream);
-                                Double wetTemperature = exhaustTemperature;
-                                return wetTemperature;
+                                return this.CalculateCorrectedOutletTemperature(data, stream);
                             }
                             else
                             {
-                                exhaustTemperature = this.CalculateDryOutletTemperature(data, stream);
-                                Double dryTemperature = exhaustTemperature;
-                                return dryTemperature;
+                                return this.CalculateDryOutletTemperature(data, stream);
                             }
                     }
                 }
@@ -1558,20 +1525,18 @@ namespace HeatExchangerCalculation
                             // °C, bypassing the correlation.
                             if (data.E_Temperature >= FullScale)
                             {
-                                Double fullFactor = 1;
-                                return fullFactor;
+                                return 1;
                             }
 
                             Double dewPointDifference = this.CalculateDewPointDifference(data);
                             // Condensation factor from the warm stream's RH and the dew point
                             // margin over the cold inlet, divided by 24. Values outside 0–0.25 are
-                            // clamped at 1457.
+                            // clamped by CalculateLimitedCondensationFactor.
                             Double factor = ((-0.0025 * data.E_RelativeHumidity + 1.15) * data.E_RelativeHumidity) / 100 * 1 / 24 * (dewPointDifference - 0.0028 * Math.Pow(100 - data.E_RelativeHumidity, 2));
                             return factor;
 
                         case AirStream.Exhaust:
-                            Double noFactor = 0;
-                            return noFactor;
+                            return 0;
                     }
                 }
                 else if (data.Season.Equals(Season.SUMMER))
@@ -1579,14 +1544,12 @@ namespace HeatExchangerCalculation
                     switch (stream)
                     {
                         case AirStream.Supply:
-                            Double noFactor = 0;
-                            return noFactor;
+                            return 0;
 
                         case AirStream.Exhaust:
                             if (data.E_Temperature >= FullScale)
                             {
-                                Double fullFactor = 1;
-                                return fullFactor;
+                                return 1;
                             }
 
                             Double dewPointDifference = this.CalculateDewPointDifference(data);
@@ -1614,27 +1577,23 @@ namespace HeatExchangerCalculation
                         case AirStream.Supply:
                             Double factor = this.CalculateCondensationFactor(data, stream);
                             // Negative factors (dew point below the cold inlet) become 0, which
-                            // leaves the multiplier at 1 and marks the stream as non-condensing at
-                            // 1771.
+                            // leaves the multiplier at 1 and marks the stream as non-condensing in
+                            // IsCondensing.
                             if (factor < 0)
                             {
-                                Double minimum = 0;
-                                return minimum;
+                                return 0;
                             }
                             else if (factor > 0.25)
                             {
-                                Double maximum = 0.25;
-                                return maximum;
+                                return 0.25;
                             }
                             else
                             {
-                                Double limited = factor;
-                                return limited;
+                                return factor;
                             }
 
                         case AirStream.Exhaust:
-                            Double noFactor = 0;
-                            return noFactor;
+                            return 0;
                     }
                 }
                 else if (data.Season.Equals(Season.SUMMER))
@@ -1642,25 +1601,21 @@ namespace HeatExchangerCalculation
                     switch (stream)
                     {
                         case AirStream.Supply:
-                            Double noFactor = 0;
-                            return noFactor;
+                            return 0;
 
                         case AirStream.Exhaust:
                             Double factor = this.CalculateCondensationFactor(data, stream);
                             if (factor < 0)
                             {
-                                Double minimum = 0;
-                                return minimum;
+                                return 0;
                             }
                             else if (factor > 0.25)
                             {
-                                Double maximum = 0.25;
-                                return maximum;
+                                return 0.25;
                             }
                             else
                             {
-                                Double limited = factor;
-                                return limited;
+                                return factor;
                             }
                     }
                 }
@@ -1691,8 +1646,7 @@ namespace HeatExchangerCalculation
                             return multiplier;
 
                         case AirStream.Exhaust:
-                            Double noMultiplier = 0;
-                            return noMultiplier;
+                            return 0;
                     }
                 }
                 else if (data.Season.Equals(Season.SUMMER))
@@ -1700,8 +1654,7 @@ namespace HeatExchangerCalculation
                     switch (stream)
                     {
                         case AirStream.Supply:
-                            Double noMultiplier = 0;
-                            return noMultiplier;
+                            return 0;
 
                         case AirStream.Exhaust:
                             Double dryEfficiency = this.CalculateDryEfficiency(data, stream);
@@ -1947,12 +1900,12 @@ namespace HeatExchangerCalculation
                         case AirStream.Supply:
                             Double multiplier = this.CalculateLimitedEfficiencyMultiplier(data, stream);
                             // Condensation is defined as a multiplier above 1. With the clamping
-                            // at 1457, that means a condensation factor above 0.
+                            // of the condensation factor, that means a factor above 0.
                             Boolean isCondensing = multiplier > 1;
                             return isCondensing;
 
                         case AirStream.Exhaust:
-                            // As at 1729, condensation is decided by one stream per season and
+                            // As in IsSaturated, condensation is decided by one stream per season and
                             // mirrored on the other. Both streams therefore always switch between
                             // the wet and dry paths together.
                             Boolean supplyCondensing = this.IsCondensing(data, AirStream.Supply);
@@ -2011,15 +1964,15 @@ namespace HeatExchangerCalculation
 
                 if (outletTemperature > 0)
                 {
-                    Double powerE = -kelvin / PublicVaporPressureCoefficientE;
-                    Double powerG = -PublicVaporPressureCoefficientG / kelvin;
-                    Double exponent = PublicVaporPressureCoefficientA - PublicVaporPressureCoefficientB / kelvin - 5.02808 * Math.Log10(kelvin) - PublicVaporPressureCoefficientD * Math.Pow(10, powerE) + PublicVaporPressureCoefficientF * Math.Pow(10, powerG);
+                    Double powerE = -kelvin / VaporPressureCoefficientE;
+                    Double powerG = -VaporPressureCoefficientG / kelvin;
+                    Double exponent = VaporPressureCoefficientA - VaporPressureCoefficientB / kelvin - VaporPressureCoefficientC * Math.Log10(kelvin) - VaporPressureCoefficientD * Math.Pow(10, powerE) + VaporPressureCoefficientF * Math.Pow(10, powerG);
                     Double waterPressure = StandardPressure * Math.Pow(10, exponent);
                     return waterPressure;
                 }
                 else
                 {
-                    Double exponent = -PublicVaporPressureCoefficientH - PublicVaporPressureCoefficientI / kelvin + PublicVaporPressureCoefficientJ * Math.Log10(kelvin) - (kelvin / PublicVaporPressureCoefficientK);
+                    Double exponent = -VaporPressureCoefficientH - VaporPressureCoefficientI / kelvin + VaporPressureCoefficientJ * Math.Log10(kelvin) - (kelvin / VaporPressureCoefficientK);
                     Double icePressure = StandardPressure * Math.Pow(10, exponent);
 
                     return icePressure;
@@ -2280,7 +2233,7 @@ namespace HeatExchangerCalculation
                         case AirStream.Supply:
                             Double supplyEfficiency = this.CalculateNominalEfficiency(data.S_Airflow, data.S_RelativeHumidity, data.S_Temperature, data.SelectedDimension, data.Width);
                             // Turns a nominal efficiency e into NTU = e / (1 - e), the inverse of
-                            // ntu / (1 + ntu) at 2163. For e = 0.8 this gives 4. If e reaches 1,
+                            // ntu / (1 + ntu) in CalculateEffectiveness. For e = 0.8 this gives 4. If e reaches 1,
                             // the division gives infinity.
                             Double supplyNtu = 1 / (1 / supplyEfficiency - 1);
                             return supplyNtu;
@@ -2289,8 +2242,8 @@ namespace HeatExchangerCalculation
                             Double overallCoefficient = this.CalculateOverallHeatTransferCoefficient(data);
                             Double moduleCount = this.CalculateModuleCount(data.Width);
                             Double capacityRate = Math.Round(this.CalculateHeatCapacityRate(data.E_Airflow, data.E_RelativeHumidity, data.E_Temperature), 1);
-                            // Plates per module: the module width less 22, halved, and rounded at
-                            // 2085. Width 1000 gives 2 modules, (500 - 22) / 2 = 239 plates each,
+                            // Plates per module: the module width less 22, halved, and rounded in
+                            // the NTU. Width 1000 gives 2 modules, (500 - 22) / 2 = 239 plates each,
                             // and 250² / 1000² = 0.0625 m² per plate.
                             Double plateCount = (data.Width / moduleCount - 22) / 2;
                             // NTU = U * A / C, where A = modules * plates * 0.0625 m². The
@@ -2441,15 +2394,14 @@ namespace HeatExchangerCalculation
                 Double effectiveness = this.CalculateEffectiveness(data, stream);
 
                 // An exactly balanced exchanger uses a fixed ratio of 0.9999, avoiding the
-                // division by zero in the general formula at 2224.
+                // division by zero in the general formula below.
                 if (capacityRatio == 1)
                 {
-                    Double balancedRatio = 0.9999;
-                    return balancedRatio;
+                    return 0.9999;
                 }
 
-                // Converts effectiveness and capacity ratio into the temperature ratio used at
-                // 1859.
+                // Converts effectiveness and capacity ratio into the temperature ratio used by
+                // CalculateDryEfficiency and CalculateDryOutletTemperature.
                 Double ratio = 1 - ((capacityRatio - 1) / (capacityRatio - Math.Pow((1 - capacityRatio * effectiveness) / (1 - effectiveness), 1)));
                 return ratio;
             }
@@ -2638,9 +2590,9 @@ namespace HeatExchangerCalculation
 
                 if (temperature > 0)
                 {
-                    Double powerE = Math.Pow(10, -kelvin / PublicVaporPressureCoefficientE);
+                    Double powerE = Math.Pow(10, -kelvin / VaporPressureCoefficientE);
                     Double powerG = Math.Pow(10, -VaporPressureCoefficientG / kelvin);
-                    Double exponent = PublicVaporPressureCoefficientA - PublicVaporPressureCoefficientB / kelvin - 5.02808 * logKelvin - PublicVaporPressureCoefficientD * powerE + PublicVaporPressureCoefficientF * powerG;
+                    Double exponent = VaporPressureCoefficientA - VaporPressureCoefficientB / kelvin - VaporPressureCoefficientC * logKelvin - VaporPressureCoefficientD * powerE + VaporPressureCoefficientF * powerG;
                     // The correlation gives saturation pressure as a fraction of the standard
                     // atmosphere, which is why the result is multiplied by it.
                     Double waterPressure = StandardPressure * Math.Pow(10, exponent);
@@ -2648,7 +2600,7 @@ namespace HeatExchangerCalculation
                 }
                 else
                 {
-                    Double exponent = -PublicVaporPressureCoefficientH - PublicVaporPressureCoefficientI / kelvin + PublicVaporPressureCoefficientJ * logKelvin - kelvin / PublicVaporPressureCoefficientK;
+                    Double exponent = -VaporPressureCoefficientH - VaporPressureCoefficientI / kelvin + VaporPressureCoefficientJ * logKelvin - kelvin / VaporPressureCoefficientK;
                     Double icePressure = StandardPressure * Math.Pow(10, exponent);
                     return icePressure;
                 }
@@ -2686,9 +2638,7 @@ namespace HeatExchangerCalculation
                 // follows the saturation line.
                 Boolean isSaturated = inletTemperature < 100 && inletHumidityRatio > saturationHumidityRatio;
                 Double step = 0;
-                Double coldTemperature = coldInletTemperature;
-
-                Double coldSaturationHumidityRatio = this.CalculateHumidityRatioAt(coldTemperature, 100, pressure);
+                Double coldSaturationHumidityRatio = this.CalculateHumidityRatioAt(coldInletTemperature, 100, pressure);
                 Double temperature = inletTemperature;
                 Double humidityRatio = inletHumidityRatio;
 
@@ -2700,7 +2650,7 @@ namespace HeatExchangerCalculation
                         // Interpolation is always measured from the inlet values, not from the
                         // previous pass. With step = 0.5, inlet 20 and cold -10, the temperature
                         // is 20 - 0.5 * 30 = 5.
-                        temperature = inletTemperature - step * (inletTemperature - coldTemperature);
+                        temperature = inletTemperature - step * (inletTemperature - coldInletTemperature);
                         humidityRatio = inletHumidityRatio - step * (inletHumidityRatio - coldSaturationHumidityRatio);
                         step += 0.01;
                         // Saturation is checked again after every unsaturated step. Once it turns
@@ -2740,20 +2690,19 @@ namespace HeatExchangerCalculation
         {
             try
             {
-                Double celsius = temperature;
-                Double kelvin = celsius + 273.15;
+                Double kelvin = temperature + 273.15;
 
                 // Exactly 0 °C uses the ice formula.
-                if (celsius > 0)
+                if (temperature > 0)
                 {
-                    Double exponent = PublicVaporPressureCoefficientA - PublicVaporPressureCoefficientB / kelvin - PublicVaporPressureCoefficientC * Math.Log10(kelvin) - Math.Pow(10, -(kelvin / PublicVaporPressureCoefficientE)) * PublicVaporPressureCoefficientD + Math.Pow(10, -(PublicVaporPressureCoefficientG / kelvin)) * PublicVaporPressureCoefficientF;
+                    Double exponent = VaporPressureCoefficientA - VaporPressureCoefficientB / kelvin - VaporPressureCoefficientC * Math.Log10(kelvin) - Math.Pow(10, -(kelvin / VaporPressureCoefficientE)) * VaporPressureCoefficientD + Math.Pow(10, -(VaporPressureCoefficientG / kelvin)) * VaporPressureCoefficientF;
                     // The saturation pressure depends on the temperature alone; the correlation
                     // gives it as a fraction of the standard atmosphere.
                     return StandardPressure * Math.Pow(10, exponent);
                 }
                 else
                 {
-                    Double exponent = -PublicVaporPressureCoefficientH - PublicVaporPressureCoefficientI / kelvin + PublicVaporPressureCoefficientJ * Math.Log10(kelvin) - kelvin / PublicVaporPressureCoefficientK;
+                    Double exponent = -VaporPressureCoefficientH - VaporPressureCoefficientI / kelvin + VaporPressureCoefficientJ * Math.Log10(kelvin) - kelvin / VaporPressureCoefficientK;
                     return StandardPressure * Math.Pow(10, exponent);
                 }
             }
@@ -2782,23 +2731,22 @@ namespace HeatExchangerCalculation
         {
             try
             {
-                Double actualHumidityRatio = humidityRatio;
                 Double saturationHumidityRatio = this.CalculateHumidityRatioAt(temperature, 100, pressure);
                 // Unsaturated air (or 100 °C and above) uses the standard moist-air enthalpy with
                 // the actual humidity ratio.
-                if (temperature >= 100 || actualHumidityRatio < saturationHumidityRatio)
+                if (temperature >= 100 || humidityRatio < saturationHumidityRatio)
                 {
-                   return 1.006 * temperature + actualHumidityRatio * (2501 + 1.8 * temperature);
+                   return 1.006 * temperature + humidityRatio * (2501 + 1.8 * temperature);
                 }
                 else if (temperature >= 0)
                 {
                     // Saturated air at or above 0 °C uses the saturation humidity ratio for the
                     // vapour and adds 4.19 * t for each kg of liquid water beyond saturation.
-                    return 1.006 * temperature + saturationHumidityRatio * (2501 + 1.8 * temperature) + (actualHumidityRatio - saturationHumidityRatio) * 4.19 * temperature;
+                    return 1.006 * temperature + saturationHumidityRatio * (2501 + 1.8 * temperature) + (humidityRatio - saturationHumidityRatio) * 4.19 * temperature;
                 }
                 else
                 {
-                    return 1.006 * temperature + saturationHumidityRatio * (2501 + 1.8 * temperature) + (actualHumidityRatio - saturationHumidityRatio) * (2.05 * temperature - 334);
+                    return 1.006 * temperature + saturationHumidityRatio * (2501 + 1.8 * temperature) + (humidityRatio - saturationHumidityRatio) * (2.05 * temperature - 334);
                 }
             }
             catch (Exception ex)
