@@ -48,7 +48,7 @@ namespace CounterflowCalcWrapper {
 			var _counterflowCalc = new PICalculationPlatformBuilder().Build();          
 			// The handler has to be attached before Calculate runs, or the message codes raised
 			// during the calculation are never collected into slot 42.
-			_counterflowCalc.OnMessageCodeListener += _counterflowCalc_OnCalculationListener;
+			_counterflowCalc.OnMessageCodeListener += _counterflowCalc_OnMessageCodeListener;
 			klaidosPranesimas = "";
 
 			PIMResultData rezultatas = new PIMResultData();
@@ -56,7 +56,7 @@ namespace CounterflowCalcWrapper {
 			// position, so adding, removing or reordering entries breaks them.
 			String[] rezultatai = new String[49];
 
-			Season sez = (Season)0;
+			Season sez = Season.WINTER;
 
 			// Any index below 0 or past the last entry of Dimensions falls back to entry 0. For
 			// example, with 4 types an index of 4 or -1 becomes 0, and the calculation runs
@@ -65,12 +65,12 @@ namespace CounterflowCalcWrapper {
 				IvedDuom_Type = 0; //If wrong type index, then set to default
 			}
 
-			// True maps to Season value 1 and false to Season value 0. Nothing else can reach the
+			// True maps to SUMMER and false to WINTER. Nothing else can reach the
 			// calculation.
 			if (IvedDuom_Season) {
-				sez = (Season)1;
+				sez = Season.SUMMER;
 			} else {
-				sez = (Season)0;
+				sez = Season.WINTER;
 			}
 
 			PIInputData ivedimoDuomenys;
@@ -88,7 +88,7 @@ namespace CounterflowCalcWrapper {
 				Width = IvedDuom_Width,
 				Bypass = IvedDuom_Bypass,
 				Season = sez,
-				SelectedDimension = (Dimension)_counterflowCalc.Dimensions.GetValue((int)IvedDuom_Type)
+				SelectedDimension = _counterflowCalc.Dimensions[IvedDuom_Type]
 			};
 
 			rezultatas = _counterflowCalc.Calculate(ivedimoDuomenys);
@@ -153,7 +153,7 @@ namespace CounterflowCalcWrapper {
 		/// <summary>
 		/// Adds each raised code to the message text, with a space after it.
 		/// </summary>
-		private void _counterflowCalc_OnCalculationListener(object sender, MessageCodeEventHandler e) {
+		private void _counterflowCalc_OnMessageCodeListener(object sender, MessageCodeEventHandler e) {
 			klaidosPranesimas = klaidosPranesimas + e.Code.ToString() + " ";
 		}
 	}
