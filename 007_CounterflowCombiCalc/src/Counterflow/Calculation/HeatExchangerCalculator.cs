@@ -285,7 +285,7 @@ namespace Counterflow.Calculation {
                 InnerWidth = 795,
                 InnerHeight = 1010
             };
-            type.ifHORZ0PuM(1.2276);
+            type.SetThickness(1.2276);
             type.SetClearance(0.039);
             type.SetPitch(1);
             type.SetSpacing(1.1);
@@ -300,7 +300,7 @@ namespace Counterflow.Calculation {
                 InnerWidth = 1089,
                 InnerHeight = 1314
             };
-            type.ifHORZ0PuM(1.43117);
+            type.SetThickness(1.43117);
             type.SetClearance(0.055);
             type.SetPitch(1.5);
             type.SetSpacing(1);
@@ -315,7 +315,7 @@ namespace Counterflow.Calculation {
                 InnerWidth = 1376,
                 InnerHeight = 1600
             };
-            type.ifHORZ0PuM(1.68);
+            type.SetThickness(1.68);
             type.SetClearance(0.078);
             type.SetPitch(1.9);
             type.SetSpacing(1);
@@ -330,7 +330,7 @@ namespace Counterflow.Calculation {
                 InnerWidth = 1635,
                 InnerHeight = 1860
             };
-            type.ifHORZ0PuM(1.6625);
+            type.SetThickness(1.6625);
             type.SetClearance(0.1);
             type.SetPitch(1.9);
             type.SetSpacing(1);
@@ -345,7 +345,7 @@ namespace Counterflow.Calculation {
                 InnerWidth = 1930,
                 InnerHeight = 2150
             };
-            type.ifHORZ0PuM(1.862);
+            type.SetThickness(1.862);
             type.SetClearance(0.121);
             type.SetPitch(2.5);
             type.SetSpacing(1);
@@ -1503,10 +1503,10 @@ namespace Counterflow.Calculation {
                                 return 1;
                             }
 
-                            var TztW36 = CalculateDewPointDifference(inData);
+                            var dewPointDifference = CalculateDewPointDifference(inData);
                             // Frost index from extract relative humidity and dew-point difference:
                             // (1.15 - 0.0025φ)·φ/100 · (1/24) · (ΔT - 0.0028(100-φ)²).
-                            var t1 = (-0.0025 * inData.E_RelativeHumidity + 1.15) * inData.E_RelativeHumidity / 100 * ((double)1 / 24) * (TztW36 - 0.0028 * Math.Pow(100 - inData.E_RelativeHumidity, 2));
+                            var t1 = (-0.0025 * inData.E_RelativeHumidity + 1.15) * inData.E_RelativeHumidity / 100 * ((double)1 / 24) * (dewPointDifference - 0.0028 * Math.Pow(100 - inData.E_RelativeHumidity, 2));
                             return t1;
 
                         case ExchangerSide.EXTRACT_AIR:
@@ -1521,8 +1521,8 @@ namespace Counterflow.Calculation {
                                 return 1;
                             }
 
-                            var TztV36 = CalculateDewPointDifference(inData);
-                            var t2 = (-0.0025 * inData.S_RelativeHumidity + 1.15) * inData.S_RelativeHumidity / 100 * ((double)1 / 24) * (TztV36 - 0.0028 * Math.Pow(100 - inData.S_RelativeHumidity, 2));
+                            var dewPointDifference = CalculateDewPointDifference(inData);
+                            var t2 = (-0.0025 * inData.S_RelativeHumidity + 1.15) * inData.S_RelativeHumidity / 100 * ((double)1 / 24) * (dewPointDifference - 0.0028 * Math.Pow(100 - inData.S_RelativeHumidity, 2));
                             return t2;
                     }
                 }
