@@ -26,7 +26,7 @@ namespace CounterflowCombiCalcWrapper
 			// A fresh calculator is built per call, and its handler is attached before Calculate
 			// so messages raised during the calculation reach this object.
 			ICounterflowCombiCalculator counterflowCombiCalculator = new EvneTiaPlatformBuilder().Build();
-			counterflowCombiCalculator.OnMessageSent += p_OnMessageSent;
+			counterflowCombiCalculator.OnMessageSent += counterflowCombiCalculator_OnMessageSent;
 			klaidosPranesimas = "";
 
 			// Slots 1 and 31 hold constants ("0" and "SI") rather than results; keep them so the
@@ -45,7 +45,7 @@ namespace CounterflowCombiCalcWrapper
 				varSeason = Season.WINTER;
 			}
 
-			var calc = new EvneTiaInputData
+			var ivedimoDuomenys = new EvneTiaInputData
 			{
 				S_Airflow = IvedDuom_S_Airflow,
 				S_Temperature = IvedDuom_S_Temperature,
@@ -61,66 +61,66 @@ namespace CounterflowCombiCalcWrapper
             };
 			// Every nullable result below is read through Value, so a null in any of them throws
 			// and the caller gets no array.
-			EvneTiaMResultData vrd = counterflowCombiCalculator.Calculate(calc);
+			EvneTiaMResultData rezultatas = counterflowCombiCalculator.Calculate(ivedimoDuomenys);
 
-            indeksuMasyvas[0] = vrd.BarometricPressure.Value.ToString();
+            indeksuMasyvas[0] = rezultatas.BarometricPressure.Value.ToString();
             indeksuMasyvas[1] = "0";
-			indeksuMasyvas[2] = vrd.NumberOfBlocks.ToString();
-			indeksuMasyvas[3] = vrd.DE_Condansation.Value.ToString();
-			indeksuMasyvas[4] = vrd.DE_ExchangeEfficiencyDry.Value.ToString();
-			indeksuMasyvas[5] = vrd.DE_ExchangeEfficiencyWet.Value.ToString();
-			indeksuMasyvas[6] = vrd.DE_HeatRecoveryDry.Value.ToString();
-			indeksuMasyvas[7] = vrd.DE_HeatRecoveryWet.Value.ToString();
-			indeksuMasyvas[8] = vrd.DE_PressureDrop.Value.ToString();
-			indeksuMasyvas[9] = vrd.DE_VelocityFace.Value.ToString();
-			indeksuMasyvas[10] = vrd.DescriptionCode.ToString();
-			indeksuMasyvas[11] = vrd.DS_Condansation.Value.ToString();
-			indeksuMasyvas[12] = vrd.DS_ExchangeEfficiencyDry.Value.ToString();
-			indeksuMasyvas[13] = vrd.DS_ExchangeEfficiencyWet.Value.ToString();
-			indeksuMasyvas[14] = vrd.DS_HeatRecoveryDry.Value.ToString();
-			indeksuMasyvas[15] = vrd.DS_HeatRecoveryWet.Value.ToString();
-			indeksuMasyvas[16] = vrd.DS_PressureDrop.Value.ToString();
-			indeksuMasyvas[17] = vrd.DS_VelocityFace.Value.ToString();
-			indeksuMasyvas[18] = vrd.IE_ActualAirflow.Value.ToString();
-			indeksuMasyvas[19] = vrd.IE_EnthalpyBeforeHeatExchange.Value.ToString();
-			indeksuMasyvas[20] = vrd.IE_RelativeHumidityBeforeHeatExchange.Value.ToString();
-			indeksuMasyvas[21] = vrd.IE_StandardAirflow.Value.ToString();
-			indeksuMasyvas[22] = vrd.IE_TemperatureBeforeHeatExchange.Value.ToString();
-			indeksuMasyvas[23] = vrd.IE_WaterContentBeforeHeatExchange.Value.ToString();
-			indeksuMasyvas[24] = vrd.InitialWidth.Value.ToString();
-			indeksuMasyvas[25] = vrd.IS_ActualAirflow.Value.ToString();
-			indeksuMasyvas[26] = vrd.IS_EnthalpyBeforeHeatExchange.Value.ToString();
-			indeksuMasyvas[27] = vrd.IS_RelativeHumidityBeforeHeatExchange.Value.ToString();
-			indeksuMasyvas[28] = vrd.IS_StandardAirflow.Value.ToString();
-			indeksuMasyvas[29] = vrd.IS_TemperatureBeforeHeatExchange.Value.ToString();
-			indeksuMasyvas[30] = vrd.IS_WaterContentBeforeHeatExchange.Value.ToString();
+			indeksuMasyvas[2] = rezultatas.NumberOfBlocks.ToString();
+			indeksuMasyvas[3] = rezultatas.DE_Condansation.Value.ToString();
+			indeksuMasyvas[4] = rezultatas.DE_ExchangeEfficiencyDry.Value.ToString();
+			indeksuMasyvas[5] = rezultatas.DE_ExchangeEfficiencyWet.Value.ToString();
+			indeksuMasyvas[6] = rezultatas.DE_HeatRecoveryDry.Value.ToString();
+			indeksuMasyvas[7] = rezultatas.DE_HeatRecoveryWet.Value.ToString();
+			indeksuMasyvas[8] = rezultatas.DE_PressureDrop.Value.ToString();
+			indeksuMasyvas[9] = rezultatas.DE_VelocityFace.Value.ToString();
+			indeksuMasyvas[10] = rezultatas.DescriptionCode.ToString();
+			indeksuMasyvas[11] = rezultatas.DS_Condansation.Value.ToString();
+			indeksuMasyvas[12] = rezultatas.DS_ExchangeEfficiencyDry.Value.ToString();
+			indeksuMasyvas[13] = rezultatas.DS_ExchangeEfficiencyWet.Value.ToString();
+			indeksuMasyvas[14] = rezultatas.DS_HeatRecoveryDry.Value.ToString();
+			indeksuMasyvas[15] = rezultatas.DS_HeatRecoveryWet.Value.ToString();
+			indeksuMasyvas[16] = rezultatas.DS_PressureDrop.Value.ToString();
+			indeksuMasyvas[17] = rezultatas.DS_VelocityFace.Value.ToString();
+			indeksuMasyvas[18] = rezultatas.IE_ActualAirflow.Value.ToString();
+			indeksuMasyvas[19] = rezultatas.IE_EnthalpyBeforeHeatExchange.Value.ToString();
+			indeksuMasyvas[20] = rezultatas.IE_RelativeHumidityBeforeHeatExchange.Value.ToString();
+			indeksuMasyvas[21] = rezultatas.IE_StandardAirflow.Value.ToString();
+			indeksuMasyvas[22] = rezultatas.IE_TemperatureBeforeHeatExchange.Value.ToString();
+			indeksuMasyvas[23] = rezultatas.IE_WaterContentBeforeHeatExchange.Value.ToString();
+			indeksuMasyvas[24] = rezultatas.InitialWidth.Value.ToString();
+			indeksuMasyvas[25] = rezultatas.IS_ActualAirflow.Value.ToString();
+			indeksuMasyvas[26] = rezultatas.IS_EnthalpyBeforeHeatExchange.Value.ToString();
+			indeksuMasyvas[27] = rezultatas.IS_RelativeHumidityBeforeHeatExchange.Value.ToString();
+			indeksuMasyvas[28] = rezultatas.IS_StandardAirflow.Value.ToString();
+			indeksuMasyvas[29] = rezultatas.IS_TemperatureBeforeHeatExchange.Value.ToString();
+			indeksuMasyvas[30] = rezultatas.IS_WaterContentBeforeHeatExchange.Value.ToString();
 			indeksuMasyvas[31] = "SI";
-			indeksuMasyvas[32] = vrd.OE_ActualAirflow.Value.ToString();
-			indeksuMasyvas[33] = vrd.OE_EnthalpyAfterHeatExchange.Value.ToString();
-			indeksuMasyvas[34] = vrd.OE_RelativeHumidityAfterHeatExchange.Value.ToString();
-			indeksuMasyvas[35] = vrd.OE_TemperatureAfterHeatExchange.Value.ToString();
-			indeksuMasyvas[36] = vrd.OE_WaterContentAfterHeatExchange.Value.ToString();
-			indeksuMasyvas[37] = vrd.OS_ActualAirflow.Value.ToString();
-			indeksuMasyvas[38] = vrd.OS_EnthalpyAfterHeatExchange.Value.ToString();
-			indeksuMasyvas[39] = vrd.OS_RelativeHumidityAfterHeatExchange.Value.ToString();
-			indeksuMasyvas[40] = vrd.OS_TemperatureAfterHeatExchange.Value.ToString();
-			indeksuMasyvas[41] = vrd.OS_WaterContentAfterHeatExchange.Value.ToString();
+			indeksuMasyvas[32] = rezultatas.OE_ActualAirflow.Value.ToString();
+			indeksuMasyvas[33] = rezultatas.OE_EnthalpyAfterHeatExchange.Value.ToString();
+			indeksuMasyvas[34] = rezultatas.OE_RelativeHumidityAfterHeatExchange.Value.ToString();
+			indeksuMasyvas[35] = rezultatas.OE_TemperatureAfterHeatExchange.Value.ToString();
+			indeksuMasyvas[36] = rezultatas.OE_WaterContentAfterHeatExchange.Value.ToString();
+			indeksuMasyvas[37] = rezultatas.OS_ActualAirflow.Value.ToString();
+			indeksuMasyvas[38] = rezultatas.OS_EnthalpyAfterHeatExchange.Value.ToString();
+			indeksuMasyvas[39] = rezultatas.OS_RelativeHumidityAfterHeatExchange.Value.ToString();
+			indeksuMasyvas[40] = rezultatas.OS_TemperatureAfterHeatExchange.Value.ToString();
+			indeksuMasyvas[41] = rezultatas.OS_WaterContentAfterHeatExchange.Value.ToString();
 			// Holds the last message code raised by this call, or an empty string if none was
 			// raised; the field is cleared at the start of each call.
 			indeksuMasyvas[42] = klaidosPranesimas;
-			indeksuMasyvas[43] = vrd.Season.ToString();
-			indeksuMasyvas[44] = vrd.BypassType.ToString();
-			indeksuMasyvas[45] = vrd.TotalPrice.ToString();
-			indeksuMasyvas[46] = vrd.TotalWeight.Value.ToString();
-			indeksuMasyvas[47] = vrd.WeightPerBlock.Value.ToString();
-			indeksuMasyvas[48] = vrd.EachBlockWidth.Value.ToString();
+			indeksuMasyvas[43] = rezultatas.Season.ToString();
+			indeksuMasyvas[44] = rezultatas.BypassType.ToString();
+			indeksuMasyvas[45] = rezultatas.TotalPrice.ToString();
+			indeksuMasyvas[46] = rezultatas.TotalWeight.Value.ToString();
+			indeksuMasyvas[47] = rezultatas.WeightPerBlock.Value.ToString();
+			indeksuMasyvas[48] = rezultatas.EachBlockWidth.Value.ToString();
             return indeksuMasyvas;
 		}
 		/// <summary>
 		/// Keeps only the most recent message code; earlier messages within the same calculation
 		/// are overwritten.
 		/// </summary>
-		private void p_OnMessageSent(object sender, MessageSentEventArgs e)
+		private void counterflowCombiCalculator_OnMessageSent(object sender, MessageSentEventArgs e)
 		{
 			klaidosPranesimas = e.Result.Code.ToString();
 		}
