@@ -25,9 +25,8 @@ namespace TorvaVio
                 // fields are required.
                 double[] netti = new double[21];
                 double[] Rezultatai = new double[51];
-                string Duom = IvedimoDuomenys;
                 string[] skyles;
-                skyles = Duom.Split(';');
+                skyles = IvedimoDuomenys.Split(';');
                 double a1 = Convert.ToDouble(skyles[0]);
                 double a2 = Convert.ToDouble(skyles[1]);
 
@@ -67,9 +66,8 @@ namespace TorvaVio
         {
             try
             {
-                string Duom = IvedimoDuomenys;
                 string[] skyles;
-                skyles = Duom.Split(';');
+                skyles = IvedimoDuomenys.Split(';');
 
                 // Slot 0 is unused; fields 1 to 14 fill slots 1 to 14, so at least 15 fields are
                 // required.
