@@ -53,9 +53,9 @@ namespace DALBEBEX.Helper.Converter
         /// </summary>
         /// <param name="value"></param>
         /// <returns></returns>
-        private dynamic ScaleByInverseFactor(dynamic value)
+        private dynamic ConvertPascalToInchWaterGauge(dynamic value)
         {
-            // Reciprocal of the factor in ScaleByFactor: 249.0889 * 0.0040146 is about 1.
+            // Reciprocal of the factor in ConvertInchWaterGaugeToPascal: 249.0889 * 0.0040146 is about 1.
             return value * 0.00401463078662;
         }
 
@@ -64,7 +64,7 @@ namespace DALBEBEX.Helper.Converter
         /// </summary>
         /// <param name="value"></param>
         /// <returns></returns>
-        private dynamic ScaleByFactor(dynamic value)
+        private dynamic ConvertInchWaterGaugeToPascal(dynamic value)
         {
             return value * 249.08890833319208;
         }
@@ -89,15 +89,15 @@ namespace DALBEBEX.Helper.Converter
             return value * 0.45359237;
         }
 
-        private dynamic ConvertStonesToPounds(dynamic value)
+        private dynamic ConvertGramsPerKilogramToGrainsPerPound(dynamic value)
         {
             // The result keeps the argument's numeric type, so integer input stays integer.
             return value * 7;
         }
 
-        private dynamic ConvertPoundsToStones(dynamic value)
+        private dynamic ConvertGrainsPerPoundToGramsPerKilogram(dynamic value)
         {
-            // 0.142857 is rounded from 1/7, so 7 stones in and back out gives 6.999999.
+            // 0.142857 is rounded from 1/7, so a value converted there and back comes out 0.999999 times as large.
             return value * 0.142857;
         }
     }

@@ -10,13 +10,13 @@ namespace DALBEBEX.Helper.Converter
 {
     internal partial class PhysicalQuantitiesProvider : IPhysicalQuantitiesProvider
     {
-        private dynamic ToFeet(dynamic value)
+        private dynamic AltitudeInFeetFromPressure(dynamic value)
         {
             // Feet and inches are reached by first bringing the value to metres, so only
             // metre-based conversion entries are needed for these two helpers.
             return Convert(METER, FOOT, AltitudeFromPressure(value));
         }
-        private dynamic ToInches(dynamic value)
+        private dynamic AltitudeInInchesFromPressure(dynamic value)
         {
             return Convert(METER, INCH, AltitudeFromPressure(value));
         }

@@ -10,11 +10,11 @@ namespace DALBEBEX.Helper.Converter
         /// Arguments are dynamic, so the multiplication is resolved at run time. A value without a
         /// numeric operator fails only when the call runs.
         /// </summary>
-        private dynamic ScaleByDensityRatio(dynamic value)
+        private dynamic ScaleKilojoulesPerKilogramToBtuPerPound(dynamic value)
         {
             return value * 0.429922614;
         }
-        private dynamic ScaleBtuToKilowattHour(dynamic value)
+        private dynamic ScaleBtuPerPoundToKilojoulesPerKilogram(dynamic value)
         {
             return value * 2.326;
         }
@@ -22,7 +22,7 @@ namespace DALBEBEX.Helper.Converter
         {
             return value * 196.85;
         }
-        private dynamic ScaleByLowFactor(dynamic value)
+        private dynamic ScaleFeetPerMinuteToMetersPerSecond(dynamic value)
         {
             return value * 0.0051;
         }
@@ -31,10 +31,9 @@ namespace DALBEBEX.Helper.Converter
             return value * 3412.142;
         }
         /// <summary>
-        /// Uses a slightly different factor than ScaleBtuToKilowattHour (0.00029307107 against
-        /// 0.00029307103866). The two give different results in the later digits.
+        /// BTU per hour to kilowatts.
         /// </summary>
-        private dynamic ScaleBtuToKilowattHourPrecise(dynamic value)
+        private dynamic ScaleBtuPerHourToKilowatts(dynamic value)
         {
             return value * 0.00029307107;
         }
@@ -58,22 +57,22 @@ namespace DALBEBEX.Helper.Converter
         /// Convert, but the pascal-to-metre step depends on AltitudeFromPressure, so the result
         /// follows whatever that method assumes.
         /// </summary>
-        private dynamic ConvertPressureViaMeters(dynamic value)
+        private dynamic AltitudeInFeetFromWaterGauge(dynamic value)
         {
             var pascalvalue = this.Convert(INCH_WATER_GAUGE, PASCAL, value);
             var metervalue = this.AltitudeFromPressure(pascalvalue);
             return this.Convert(METER, FOOT, metervalue);
         }
-        private dynamic ConvertLengthViaMetresToPressure(dynamic value)
+        private dynamic WaterGaugeFromAltitudeInFeet(dynamic value)
         {
             var metervalue = this.Convert(FOOT, METER, value);
             var pascalvalue = this.PressureFromAltitude(metervalue);
             return this.Convert(PASCAL, INCH_WATER_GAUGE, pascalvalue);
         }
         /// <summary>
-        /// Same as ConvertPressureViaMeters except the last step gives inches instead of feet.
+        /// Same as AltitudeInFeetFromWaterGauge except the last step gives inches instead of feet.
         /// </summary>
-        private dynamic ConvertLengthViaInches(dynamic value)
+        private dynamic AltitudeInInchesFromWaterGauge(dynamic value)
         {
             var pascalvalue = this.Convert(INCH_WATER_GAUGE, PASCAL, value);
             var metervalue = this.AltitudeFromPressure(pascalvalue);

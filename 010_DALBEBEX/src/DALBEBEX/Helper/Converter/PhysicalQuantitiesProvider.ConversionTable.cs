@@ -144,7 +144,7 @@ namespace DALBEBEX.Helper.Converter
 				CUBIC_FOOT_PER_MINUTE, LITER_PER_SECOND, CubicFootMinuteToLiterSecond, PhysicalQuantityType.AIRFLOW, false),
 		
 				new QuantityConversion.ConversionRequest(
-				CUBIC_FOOT_PER_MINUTE, LITER_PER_HOUR, ScaleByLargeFactor, PhysicalQuantityType.AIRFLOW, false),
+				CUBIC_FOOT_PER_MINUTE, LITER_PER_HOUR, CubicFootMinuteToLiterHour, PhysicalQuantityType.AIRFLOW, false),
 		
 		
 				new QuantityConversion.ConversionRequest(
@@ -154,17 +154,17 @@ namespace DALBEBEX.Helper.Converter
 				LITER_PER_SECOND, CUBIC_FOOT_PER_MINUTE, LiterSecondToCubicFootMinute, PhysicalQuantityType.AIRFLOW, false),
 		
 				new QuantityConversion.ConversionRequest(
-				LITER_PER_SECOND, LITER_PER_HOUR, HoursToSeconds, PhysicalQuantityType.AIRFLOW, false),
+				LITER_PER_SECOND, LITER_PER_HOUR, LiterSecondToLiterHour, PhysicalQuantityType.AIRFLOW, false),
 		
 		
 				new QuantityConversion.ConversionRequest(
-				LITER_PER_HOUR, CUBIC_METER_PER_HOUR, MillimetresToMetres, PhysicalQuantityType.AIRFLOW, false),
+				LITER_PER_HOUR, CUBIC_METER_PER_HOUR, LiterHourToCubicMeterHour, PhysicalQuantityType.AIRFLOW, false),
 		
 				new QuantityConversion.ConversionRequest(
-				LITER_PER_HOUR, CUBIC_FOOT_PER_MINUTE, ScaleBySmallFactor, PhysicalQuantityType.AIRFLOW, false),
+				LITER_PER_HOUR, CUBIC_FOOT_PER_MINUTE, LiterHourToCubicFootMinute, PhysicalQuantityType.AIRFLOW, false),
 		
 				new QuantityConversion.ConversionRequest(
-				LITER_PER_HOUR, LITER_PER_SECOND, SecondsToHours, PhysicalQuantityType.AIRFLOW, false),
+				LITER_PER_HOUR, LITER_PER_SECOND, LiterHourToLiterSecond, PhysicalQuantityType.AIRFLOW, false),
 		
 		
 				new QuantityConversion.ConversionRequest(
@@ -174,7 +174,7 @@ namespace DALBEBEX.Helper.Converter
 				MILLIMETER, INCH, MillimetresToInches, PhysicalQuantityType.LENGTH, false),
 		
 				new QuantityConversion.ConversionRequest(
-				MILLIMETER, METER, GramsToKilograms, PhysicalQuantityType.LENGTH, false),
+				MILLIMETER, METER, MillimetresToMetres, PhysicalQuantityType.LENGTH, false),
 		
 		
 				new QuantityConversion.ConversionRequest(
@@ -198,7 +198,7 @@ namespace DALBEBEX.Helper.Converter
 		
 		
 				new QuantityConversion.ConversionRequest(
-				METER, MILLIMETER, KilometresToMetres, PhysicalQuantityType.LENGTH, true),
+				METER, MILLIMETER, MetresToMillimetres, PhysicalQuantityType.LENGTH, true),
 		
 				new QuantityConversion.ConversionRequest(
 				METER, FOOT, MetresToFeet, PhysicalQuantityType.LENGTH, true),
@@ -229,10 +229,10 @@ namespace DALBEBEX.Helper.Converter
 		
 		
 				new QuantityConversion.ConversionRequest(
-				PASCAL, INCH_WATER_GAUGE, ScaleByInverseFactor, PhysicalQuantityType.PRESSURE, false),
+				PASCAL, INCH_WATER_GAUGE, ConvertPascalToInchWaterGauge, PhysicalQuantityType.PRESSURE, false),
 		
 				new QuantityConversion.ConversionRequest(
-				INCH_WATER_GAUGE, PASCAL, ScaleByFactor, PhysicalQuantityType.PRESSURE, false),
+				INCH_WATER_GAUGE, PASCAL, ConvertInchWaterGaugeToPascal, PhysicalQuantityType.PRESSURE, false),
 		
 		
 				new QuantityConversion.ConversionRequest(
@@ -243,31 +243,31 @@ namespace DALBEBEX.Helper.Converter
 		
 		
 				new QuantityConversion.ConversionRequest(
-				GRAM_PER_KILOGRAM, GRAIN_PER_POUNDS, ConvertStonesToPounds, PhysicalQuantityType.HUMIDITY, false),
+				GRAM_PER_KILOGRAM, GRAIN_PER_POUNDS, ConvertGramsPerKilogramToGrainsPerPound, PhysicalQuantityType.HUMIDITY, false),
 		
 				new QuantityConversion.ConversionRequest(
-				GRAIN_PER_POUNDS, GRAM_PER_KILOGRAM, ConvertPoundsToStones, PhysicalQuantityType.HUMIDITY, false),
+				GRAIN_PER_POUNDS, GRAM_PER_KILOGRAM, ConvertGrainsPerPoundToGramsPerKilogram, PhysicalQuantityType.HUMIDITY, false),
 		
 		
 				new QuantityConversion.ConversionRequest(
-				KILOJOULES_PER_KILOGRAM, BRITISH_THERMAL_UNIT_PER_POUND, ScaleByDensityRatio, PhysicalQuantityType.ENTHALPY, false),
+				KILOJOULES_PER_KILOGRAM, BRITISH_THERMAL_UNIT_PER_POUND, ScaleKilojoulesPerKilogramToBtuPerPound, PhysicalQuantityType.ENTHALPY, false),
 		
 				new QuantityConversion.ConversionRequest(
-				BRITISH_THERMAL_UNIT_PER_POUND, KILOJOULES_PER_KILOGRAM, ScaleBtuToKilowattHour, PhysicalQuantityType.ENTHALPY, false),
+				BRITISH_THERMAL_UNIT_PER_POUND, KILOJOULES_PER_KILOGRAM, ScaleBtuPerPoundToKilojoulesPerKilogram, PhysicalQuantityType.ENTHALPY, false),
 		
 		
 				new QuantityConversion.ConversionRequest(
 				METER_PER_SECOND, FEET_PER_MINUTE, ScaleMetersPerSecondToFeetPerMinute, PhysicalQuantityType.SPEED, false),
 		
 				new QuantityConversion.ConversionRequest(
-				FEET_PER_MINUTE, METER_PER_SECOND, ScaleByLowFactor, PhysicalQuantityType.SPEED, false),
+				FEET_PER_MINUTE, METER_PER_SECOND, ScaleFeetPerMinuteToMetersPerSecond, PhysicalQuantityType.SPEED, false),
 		
 		
 				new QuantityConversion.ConversionRequest(
 				KILOWATT, BRITISH_THERMAL_UNIT_PER_HOUR, ScaleKilowattsToBtuPerHour, PhysicalQuantityType.POWER, false),
 		
 				new QuantityConversion.ConversionRequest(
-				BRITISH_THERMAL_UNIT_PER_HOUR, KILOWATT, ScaleBtuToKilowattHourPrecise, PhysicalQuantityType.POWER, false),
+				BRITISH_THERMAL_UNIT_PER_HOUR, KILOWATT, ScaleBtuPerHourToKilowatts, PhysicalQuantityType.POWER, false),
 		
 		
 				new QuantityConversion.ConversionRequest(
@@ -285,50 +285,42 @@ namespace DALBEBEX.Helper.Converter
 				METER, PASCAL, PressureFromAltitude, PhysicalQuantityType.ALTITUDE, false),
 			
 				new QuantityConversion.ConversionRequest(
-				FOOT, PASCAL, ConvertFootToMeter, PhysicalQuantityType.ALTITUDE, false),
+				FOOT, PASCAL, PressureFromAltitudeInFeet, PhysicalQuantityType.ALTITUDE, false),
 			
 				new QuantityConversion.ConversionRequest(
-				INCH, PASCAL, ConvertInchToMeter, PhysicalQuantityType.ALTITUDE, false),
+				INCH, PASCAL, PressureFromAltitudeInInches, PhysicalQuantityType.ALTITUDE, false),
 
 				
 				new QuantityConversion.ConversionRequest(
 				PASCAL, METER, AltitudeFromPressure, PhysicalQuantityType.ALTITUDE, true),
 
 				new QuantityConversion.ConversionRequest(
-				PASCAL, FOOT, ToFeet, PhysicalQuantityType.ALTITUDE, true),
+				PASCAL, FOOT, AltitudeInFeetFromPressure, PhysicalQuantityType.ALTITUDE, true),
 
 				new QuantityConversion.ConversionRequest(
-				PASCAL, INCH, ToInches, PhysicalQuantityType.ALTITUDE, true),
-
-
-				new QuantityConversion.ConversionRequest(
-				METER, INCH_WATER_GAUGE, ConvertPascalToWaterGauge, PhysicalQuantityType.ALTITUDE, false),
-
-				new QuantityConversion.ConversionRequest(
-				FOOT, INCH_WATER_GAUGE, ConvertLengthViaMetresToPressure, PhysicalQuantityType.ALTITUDE, false),
-
-				new QuantityConversion.ConversionRequest(
-				INCH, INCH_WATER_GAUGE, ConvertInchToWaterGauge, PhysicalQuantityType.ALTITUDE, false),
+				PASCAL, INCH, AltitudeInInchesFromPressure, PhysicalQuantityType.ALTITUDE, true),
 
 
 				new QuantityConversion.ConversionRequest(
-				INCH_WATER_GAUGE, METER, ConvertWaterGaugeToPascal, PhysicalQuantityType.ALTITUDE, true),
+				METER, INCH_WATER_GAUGE, WaterGaugeFromAltitude, PhysicalQuantityType.ALTITUDE, false),
 
 				new QuantityConversion.ConversionRequest(
-				INCH_WATER_GAUGE, FOOT, ConvertPressureViaMeters, PhysicalQuantityType.ALTITUDE, true),
+				FOOT, INCH_WATER_GAUGE, WaterGaugeFromAltitudeInFeet, PhysicalQuantityType.ALTITUDE, false),
 
 				new QuantityConversion.ConversionRequest(
-				INCH_WATER_GAUGE, INCH, ConvertLengthViaInches, PhysicalQuantityType.ALTITUDE, true)
+				INCH, INCH_WATER_GAUGE, WaterGaugeFromAltitudeInInches, PhysicalQuantityType.ALTITUDE, false),
+
+
+				new QuantityConversion.ConversionRequest(
+				INCH_WATER_GAUGE, METER, AltitudeFromWaterGauge, PhysicalQuantityType.ALTITUDE, true),
+
+				new QuantityConversion.ConversionRequest(
+				INCH_WATER_GAUGE, FOOT, AltitudeInFeetFromWaterGauge, PhysicalQuantityType.ALTITUDE, true),
+
+				new QuantityConversion.ConversionRequest(
+				INCH_WATER_GAUGE, INCH, AltitudeInInchesFromWaterGauge, PhysicalQuantityType.ALTITUDE, true)
 			}; unitNames = new Dictionary<PhysicalQuantityType, string>(systemRelations[PhysicalQuantitiesSystem.SI]);
 		}
-
-		/// <summary>
-		/// Returns the argument unchanged, with no numeric conversion and no type change.
-		/// </summary>
-		private object ConvertIdentity(object value)
-        {
-            return value;
-        }	
 
 		/// <summary>
 		/// Multiplies through dynamic, so the runtime type of value picks the operator. An int or

@@ -16,26 +16,26 @@ namespace DALBEBEX.Helper.Converter
         //Temperature: Kelvin
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private dynamic MillimetresToMetres(dynamic value) { return value *  0.001; }
+        private dynamic LiterHourToCubicMeterHour(dynamic value) { return value *  0.001; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private dynamic ScaleByLargeFactor(dynamic value) { return value * 1699.0108200000634; }
+        private dynamic CubicFootMinuteToLiterHour(dynamic value) { return value * 1699.0108200000634; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private dynamic ScaleBySmallFactor(dynamic value) { return value * 0.000588577770211; }
+        private dynamic LiterHourToCubicFootMinute(dynamic value) { return value * 0.000588577770211; }
 
         /// <summary>
         /// An int input stays int here, so the result is an int and can wrap past int.MaxValue in
         /// an unchecked context; a double input yields a double.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private dynamic HoursToSeconds(dynamic value) { return value * 3600; }
+        private dynamic LiterSecondToLiterHour(dynamic value) { return value * 3600; }
 
         /// <summary>
-        /// The factor is rounded, so 3600 s gives about 1.00000008 h rather than exactly 1.
+        /// The factor is rounded, so 3600 l/h gives about 1.00000008 l/s rather than exactly 1.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private dynamic SecondsToHours(dynamic value) { return value * 0.0002777778; }
+        private dynamic LiterHourToLiterSecond(dynamic value) { return value * 0.0002777778; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private dynamic MillimetresToFeet(dynamic value) { return value * 0.00328083989501; }
@@ -62,7 +62,7 @@ namespace DALBEBEX.Helper.Converter
         private dynamic InchesToFeet(dynamic value) { return value * 0.083333; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private dynamic GramsToKilograms(dynamic value) { return value * 0.001; }
+        private dynamic MillimetresToMetres(dynamic value) { return value * 0.001; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private dynamic FeetToMetres(dynamic value) { return value * 0.3048; }
@@ -71,11 +71,11 @@ namespace DALBEBEX.Helper.Converter
         [MethodImpl(MethodImplOptions.NoInlining)]
         private dynamic InchesToMetres(dynamic value) { return value * 0.0254; }
         /// <summary>
-        /// As with hours, an int input gives an int result, while a double input keeps its
+        /// As with litres per hour, an int input gives an int result, while a double input keeps its
         /// fraction, so 2.5 gives 2500.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private dynamic KilometresToMetres(dynamic value) { return value * 1000; }
+        private dynamic MetresToMillimetres(dynamic value) { return value * 1000; }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private dynamic MetresToFeet(dynamic value) { return value * 3.2808399; }
         [MethodImpl(MethodImplOptions.NoInlining)]

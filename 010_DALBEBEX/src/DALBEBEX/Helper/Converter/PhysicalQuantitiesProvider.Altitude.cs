@@ -14,7 +14,7 @@ namespace DALBEBEX.Helper.Converter
         /// <summary>
         /// Converts an altitude in inches to meters and returns the pressure at that altitude in inches of water gauge.
         /// </summary>
-        private dynamic ConvertInchToWaterGauge(dynamic value)
+        private dynamic WaterGaugeFromAltitudeInInches(dynamic value)
         {
             dynamic meters = Convert(INCH, METER, value);
             dynamic pascal = PressureFromAltitude(meters);
@@ -24,7 +24,7 @@ namespace DALBEBEX.Helper.Converter
         /// <summary>
         /// Converts a pressure in inches of water gauge to pascal and returns the matching altitude.
         /// </summary>
-        private dynamic ConvertWaterGaugeToPascal(dynamic value)
+        private dynamic AltitudeFromWaterGauge(dynamic value)
         {
             // The gauge reading is treated as absolute atmospheric pressure once converted, not as
             // a difference from ambient.
@@ -35,7 +35,7 @@ namespace DALBEBEX.Helper.Converter
         /// <summary>
         /// Returns the pressure at the given altitude in meters, in inches of water gauge.
         /// </summary>
-        private dynamic ConvertPascalToWaterGauge(dynamic value)
+        private dynamic WaterGaugeFromAltitude(dynamic value)
         {
             dynamic pascal = PressureFromAltitude(value);
             return Convert(PASCAL, INCH_WATER_GAUGE, pascal);
@@ -66,7 +66,7 @@ namespace DALBEBEX.Helper.Converter
         /// <summary>
         /// Converts an altitude in feet to meters and returns the pressure at that altitude in pascal.
         /// </summary>
-        private dynamic ConvertFootToMeter(dynamic value)
+        private dynamic PressureFromAltitudeInFeet(dynamic value)
         {
             dynamic meters = Convert(FOOT, METER, value);
             return PressureFromAltitude(meters);
@@ -75,7 +75,7 @@ namespace DALBEBEX.Helper.Converter
         /// <summary>
         /// Converts an altitude in inches to meters and returns the pressure at that altitude in pascal.
         /// </summary>
-        private dynamic ConvertInchToMeter(dynamic value)
+        private dynamic PressureFromAltitudeInInches(dynamic value)
         {
             dynamic meters = Convert(INCH, METER, value);
             return PressureFromAltitude(meters);
