@@ -276,31 +276,31 @@ namespace CounterflowCombi
             // Constructor arguments and overrides are catalogue data for each model. Depth and
             // thickness overrides are added as percentages to the efficiency, and the width and
             // height overrides scale the pressure drop.
-            DALBEBEX.Entities.EvneTiaModel model30 = new DALBEBEX.Entities.EvneTiaModel(quantitiesProvider, 496, 271, 792, 570, "용융아연도금", 30, 1000, new ExtendedFormulas.ExtendedCostModel(28.9, 300, 1.6, 2.6, 50, 170, 50, 182, 0.86, 158.76, 60, 0.69, 0.32), 2.1, null);
+            DALBEBEX.Entities.EvneTiaModel model30 = new DALBEBEX.Entities.EvneTiaModel(quantitiesProvider, 496, 271, 792, 570, "용융아연도금", 30, 1000, new ExtendedFormulas.ExtendedWeightModel(28.9, 300, 1.6, 2.6, 50, 170, 50, 182, 0.86, 158.76, 60, 0.69, 0.32), 2.1, null);
             model30.SetDepthOverride(0);
             model30.SetThicknessOverride(3);
             model30.SetHeightOverride(1.05);
             model30.SetWidthOverride(1.0908);
 
-            DALBEBEX.Entities.EvneTiaModel model35 = new DALBEBEX.Entities.EvneTiaModel(quantitiesProvider, 537, 312, 899, 674, "용융아연도금", 35, 1000, new ExtendedFormulas.ExtendedCostModel(34.5, 360, 1.6, 2.6, 60, 200, 50, 212, 1.06, 176.4, 66, 1.06, 0.43), 2.1, null);
+            DALBEBEX.Entities.EvneTiaModel model35 = new DALBEBEX.Entities.EvneTiaModel(quantitiesProvider, 537, 312, 899, 674, "용융아연도금", 35, 1000, new ExtendedFormulas.ExtendedWeightModel(34.5, 360, 1.6, 2.6, 60, 200, 50, 212, 1.06, 176.4, 66, 1.06, 0.43), 2.1, null);
             model35.SetDepthOverride(0);
             model35.SetThicknessOverride(3);
             model35.SetHeightOverride(1);
             model35.SetWidthOverride(1.102);
 
-            DALBEBEX.Entities.EvneTiaModel model45 = new DALBEBEX.Entities.EvneTiaModel(quantitiesProvider, 619, 394, 1040, 815, "용융아연도금", 45, 1000, new ExtendedFormulas.ExtendedCostModel(48.2,490, 1.6, 2.6,70, 230,50, 241.5, 1.43,196, 84,1.43, 0.554), 2.1, null);
+            DALBEBEX.Entities.EvneTiaModel model45 = new DALBEBEX.Entities.EvneTiaModel(quantitiesProvider, 619, 394, 1040, 815, "용융아연도금", 45, 1000, new ExtendedFormulas.ExtendedWeightModel(48.2,490, 1.6, 2.6,70, 230,50, 241.5, 1.43,196, 84,1.43, 0.554), 2.1, null);
             model45.SetDepthOverride(0);
             model45.SetThicknessOverride(3);
             model45.SetHeightOverride(1.1);
             model45.SetWidthOverride(1.2276);
 
-            DALBEBEX.Entities.EvneTiaModel model55 = new DALBEBEX.Entities.EvneTiaModel(quantitiesProvider, 659, 478, 1182, 959, "용융아연도금", 55, 1000, new ExtendedFormulas.ExtendedCostModel(68,690, 1.6, 2.6,80, 320,50, 330, 2.37,215.6, 100,2.37, 0.681), 2.1, null);
+            DALBEBEX.Entities.EvneTiaModel model55 = new DALBEBEX.Entities.EvneTiaModel(quantitiesProvider, 659, 478, 1182, 959, "용융아연도금", 55, 1000, new ExtendedFormulas.ExtendedWeightModel(68,690, 1.6, 2.6,80, 320,50, 330, 2.37,215.6, 100,2.37, 0.681), 2.1, null);
             model55.SetDepthOverride(0);
             model55.SetThicknessOverride(3);
             model55.SetHeightOverride(1.1);
             model55.SetWidthOverride(1.3276);
 
-            DALBEBEX.Entities.EvneTiaModel model62 = new DALBEBEX.Entities.EvneTiaModel(quantitiesProvider, 758, 534, 1314, 1089, "용융아연도금", 62, 1000, new ExtendedFormulas.ExtendedCostModel(78.7, 770, 1.6, 2.6, 90, 335, 50 ,348, 2.42, 237.16, 117, 2.42, 0.74), 2.1, null);
+            DALBEBEX.Entities.EvneTiaModel model62 = new DALBEBEX.Entities.EvneTiaModel(quantitiesProvider, 758, 534, 1314, 1089, "용융아연도금", 62, 1000, new ExtendedFormulas.ExtendedWeightModel(78.7, 770, 1.6, 2.6, 90, 335, 50 ,348, 2.42, 237.16, 117, 2.42, 0.74), 2.1, null);
             model62.SetDepthOverride(1.9);
             model62.SetThicknessOverride(3);
             model62.SetHeightOverride(1);
@@ -308,19 +308,19 @@ namespace CounterflowCombi
 
             // The larger models are constructed with a reference to a smaller model built above,
             // so construction order matters.
-            DALBEBEX.Entities.EvneTiaModel model80 = new DALBEBEX.Entities.EvneTiaModel(quantitiesProvider, 899, 674, 1600, 1376, "용융아연도금", 80, 1000, new ExtendedFormulas.ExtendedCostModel(113, 1710, 1.6, 2.6, 100, 440, 50, 452, 3.58, 260.88, 134, 3.58, 0.942), 2.1, model35);
+            DALBEBEX.Entities.EvneTiaModel model80 = new DALBEBEX.Entities.EvneTiaModel(quantitiesProvider, 899, 674, 1600, 1376, "용융아연도금", 80, 1000, new ExtendedFormulas.ExtendedWeightModel(113, 1710, 1.6, 2.6, 100, 440, 50, 452, 3.58, 260.88, 134, 3.58, 0.942), 2.1, model35);
             model80.SetDepthOverride(1.5);
             model80.SetThicknessOverride(3);
             model80.SetHeightOverride(1);
             model80.SetWidthOverride(1.68);
 
-            DALBEBEX.Entities.EvneTiaModel model95 = new DALBEBEX.Entities.EvneTiaModel(quantitiesProvider, 1040, 815, 1887, 1662, "용융아연도금", 95, 1000, new ExtendedFormulas.ExtendedCostModel(149.5, 2260, 1.6, 2.6, 150, 503, 50, 515, 4.97, 286.96, 151, 4.97, 1.144), 2.1, model45);
+            DALBEBEX.Entities.EvneTiaModel model95 = new DALBEBEX.Entities.EvneTiaModel(quantitiesProvider, 1040, 815, 1887, 1662, "용융아연도금", 95, 1000, new ExtendedFormulas.ExtendedWeightModel(149.5, 2260, 1.6, 2.6, 150, 503, 50, 515, 4.97, 286.96, 151, 4.97, 1.144), 2.1, model45);
             model95.SetDepthOverride(1.5);
             model95.SetThicknessOverride(3);
             model95.SetHeightOverride(1);
             model95.SetWidthOverride(1.6625);
 
-            DALBEBEX.Entities.EvneTiaModel model110 = new DALBEBEX.Entities.EvneTiaModel(quantitiesProvider, 1182, 959, 2165, 1945, "용융아연도금", 110, 1000, new ExtendedFormulas.ExtendedCostModel(197.7, 2950, 1.6, 2.6, 160, 603, 50, 615, 6.57, 315.66, 168, 6.57, 1.344), 2.1, model55);
+            DALBEBEX.Entities.EvneTiaModel model110 = new DALBEBEX.Entities.EvneTiaModel(quantitiesProvider, 1182, 959, 2165, 1945, "용융아연도금", 110, 1000, new ExtendedFormulas.ExtendedWeightModel(197.7, 2950, 1.6, 2.6, 160, 603, 50, 615, 6.57, 315.66, 168, 6.57, 1.344), 2.1, model55);
             model110.SetDepthOverride(1.5);
             model110.SetThicknessOverride(3);
             model110.SetHeightOverride(1);
@@ -339,8 +339,7 @@ namespace CounterflowCombi
         {
             try
             {
-                double pressure = value;
-                pressure = (int)quantitiesProvider.Convert(PhysicalQuantitiesProvider.Get(PhysicalQuantityType.PRESSURE), PhysicalQuantitiesProvider.PASCAL, value);
+                double pressure = (int)quantitiesProvider.Convert(PhysicalQuantitiesProvider.Get(PhysicalQuantityType.PRESSURE), PhysicalQuantitiesProvider.PASCAL, value);
                 PhysicalQuantity rejectedPressure = (pressure < 36930 || pressure > 108257) ? quantitiesProvider.ConvertToPhysicalQuantity(PhysicalQuantitiesProvider.PASCAL, PhysicalQuantitiesProvider.Get(PhysicalQuantityType.PRESSURE), pressure) : null;
                 if (pressure < 36930)
                     SendMessage(MessageCode.CCEC_ERROR_CODE_4, MinimumBarometricPressure.ToString(2));
@@ -779,8 +778,8 @@ namespace CounterflowCombi
         {
             try
             {
-                double blockWeight = resultData.Model.CalculatePressureDrop(resultData.EachBlockWidth);
-                double bypassWeight = resultData.Model.CalculateWeight(resultData.Bypass);
+                double blockWeight = resultData.Model.CalculateBlockWeight(resultData.EachBlockWidth);
+                double bypassWeight = resultData.Model.CalculateBypassWeight(resultData.Bypass);
                 resultData.WeightPerBlock = blockWeight;
                 resultData.TotalWeight = (blockWeight * resultData.NumberOfBlocks) + bypassWeight;
             }
@@ -1074,11 +1073,11 @@ namespace CounterflowCombi
         /// same formula.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        double ComputeEnthalpy(double TAEHX, double W)
+        double ComputeEnthalpy(double temperature, double W)
         {
             try
             {
-                double enthalpy = 1.005 * TAEHX + W / 1000 * (2257 + 1.86 * TAEHX);
+                double enthalpy = 1.005 * temperature + W / 1000 * (2257 + 1.86 * temperature);
                 return enthalpy;
             }
             catch (Exception ex)
@@ -2938,8 +2937,7 @@ namespace CounterflowCombi
         {
             try
             {
-                double temperature = temp;
-                double temperatureK = temperature + 273.15;
+                double temperatureK = temp + 273.15;
                 if (temp > 0)
                 {
                     double firstTerm = Math.Pow(10, -temperatureK / 32.923061);
@@ -2975,15 +2973,14 @@ namespace CounterflowCombi
             }
         }
         /// <summary>
-        /// The rh parameter is treated as a humidity ratio in kg/kg, not as a percentage.
+        /// The humidity ratio is in kg/kg, not a percentage.
         /// Unsaturated states, and all states at 100 °C or above, use the plain moist-air enthalpy.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public double ComputeMoistEnthalpy(double temperature, double rh, double p)
+        public double ComputeMoistEnthalpy(double temperature, double humidityRatio, double p)
         {
             try
             {
-                double humidityRatio = rh;
                 double saturationHumidity = ComputeSaturationHumidityRatio(temperature, 100, p);
                 if (temperature >= 100 || humidityRatio < saturationHumidity)
                     return 1.006 * temperature + humidityRatio * (2501 + 1.8 * temperature);

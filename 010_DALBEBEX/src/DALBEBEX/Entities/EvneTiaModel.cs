@@ -20,7 +20,7 @@ namespace DALBEBEX.Entities
         internal readonly double sizeB;
         internal readonly double cornerDistanceA;
         internal readonly double maximumWidthValue;
-        internal readonly ExtendedCostModel weightParams;
+        internal readonly ExtendedWeightModel weightParams;
         readonly string _Prefix;
         readonly int _Number;
         internal readonly double platesDistance;
@@ -192,7 +192,7 @@ namespace DALBEBEX.Entities
         /// maximumWidth is an int but is kept as a double; platesDistance defaults to 2.1 mm when
         /// not given.
         /// </summary>
-        internal EvneTiaModel (PhysicalQuantitiesProvider pqp, double sizeA, double sizeB, double cutHeight, double cutWidth, string prefix, int number, int maximumWidth, ExtendedCostModel weightParams, double platesDistance = 2.1, EvneTiaModel basedModel = null)
+        internal EvneTiaModel (PhysicalQuantitiesProvider pqp, double sizeA, double sizeB, double cutHeight, double cutWidth, string prefix, int number, int maximumWidth, ExtendedWeightModel weightParams, double platesDistance = 2.1, EvneTiaModel basedModel = null)
         {
             // Corner distance is the rounded-up diagonal from the centre to a point offset 14.5 by
             // 126 from the half sizes, e.g. sizes 400 by 600 give sqrt(185.5² + 174²) = 254.3,
@@ -221,23 +221,23 @@ namespace DALBEBEX.Entities
         }
 
         /// <summary>
-        /// With a based model, its pressure drop is computed first and passed on as the base value,
+        /// With a based model, its block weight is computed first and passed on as the base value,
         /// so chains of based models recurse; without one the base is 0.
         /// </summary>
-        internal double CalculatePressureDrop(double n_cane)
+        internal double CalculateBlockWeight(double n_cane)
         {
-            var baseValue = HasBasedModel() ? basedModel.CalculatePressureDrop(n_cane): 0;
+            var baseValue = HasBasedModel() ? basedModel.CalculateBlockWeight(n_cane): 0;
 
             return weightParams.CalculateTotal(n_cane, platesDistance, baseValue);
         }
 
         /// <summary>
-        /// Weight comes only from the surcharge part of the cost parameters and ignores plate
+        /// Weight comes only from the bypass part of the weight parameters and ignores plate
         /// distance and any based model.
         /// </summary>
-        internal double CalculateWeight(double n_cane)
+        internal double CalculateBypassWeight(double n_cane)
         {
-            return weightParams.CalculateSurcharge(n_cane);
+            return weightParams.CalculateBypassWeight(n_cane);
         }
     }    
 }

@@ -4,10 +4,10 @@ namespace Formulas {
     
     
     /// <summary>
-    /// Linear cost formula over five coefficients; Calculate is virtual so derived models can add
+    /// Linear weight formula over five coefficients; Calculate is virtual so derived models can add
     /// further parts.
     /// </summary>
-    internal class CostModel {
+    internal class WeightModel {
         
         private readonly double _coefficient1;
         
@@ -20,7 +20,7 @@ namespace Formulas {
         private readonly double _coefficient5;
         
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal CostModel(double coefficient1, double coefficient2, double coefficient3, double coefficient4, double coefficient5) {
+        internal WeightModel(double coefficient1, double coefficient2, double coefficient3, double coefficient4, double coefficient5) {
             this._coefficient1 = coefficient1;
             this._coefficient2 = coefficient2;
             this._coefficient3 = coefficient3;
