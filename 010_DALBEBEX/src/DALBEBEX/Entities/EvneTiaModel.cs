@@ -224,20 +224,20 @@ namespace DALBEBEX.Entities
         /// With a based model, its block weight is computed first and passed on as the base value,
         /// so chains of based models recurse; without one the base is 0.
         /// </summary>
-        internal double CalculateBlockWeight(double n_cane)
+        internal double CalculateBlockWeight(double width)
         {
-            var baseValue = HasBasedModel() ? basedModel.CalculateBlockWeight(n_cane): 0;
+            var baseValue = HasBasedModel() ? basedModel.CalculateBlockWeight(width): 0;
 
-            return weightParams.CalculateTotal(n_cane, platesDistance, baseValue);
+            return weightParams.CalculateTotal(width, platesDistance, baseValue);
         }
 
         /// <summary>
         /// Weight comes only from the bypass part of the weight parameters and ignores plate
         /// distance and any based model.
         /// </summary>
-        internal double CalculateBypassWeight(double n_cane)
+        internal double CalculateBypassWeight(double width)
         {
-            return weightParams.CalculateBypassWeight(n_cane);
+            return weightParams.CalculateBypassWeight(width);
         }
     }    
 }

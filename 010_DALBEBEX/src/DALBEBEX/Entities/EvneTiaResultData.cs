@@ -110,21 +110,21 @@ namespace DALBEBEX.Entities
 
 
         /// <summary>
-        /// The _is* fields back the IE_* properties, which hold the exhaust-side state before
+        /// The _ie* fields back the IE_* properties, which hold the exhaust-side state before
         /// exchange. They are a separate group from the IS_* properties, which read the _stAirflow,
         /// _acAirflow and _before* fields.
         /// </summary>
-        private double _isStAirFlow;
+        private double _ieStAirFlow;
 
-        private double _isAcAirFlow;
+        private double _ieAcAirFlow;
 
-        private double _isTemperature;
+        private double _ieTemperature;
 
-        private double _isMOA;
+        private double _ieMOA;
 
-        private double _isRelHumid;
+        private double _ieRelHumid;
 
-        private double _isEnthalpy;
+        private double _ieEnthalpy;
 
 
         /// <summary>
@@ -562,9 +562,9 @@ namespace DALBEBEX.Entities
         public double IE_StandardAirflow
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return _isStAirFlow; }
+            get { return _ieStAirFlow; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { _isStAirFlow = value; }
+            set { _ieStAirFlow = value; }
         }
 
         /// <summary>
@@ -574,9 +574,9 @@ namespace DALBEBEX.Entities
         public double IE_ActualAirflow
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return _isAcAirFlow; }
+            get { return _ieAcAirFlow; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { _isAcAirFlow = value; }
+            set { _ieAcAirFlow = value; }
         }
 
         /// <summary>
@@ -586,9 +586,9 @@ namespace DALBEBEX.Entities
         public double IE_TemperatureBeforeHeatExchange
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return _isTemperature; }
+            get { return _ieTemperature; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { _isTemperature = value; }
+            set { _ieTemperature = value; }
         }
 
         /// <summary>
@@ -598,9 +598,9 @@ namespace DALBEBEX.Entities
         public double IE_WaterContentBeforeHeatExchange
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return _isMOA; }
+            get { return _ieMOA; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { _isMOA = value; }
+            set { _ieMOA = value; }
         }
 
         /// <summary>
@@ -610,9 +610,9 @@ namespace DALBEBEX.Entities
         public double IE_RelativeHumidityBeforeHeatExchange
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return _isRelHumid; }
+            get { return _ieRelHumid; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { _isRelHumid = value; }
+            set { _ieRelHumid = value; }
         }
 
         /// <summary>
@@ -622,9 +622,9 @@ namespace DALBEBEX.Entities
         public double IE_EnthalpyBeforeHeatExchange
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return _isEnthalpy; }
+            get { return _ieEnthalpy; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { _isEnthalpy = value; }
+            set { _ieEnthalpy = value; }
         }
 
 
