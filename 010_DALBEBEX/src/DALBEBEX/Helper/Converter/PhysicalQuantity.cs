@@ -105,10 +105,10 @@ namespace DALBEBEX.Helper.Converter {
             // Hashing uses the same three fields as Equals, so equal instances hash alike. A null
             // Measure counts as 0, and 397 is an odd prime multiplier that spreads the fields
             // across the bits.
-            int num = Measure != null ? Measure.GetHashCode() : 0;
-            num = num * 397 ^ Value.GetHashCode();
-            num = num * 397 ^ (int)Type;
-            return num;
+            int hashCode = Measure != null ? Measure.GetHashCode() : 0;
+            hashCode = hashCode * 397 ^ Value.GetHashCode();
+            hashCode = hashCode * 397 ^ (int)Type;
+            return hashCode;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static PhysicalQuantity operator +(PhysicalQuantity mv1,
