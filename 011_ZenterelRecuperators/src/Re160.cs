@@ -103,7 +103,7 @@ namespace Zenterel.Recuperators
             _context = context;
 
             // Product of three context values, fixed at construction and fed into the EDroog fit.
-            _h4 = context.Ml*context.RatioHe*context.RationMcp;
+            _h4 = context.Ml*context.RatioHe*context.RatioMcp;
 
             // The dry effectiveness passed to the estimate comes from Rs160, not from this class's
             // own EDroog property.
@@ -119,13 +119,13 @@ namespace Zenterel.Recuperators
                 context.Thot,
                 context.TcHot,
                 context.Mcp,
-                273.15,
+                Constants.Constants.T0,
                 context.MdampHot,
-                1.293,
-                0.8037,
-                101325.0,
+                Constants.Constants.Rlucht,
+                Constants.Constants.RDamp,
+                Constants.Constants.Pr,
                 context.MlDryHot,
-                2454111,
+                Constants.Constants.Hc,
                 context.MdampCold,
                 context.MlDryCold
                 );
@@ -250,7 +250,7 @@ namespace Zenterel.Recuperators
 
             // Dry air density scaled from 1.293 at 0 °C by absolute temperature; at 20 °C it is
             // 1.293 * 273.15 / 293.15 = 1.2048.
-            double rhoDryAir = 1.293 * (273.15 / (fresh.Temperature + 273.15));
+            double rhoDryAir = Constants.Constants.Rlucht * (Constants.Constants.T0 / (fresh.Temperature + Constants.Constants.T0));
             fresh.RhoDryAir = rhoDryAir;
 
             // Times 3600 turns a flow per second into a flow per hour.
@@ -259,7 +259,7 @@ namespace Zenterel.Recuperators
             
             // Saturation pressure fit on absolute temperature; the factor 100 scales the result to
             // Pa.
-            double psatTf1 = 100.0 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(Tfresh + 273.15)));
+            double psatTf1 = 100.0 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(Tfresh + Constants.Constants.T0)));
             fresh.SaturationPressure = psatTf1;
 
             double ppartTf1 = psatTf1 * RHfresh;
@@ -267,14 +267,14 @@ namespace Zenterel.Recuperators
 
             // 0.62158 is the moisture to dry air mass ratio; the denominator reaches zero as the
             // partial pressure nears 101325.
-            double mdampTf1 = _context.MlDry3 * 0.6215777262180975 * ppartTf1 / (101325.0 - ppartTf1);
+            double mdampTf1 = _context.MlDry3 * 0.6215777262180975 * ppartTf1 / (Constants.Constants.Pr - ppartTf1);
             fresh.MassflowMoisture = mdampTf1;
 
             // Moisture volume uses the 0.8037 density scaled to the stream temperature, like the
             // dry part.
-            fresh.FlowWetAir = flowDryAir + 3600.0 * mdampTf1 / 0.8037 * (273.15 / (Tfresh + 273.15));
+            fresh.FlowWetAir = flowDryAir + 3600.0 * mdampTf1 / Constants.Constants.RDamp * (Constants.Constants.T0 / (Tfresh + Constants.Constants.T0));
 
-            double tFreshEnthalpy = _context.Mcp * Tfresh + 2454111 * mdampTf1;
+            double tFreshEnthalpy = _context.Mcp * Tfresh + Constants.Constants.Hc * mdampTf1;
 
             fresh.EnthalphyFlow = tFreshEnthalpy;
 
@@ -285,7 +285,7 @@ namespace Zenterel.Recuperators
             // Inverse of the saturation fit: the temperature at which the present partial pressure
             // is saturated, i.e. where condensation begins; it is NaN when the partial pressure is
             // zero.
-            fresh.StartCondensation = Math.Exp(1.0 / 1.27095 * Math.Log(19513.7 / (17.433 - Math.Log(ppartTf1 / 100.0)))) - 273.15;
+            fresh.StartCondensation = Math.Exp(1.0 / 1.27095 * Math.Log(19513.7 / (17.433 - Math.Log(ppartTf1 / 100.0)))) - Constants.Constants.T0;
 
             return fresh;
         }
@@ -300,15 +300,15 @@ namespace Zenterel.Recuperators
                 MassFlowDryAir = _context.MlDry3,
             };
 
-            double rhoDryAir = 1.293 * (273.15 / (outside.Temperature + 273.15));
+            double rhoDryAir = Constants.Constants.Rlucht * (Constants.Constants.T0 / (outside.Temperature + Constants.Constants.T0));
             outside.RhoDryAir = rhoDryAir;
 
             var flowDryAir = 3600.0 * _context.MlDry3 / rhoDryAir;
             outside.FlowDryAir = flowDryAir;
 
-            outside.FlowWetAir = flowDryAir + 3600.0 * _context.Mdamp3 / 0.8037 * (273.15 / (outside.Temperature + 273.15));
+            outside.FlowWetAir = flowDryAir + 3600.0 * _context.Mdamp3 / Constants.Constants.RDamp * (Constants.Constants.T0 / (outside.Temperature + Constants.Constants.T0));
 
-            double tOutsideEnthalpy = _context.Mcp * outside.Temperature + 2454111 * _context.Mdamp3;
+            double tOutsideEnthalpy = _context.Mcp * outside.Temperature + Constants.Constants.Hc * _context.Mdamp3;
 
             outside.EnthalphyFlow = tOutsideEnthalpy;
 
@@ -317,9 +317,9 @@ namespace Zenterel.Recuperators
             double partialPressureH20Outside = _context.Psat3 * _context.RHout;
             outside.PartialPressureH2O = partialPressureH20Outside;
 
-            outside.StartCondensation = Math.Exp(1.0 / 1.27095 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH20Outside / 100.0)))) - 273.15;
+            outside.StartCondensation = Math.Exp(1.0 / 1.27095 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH20Outside / 100.0)))) - Constants.Constants.T0;
 
-            outside.SaturationPressure = 100.0 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Tout + 273.15)));
+            outside.SaturationPressure = 100.0 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Tout + Constants.Constants.T0)));
 
             return outside;
         }
@@ -333,7 +333,7 @@ namespace Zenterel.Recuperators
                 MassFlowDryAir = _context.MlDry1,
             };
 
-            double psatTe1 = 100.0 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(Twaste + 273.15)));
+            double psatTe1 = 100.0 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(Twaste + Constants.Constants.T0)));
             waste.SaturationPressure = psatTe1;
 
             double ppartTe1 = psatTe1 * RHwaste;
@@ -341,24 +341,24 @@ namespace Zenterel.Recuperators
 
             // Uses the indoor partial pressure Ppart1, not ppartTe1 from just above, so the waste
             // moisture equals the indoor moisture.
-            double mdampTe1 = _context.MlDry1 * 0.6215777262180975 * _context.Ppart1 / (101325.0 - _context.Ppart1);
+            double mdampTe1 = _context.MlDry1 * 0.6215777262180975 * _context.Ppart1 / (Constants.Constants.Pr - _context.Ppart1);
             waste.MassflowMoisture = mdampTe1;
 
-            double rhoDryAir = 1.293 * (273.15 / (waste.Temperature + 273.15));
+            double rhoDryAir = Constants.Constants.Rlucht * (Constants.Constants.T0 / (waste.Temperature + Constants.Constants.T0));
             waste.RhoDryAir = rhoDryAir;
 
             var flowDryAir = 3600.0 * _context.MlDry1 / rhoDryAir;
             waste.FlowDryAir = flowDryAir;
 
-            waste.FlowWetAir = flowDryAir + 3600.0 * mdampTe1 / 0.8037 * (273.15 / (waste.Temperature + 273.15));
+            waste.FlowWetAir = flowDryAir + 3600.0 * mdampTe1 / Constants.Constants.RDamp * (Constants.Constants.T0 / (waste.Temperature + Constants.Constants.T0));
 
-            double tWasteEnthalpy = _context.Mcp * Twaste + 2454111 * mdampTe1;
+            double tWasteEnthalpy = _context.Mcp * Twaste + Constants.Constants.Hc * mdampTe1;
 
             waste.EnthalphyFlow = tWasteEnthalpy;
 
             waste.Enthalphy = tWasteEnthalpy / (mdampTe1 + _context.MlDry1) / 1000.0;
             
-            waste.StartCondensation = Math.Exp(1.0 / 1.27095 * Math.Log(19513.7 / (17.433 - Math.Log(ppartTe1 / 100.0)))) - 273.15;
+            waste.StartCondensation = Math.Exp(1.0 / 1.27095 * Math.Log(19513.7 / (17.433 - Math.Log(ppartTe1 / 100.0)))) - Constants.Constants.T0;
 
             return waste;
         }
@@ -370,18 +370,18 @@ namespace Zenterel.Recuperators
                 Temperature = _context.Troom,
                 RelativeHumidity = _context.RHroom,
                 MassFlowDryAir = _context.MlDry1,
-                MassflowMoisture = _context.MlDry1 * 0.6215777262180975 * _context.Ppart1 / (101325.0 - _context.Ppart1)
+                MassflowMoisture = _context.MlDry1 * 0.6215777262180975 * _context.Ppart1 / (Constants.Constants.Pr - _context.Ppart1)
             };
 
-            double rhoDryAir = 1.293 * (273.15 / (indoor.Temperature + 273.15));
+            double rhoDryAir = Constants.Constants.Rlucht * (Constants.Constants.T0 / (indoor.Temperature + Constants.Constants.T0));
             indoor.RhoDryAir = rhoDryAir;
 
             var flowDryAir = 3600.0 * _context.MlDry1 / rhoDryAir;
             indoor.FlowDryAir = flowDryAir;
 
-            indoor.FlowWetAir = flowDryAir + 3600.0 * _context.Mdamp1 / 0.8037 * (273.15 / (indoor.Temperature + 273.15));
+            indoor.FlowWetAir = flowDryAir + 3600.0 * _context.Mdamp1 / Constants.Constants.RDamp * (Constants.Constants.T0 / (indoor.Temperature + Constants.Constants.T0));
 
-            double enthalpyFlowWetAirIndoor = _context.Mcp * indoor.Temperature + 2454111 * _context.Mdamp1;
+            double enthalpyFlowWetAirIndoor = _context.Mcp * indoor.Temperature + Constants.Constants.Hc * _context.Mdamp1;
 
             indoor.EnthalphyFlow = enthalpyFlowWetAirIndoor;
 
@@ -391,9 +391,9 @@ namespace Zenterel.Recuperators
             indoor.PartialPressureH2O = partialPressureH20Wet1;
 
             // Same as partialPressureH20Wet1 above, recomputed inline.
-            indoor.StartCondensation = Math.Exp(1.0 / 1.27095 * Math.Log(19513.7 / (17.433 - Math.Log(_context.Psat1 * _context.RHroom / 100.0)))) - 273.15;
+            indoor.StartCondensation = Math.Exp(1.0 / 1.27095 * Math.Log(19513.7 / (17.433 - Math.Log(_context.Psat1 * _context.RHroom / 100.0)))) - Constants.Constants.T0;
 
-            indoor.SaturationPressure = 100.0 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Troom + 273.15)));
+            indoor.SaturationPressure = 100.0 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Troom + Constants.Constants.T0)));
 
             return indoor;
         }

@@ -98,11 +98,11 @@ namespace Zenterel.Recuperators
 
 			_context = context;
 			// Must be assigned before EDroog is read in the next statement.
-			_h4 = context.Ml * context.RatioHe * context.RationMcp;
+			_h4 = context.Ml * context.RatioHe * context.RatioMcp;
 			_estimationOfEffectiveness = new EstimationOfEffectiveness(EDroog, context.Tcold,
 				context.Thot, context.TcHot, context.Mcp,
 				273.15d,
-				context.MdampHot, 1.293, 0.8037, 101325.0,
+				context.MdampHot, Constants.Constants.Rlucht, Constants.Constants.RDamp, Constants.Constants.Pr,
 				context.MlDryHot, 2454110.7086,
 				context.MdampCold,
 				context.MlDryCold);
@@ -203,7 +203,7 @@ namespace Zenterel.Recuperators
 
 			// Dry-air density from 1.293 at 0 °C, scaled by absolute temperature. At 20 °C it is
 			// about 1.205.
-			var rofl = 1.293 * (273.15 / (fresh.Temperature + 273.15));
+			var rofl = Constants.Constants.Rlucht * (Constants.Constants.T0 / (fresh.Temperature + Constants.Constants.T0));
 			fresh.RhoDryAir = rofl;
 
 			// Converts per-second mass flow into per-hour volume.
@@ -212,17 +212,17 @@ namespace Zenterel.Recuperators
 
 			// Saturation pressure curve. The dew-point formula below uses its inverse, with
 			// 0.78681… = 1/1.27095.
-			var p1 = 100.0 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(Tfresh + 273.15)));
+			var p1 = 100.0 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(Tfresh + Constants.Constants.T0)));
 			fresh.SaturationPressure = p1;
 
 			var p2 = p1 * RHfresh;
 			fresh.PartialPressureH2O = p2;
 
 			// Moisture per dry air at 101325 Pa total pressure. It diverges as p2 nears 101325.
-			var my3 = _context.MlDry3 * 0.6215777262180975 * p2 / (101325.0 - p2);
+			var my3 = _context.MlDry3 * 0.6215777262180975 * p2 / (Constants.Constants.Pr - p2);
 			fresh.MassflowMoisture = my3;
 
-			fresh.FlowWetAir = ffl + 3600.0 * my3 / 0.8037 * (273.15 / (Tfresh + 273.15));
+			fresh.FlowWetAir = ffl + 3600.0 * my3 / Constants.Constants.RDamp * (Constants.Constants.T0 / (Tfresh + Constants.Constants.T0));
 
 			var hstroom = _context.Mcp * Tfresh + 2454110.7086 * my3;
 			fresh.EnthalphyFlow = hstroom;
@@ -231,7 +231,7 @@ namespace Zenterel.Recuperators
 
 			// Dew point. When the relative humidity is zero, the result is −273.15.
 			fresh.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(p2 / 100.0))))
-				- 273.15;
+				- Constants.Constants.T0;
 
 			return fresh;
 		}
@@ -246,13 +246,13 @@ namespace Zenterel.Recuperators
 				MassFlowDryAir = _context.MlDry3
 			};
 
-			var rofl = 1.293 * (273.15 / (outside.Temperature + 273.15));
+			var rofl = Constants.Constants.Rlucht * (Constants.Constants.T0 / (outside.Temperature + Constants.Constants.T0));
 			outside.RhoDryAir = rofl;
 
 			var ffl = 3600.0 * _context.MlDry3 / rofl;
 			outside.FlowDryAir = ffl;
 
-			outside.FlowWetAir = ffl + 3600.0 * _context.Mdamp3 / 0.8037 * (273.15 / (outside.Temperature + 273.15));
+			outside.FlowWetAir = ffl + 3600.0 * _context.Mdamp3 / Constants.Constants.RDamp * (Constants.Constants.T0 / (outside.Temperature + Constants.Constants.T0));
 
 			var hstroom = _context.Mcp * outside.Temperature + 2454110.7086 * _context.Mdamp3;
 			outside.EnthalphyFlow = hstroom;
@@ -264,9 +264,9 @@ namespace Zenterel.Recuperators
 			var p = _context.Psat3 * _context.RHout;
 			outside.PartialPressureH2O = p;
 
-			outside.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(p / 100.0)))) - 273.15;
+			outside.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(p / 100.0)))) - Constants.Constants.T0;
 
-			outside.SaturationPressure = 100.0 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Tout + 273.15)));
+			outside.SaturationPressure = 100.0 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Tout + Constants.Constants.T0)));
 
 			return outside;
 		}
@@ -280,23 +280,23 @@ namespace Zenterel.Recuperators
 				MassFlowDryAir = _context.MlDry1
 			};
 
-			var p1 = 100.0 * Math.Exp(17.433 - (19513.7 * Math.Exp(-1.27095 * Math.Log(Twaste + 273.15))));
+			var p1 = 100.0 * Math.Exp(17.433 - (19513.7 * Math.Exp(-1.27095 * Math.Log(Twaste + Constants.Constants.T0))));
 			waste.SaturationPressure = p1;
 
 			var p2 = p1 * RHwaste;
 			waste.PartialPressureH2O = p2;
 
 			// Derived from the estimated waste humidity rather than from the context.
-			var my1 = _context.MlDry1 * 0.6215777262180975 * p2 / (101325 - p2);
+			var my1 = _context.MlDry1 * 0.6215777262180975 * p2 / (Constants.Constants.Pr - p2);
 			waste.MassflowMoisture = my1;
 
-			var rofl = 1.293 * (273.15 / (waste.Temperature + 273.15));
+			var rofl = Constants.Constants.Rlucht * (Constants.Constants.T0 / (waste.Temperature + Constants.Constants.T0));
 			waste.RhoDryAir = rofl;
 
 			var ffl = 3600.0 * _context.MlDry1 / rofl;
 			waste.FlowDryAir = ffl;
 
-			waste.FlowWetAir = ffl + 3600.0 * my1 / 0.8037 * (273.15 / (waste.Temperature + 273.15));
+			waste.FlowWetAir = ffl + 3600.0 * my1 / Constants.Constants.RDamp * (Constants.Constants.T0 / (waste.Temperature + Constants.Constants.T0));
 
 			var hstroom = _context.Mcp * Twaste + 2454110.7086 * my1;
 			waste.EnthalphyFlow = hstroom;
@@ -304,7 +304,7 @@ namespace Zenterel.Recuperators
 			waste.Enthalphy = hstroom / (my1 + _context.MlDry1) / 1000.0;
 
 			waste.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(p2 / 100.0))))
-				- 273.15;
+				- Constants.Constants.T0;
 			return waste;
 		}
 
@@ -315,16 +315,16 @@ namespace Zenterel.Recuperators
 				Temperature = _context.Troom,
 				RelativeHumidity = _context.RHroom,
 				MassFlowDryAir = _context.MlDry1,
-				MassflowMoisture = _context.MlDry1 * 0.6215777262180975 * _context.Ppart1 / (101325.0 - _context.Ppart1)
+				MassflowMoisture = _context.MlDry1 * 0.6215777262180975 * _context.Ppart1 / (Constants.Constants.Pr - _context.Ppart1)
 			};
 
-			var rofl = 1.293 * (273.15 / (indoor.Temperature + 273.15));
+			var rofl = Constants.Constants.Rlucht * (Constants.Constants.T0 / (indoor.Temperature + Constants.Constants.T0));
 			indoor.RhoDryAir = rofl;
 
 			var ffl = 3600.0 * _context.MlDry1 / rofl;
 			indoor.FlowDryAir = ffl;
 
-			indoor.FlowWetAir = ffl + 3600.0 * _context.Mdamp1 / 0.8037 * (273.15 / (indoor.Temperature + 273.15));
+			indoor.FlowWetAir = ffl + 3600.0 * _context.Mdamp1 / Constants.Constants.RDamp * (Constants.Constants.T0 / (indoor.Temperature + Constants.Constants.T0));
 
 			var hstroom = _context.Mcp * indoor.Temperature + 2454110.7086 * _context.Mdamp1;
 			indoor.EnthalphyFlow = hstroom;
@@ -335,9 +335,9 @@ namespace Zenterel.Recuperators
 			indoor.PartialPressureH2O = p;
 
 			// Same product as p above. A zero RHroom yields −273.15.
-			indoor.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(_context.Psat1 * _context.RHroom / 100.0)))) - 273.15;
+			indoor.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(_context.Psat1 * _context.RHroom / 100.0)))) - Constants.Constants.T0;
 
-			indoor.SaturationPressure = 100.0 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Troom + 273.15)));
+			indoor.SaturationPressure = 100.0 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Troom + Constants.Constants.T0)));
 
 			return indoor;
 		}

@@ -86,13 +86,13 @@ namespace Zenterel.Recuperators
                 context.Thot,
                 context.TcHot,
                 context.Mcp,
-                273.15,
+                Constants.Constants.T0,
                 context.MdampHot,
-                1.293,
-                0.8037,
-                101325.0,
+                Constants.Constants.Rlucht,
+                Constants.Constants.RDamp,
+                Constants.Constants.Pr,
                 context.MlDryHot,
-                2454111,
+                Constants.Constants.Hc,
                 context.MdampCold,
                 context.MlDryCold
                 );
@@ -203,31 +203,31 @@ namespace Zenterel.Recuperators
                 MassFlowDryAir = _context.MlDry3,
             };
 
-            double rhoDryAir = 1.293 * (273.15 / (fresh.Temperature + 273.15));
+            double rhoDryAir = Constants.Constants.Rlucht * (Constants.Constants.T0 / (fresh.Temperature + Constants.Constants.T0));
             fresh.RhoDryAir = rhoDryAir;
 
             var flowDryAir = 3600.0 * _context.MlDry3 / rhoDryAir;
             fresh.FlowDryAir = flowDryAir;
 
-            double psatTf1 = 100.0 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(Tfresh + 273.15)));
+            double psatTf1 = 100.0 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(Tfresh + Constants.Constants.T0)));
             fresh.SaturationPressure = psatTf1;
 
             double ppartTf1 = psatTf1 * RHfresh;
             fresh.PartialPressureH2O = ppartTf1;
 
-            double mdampTf1 = _context.MlDry3 * 0.6215777262180975 * ppartTf1 / (101325.0 - ppartTf1);
+            double mdampTf1 = _context.MlDry3 * 0.6215777262180975 * ppartTf1 / (Constants.Constants.Pr - ppartTf1);
             fresh.MassflowMoisture = mdampTf1;
 
-            fresh.FlowWetAir = flowDryAir + 3600.0 * mdampTf1 / 0.8037 * (273.15 / (Tfresh + 273.15));
+            fresh.FlowWetAir = flowDryAir + 3600.0 * mdampTf1 / Constants.Constants.RDamp * (Constants.Constants.T0 / (Tfresh + Constants.Constants.T0));
 
-            double tFreshEnthalpy = _context.Mcp * Tfresh + 2454111 * mdampTf1;
+            double tFreshEnthalpy = _context.Mcp * Tfresh + Constants.Constants.Hc * mdampTf1;
 
             fresh.EnthalphyFlow = tFreshEnthalpy;
 
             // Divides by this stream's own moisture and dry-air flow, then by 1000 for kJ per kg.
             fresh.Enthalphy = tFreshEnthalpy / (mdampTf1 + _context.MlDry3) / 1000.0;
 
-            fresh.StartCondensation = Math.Exp(1.0 / 1.27095 * Math.Log(19513.7 / (17.433 - Math.Log(ppartTf1 / 100.0)))) - 273.15;
+            fresh.StartCondensation = Math.Exp(1.0 / 1.27095 * Math.Log(19513.7 / (17.433 - Math.Log(ppartTf1 / 100.0)))) - Constants.Constants.T0;
 
             return fresh;
         }
@@ -242,15 +242,15 @@ namespace Zenterel.Recuperators
                 MassFlowDryAir = _context.MlDry3,
             };
 
-            double rhoDryAir = 1.293 * (273.15 / (outside.Temperature + 273.15));
+            double rhoDryAir = Constants.Constants.Rlucht * (Constants.Constants.T0 / (outside.Temperature + Constants.Constants.T0));
             outside.RhoDryAir = rhoDryAir;
 
             var flowDryAir = 3600.0 * _context.MlDry3 / rhoDryAir;
             outside.FlowDryAir = flowDryAir;
 
-            outside.FlowWetAir = flowDryAir + 3600.0 * _context.Mdamp3 / 0.8037 * (273.15 / (outside.Temperature + 273.15));
+            outside.FlowWetAir = flowDryAir + 3600.0 * _context.Mdamp3 / Constants.Constants.RDamp * (Constants.Constants.T0 / (outside.Temperature + Constants.Constants.T0));
 
-            double tOutsideEnthalpy = _context.Mcp * outside.Temperature + 2454111 * _context.Mdamp3;
+            double tOutsideEnthalpy = _context.Mcp * outside.Temperature + Constants.Constants.Hc * _context.Mdamp3;
 
             outside.EnthalphyFlow = tOutsideEnthalpy;
 
@@ -259,9 +259,9 @@ namespace Zenterel.Recuperators
             double partialPressureH20Outside = _context.Psat3 * _context.RHout;
             outside.PartialPressureH2O = partialPressureH20Outside;
 
-            outside.StartCondensation = Math.Exp(1.0 / 1.27095 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH20Outside / 100.0)))) - 273.15;
+            outside.StartCondensation = Math.Exp(1.0 / 1.27095 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH20Outside / 100.0)))) - Constants.Constants.T0;
 
-            outside.SaturationPressure = 100.0 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Tout + 273.15)));
+            outside.SaturationPressure = 100.0 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Tout + Constants.Constants.T0)));
 
             return outside;
         }
@@ -275,25 +275,25 @@ namespace Zenterel.Recuperators
                 MassFlowDryAir = _context.MlDry1,
             };
 
-            double psatTe1 = 100.0 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(Twaste + 273.15)));
+            double psatTe1 = 100.0 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(Twaste + Constants.Constants.T0)));
             waste.SaturationPressure = psatTe1;
 
             double ppartTe1 = psatTe1 * RHwaste;
             waste.PartialPressureH2O = ppartTe1;
 
             // Unlike Re160, the waste moisture here comes from its own partial pressure.
-            double mdampTe1 = _context.MlDry1 * 0.6215777262180975 * ppartTe1 / (101325.0 - ppartTe1);
+            double mdampTe1 = _context.MlDry1 * 0.6215777262180975 * ppartTe1 / (Constants.Constants.Pr - ppartTe1);
             waste.MassflowMoisture = mdampTe1;
 
-            double rhoDryAir = 1.293 * (273.15 / (waste.Temperature + 273.15));
+            double rhoDryAir = Constants.Constants.Rlucht * (Constants.Constants.T0 / (waste.Temperature + Constants.Constants.T0));
             waste.RhoDryAir = rhoDryAir;
 
             var flowDryAir = 3600.0 * _context.MlDry1 / rhoDryAir;
             waste.FlowDryAir = flowDryAir;
 
-            waste.FlowWetAir = flowDryAir + 3600.0 * mdampTe1 / 0.8037 * (273.15 / (waste.Temperature + 273.15));
+            waste.FlowWetAir = flowDryAir + 3600.0 * mdampTe1 / Constants.Constants.RDamp * (Constants.Constants.T0 / (waste.Temperature + Constants.Constants.T0));
 
-            double tWasteEnthalpy = _context.Mcp * Twaste + 2454111 * mdampTe1;
+            double tWasteEnthalpy = _context.Mcp * Twaste + Constants.Constants.Hc * mdampTe1;
 
             waste.EnthalphyFlow = tWasteEnthalpy;
 
@@ -301,7 +301,7 @@ namespace Zenterel.Recuperators
 
             // Dew point from the inverse of the saturation fit; it is NaN when the partial
             // pressure is zero.
-            waste.StartCondensation = Math.Exp(1.0 / 1.27095 * Math.Log(19513.7 / (17.433 - Math.Log(ppartTe1 / 100.0)))) - 273.15;
+            waste.StartCondensation = Math.Exp(1.0 / 1.27095 * Math.Log(19513.7 / (17.433 - Math.Log(ppartTe1 / 100.0)))) - Constants.Constants.T0;
 
             return waste;
         }
@@ -313,18 +313,18 @@ namespace Zenterel.Recuperators
                 Temperature = _context.Troom,
                 RelativeHumidity = _context.RHroom,
                 MassFlowDryAir = _context.MlDry1,
-                MassflowMoisture = _context.MlDry1*0.6215777262180975*_context.Ppart1/(101325 - _context.Ppart1)
+                MassflowMoisture = _context.MlDry1*0.6215777262180975*_context.Ppart1/(Constants.Constants.Pr - _context.Ppart1)
             };
 
-            double rhoDryAir = 1.293*(273.15/(indoor.Temperature + 273.15));
+            double rhoDryAir = Constants.Constants.Rlucht*(Constants.Constants.T0/(indoor.Temperature + Constants.Constants.T0));
             indoor.RhoDryAir = rhoDryAir;
 
             var flowDryAir = 3600.0*_context.MlDry1/rhoDryAir;
             indoor.FlowDryAir = flowDryAir;
 
-            indoor.FlowWetAir = flowDryAir + 3600.0*_context.Mdamp1/0.8037*(273.15/(indoor.Temperature + 273.15));
+            indoor.FlowWetAir = flowDryAir + 3600.0*_context.Mdamp1/Constants.Constants.RDamp*(Constants.Constants.T0/(indoor.Temperature + Constants.Constants.T0));
 
-            double enthalpyFlowWetAirIndoor = _context.Mcp*indoor.Temperature + 2454111*_context.Mdamp1;
+            double enthalpyFlowWetAirIndoor = _context.Mcp*indoor.Temperature + Constants.Constants.Hc*_context.Mdamp1;
             
             indoor.EnthalphyFlow = enthalpyFlowWetAirIndoor;
 
@@ -334,9 +334,9 @@ namespace Zenterel.Recuperators
             indoor.PartialPressureH2O = partialPressureH20Wet1;
 
             // Dew point of room air from Psat1 times RHroom; it is NaN when RHroom is zero.
-            indoor.StartCondensation = Math.Exp(1.0/1.27095*Math.Log(19513.7/(17.433 - Math.Log(_context.Psat1*_context.RHroom/100.0))))-273.15;
+            indoor.StartCondensation = Math.Exp(1.0/1.27095*Math.Log(19513.7/(17.433 - Math.Log(_context.Psat1*_context.RHroom/100.0))))-Constants.Constants.T0;
 
-            indoor.SaturationPressure = 100.0*Math.Exp(17.433 - 19513.7*Math.Exp(-1.27095*Math.Log(_context.Troom + 273.15)));
+            indoor.SaturationPressure = 100.0*Math.Exp(17.433 - 19513.7*Math.Exp(-1.27095*Math.Log(_context.Troom + Constants.Constants.T0)));
 
             return indoor;
         }

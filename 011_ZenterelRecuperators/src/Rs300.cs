@@ -104,11 +104,11 @@ namespace Zenterel.Recuperators
 			_context = context;
 			// _h4 must be assigned before EDroog is read on the next line. EDroog reads _h4, so
 			// reordering these lines would feed it zero.
-			_h4 = context.Ml * context.RatioHe * context.RationMcp;
+			_h4 = context.Ml * context.RatioHe * context.RatioMcp;
 			_estimationOfEffectiveness = new EstimationOfEffectiveness(EDroog, context.Tcold,
 				context.Thot, context.TcHot, context.Mcp,
 				273.15d,
-				context.MdampHot, 1.293, 0.8037, 101325.0,
+				context.MdampHot, Constants.Constants.Rlucht, Constants.Constants.RDamp, Constants.Constants.Pr,
 				context.MlDryHot, 2454110.7086,
 				context.MdampCold,
 				context.MlDryCold);
@@ -196,7 +196,7 @@ namespace Zenterel.Recuperators
 
 			// Dry-air density scaled from 1.293 at 0 °C by absolute temperature. At 20 °C this
 			// gives 1.293·273.15/293.15 ≈ 1.205.
-			var rofl = 1.293 * (273.15 / (fresh.Temperature + 273.15));
+			var rofl = Constants.Constants.Rlucht * (Constants.Constants.T0 / (fresh.Temperature + Constants.Constants.T0));
 			fresh.RhoDryAir = rofl;
 
 			// Converts mass flow per second into volume per hour. For example, 0.1 at 1.205 gives
@@ -206,7 +206,7 @@ namespace Zenterel.Recuperators
 
 			// Saturation pressure as a function of absolute temperature. StartCondensation inverts
 			// this same curve, since 0.78681… is 1/1.27095.
-			var p1 = 100.0 * Math.Exp(17.433 - (19513.7 * Math.Exp(-1.27095 * Math.Log(Tfresh + 273.15))));
+			var p1 = 100.0 * Math.Exp(17.433 - (19513.7 * Math.Exp(-1.27095 * Math.Log(Tfresh + Constants.Constants.T0))));
 			fresh.SaturationPressure = p1;
 
 			double p2 = p1 * RHfresh;
@@ -214,10 +214,10 @@ namespace Zenterel.Recuperators
 
 			// Moisture per unit of dry air at the 101325 Pa total pressure, using the 0.6216
 			// molar-mass ratio. The result grows without bound as p2 approaches 101325.
-			double my3 = _context.MlDry3 * 0.6215777262180975 * p2 / (101325 - p2);
+			double my3 = _context.MlDry3 * 0.6215777262180975 * p2 / (Constants.Constants.Pr - p2);
 			fresh.MassflowMoisture = my3;
 
-			fresh.FlowWetAir = ffl + 3600.0 * my3 / 0.8037 * (273.15 / (Tfresh + 273.15));
+			fresh.FlowWetAir = ffl + 3600.0 * my3 / Constants.Constants.RDamp * (Constants.Constants.T0 / (Tfresh + Constants.Constants.T0));
 
 			var hstroom = _context.Mcp * Tfresh + 2454110.7086 * my3;
 			fresh.EnthalphyFlow = hstroom;
@@ -226,7 +226,7 @@ namespace Zenterel.Recuperators
 
 			// Dew point from the partial pressure. When the relative humidity is zero, p2 is 0 and
 			// the logs collapse the result to −273.15.
-			fresh.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(p2 / 100.0)))) - 273.15;
+			fresh.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(p2 / 100.0)))) - Constants.Constants.T0;
 
 			return fresh;
 		}
@@ -241,13 +241,13 @@ namespace Zenterel.Recuperators
 				MassFlowDryAir = _context.MlDry3
 			};
 
-			var rofl = 1.293 * (273.15 / (outside.Temperature + 273.15));
+			var rofl = Constants.Constants.Rlucht * (Constants.Constants.T0 / (outside.Temperature + Constants.Constants.T0));
 			outside.RhoDryAir = rofl;
 
 			var ffl = 3600.0 * _context.MlDry3 / rofl;
 			outside.FlowDryAir = ffl;
 
-			outside.FlowWetAir = ffl + 3600.0 * _context.Mdamp3 / 0.8037 * (273.15 / (outside.Temperature + 273.15));
+			outside.FlowWetAir = ffl + 3600.0 * _context.Mdamp3 / Constants.Constants.RDamp * (Constants.Constants.T0 / (outside.Temperature + Constants.Constants.T0));
 
 			var hstroom = _context.Mcp * outside.Temperature + 2454110.7086 * _context.Mdamp3;
 			outside.EnthalphyFlow = hstroom;
@@ -259,9 +259,9 @@ namespace Zenterel.Recuperators
 			var p = _context.Psat3 * _context.RHout;
 			outside.PartialPressureH2O = p;
 
-			outside.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(p / 100.0)))) - 273.15;
+			outside.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(p / 100.0)))) - Constants.Constants.T0;
 
-			outside.SaturationPressure = 100.0 * Math.Exp(17.433 - (19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Tout + 273.15))));
+			outside.SaturationPressure = 100.0 * Math.Exp(17.433 - (19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Tout + Constants.Constants.T0))));
 
 			return outside;
 		}
@@ -275,7 +275,7 @@ namespace Zenterel.Recuperators
 				MassFlowDryAir = _context.MlDry1
 			};
 
-			var p1 = 100.0 * Math.Exp(17.433 - (19513.7 * Math.Exp(-1.27095 * Math.Log(Twaste + 273.15))));
+			var p1 = 100.0 * Math.Exp(17.433 - (19513.7 * Math.Exp(-1.27095 * Math.Log(Twaste + Constants.Constants.T0))));
 			waste.SaturationPressure = p1;
 
 			var p2 = p1 * RHwaste;
@@ -283,23 +283,23 @@ namespace Zenterel.Recuperators
 
 			// Waste humidity is estimated, so the moisture flow is derived from it here instead of
 			// taken from the context.
-			var my1 = _context.MlDry1 * 0.6215777262180975 * p2 / (101325 - p2);
+			var my1 = _context.MlDry1 * 0.6215777262180975 * p2 / (Constants.Constants.Pr - p2);
 			waste.MassflowMoisture = my1;
 
-			var rofl = 1.293 * (273.15 / (waste.Temperature + 273.15));
+			var rofl = Constants.Constants.Rlucht * (Constants.Constants.T0 / (waste.Temperature + Constants.Constants.T0));
 			waste.RhoDryAir = rofl;
 
 			var ffl = 3600.0 * _context.MlDry1 / rofl;
 			waste.FlowDryAir = ffl;
 
-			waste.FlowWetAir = ffl + 3600.0 * my1 / 0.8037 * (273.15 / (waste.Temperature + 273.15));
+			waste.FlowWetAir = ffl + 3600.0 * my1 / Constants.Constants.RDamp * (Constants.Constants.T0 / (waste.Temperature + Constants.Constants.T0));
 
 			var hstroom = _context.Mcp * Twaste + 2454110.7086 * my1;
 			waste.EnthalphyFlow = hstroom;
 
 			waste.Enthalphy = hstroom / (my1 + _context.MlDry1) / 1000;
 
-			waste.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(p2 / 100.0)))) - 273.15;
+			waste.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(p2 / 100.0)))) - Constants.Constants.T0;
 
 			return waste;
 		}
@@ -311,16 +311,16 @@ namespace Zenterel.Recuperators
 				Temperature = _context.Troom,
 				RelativeHumidity = _context.RHroom,
 				MassFlowDryAir = _context.MlDry1,
-				MassflowMoisture = _context.MlDry1 * 0.6215777262180975 * _context.Ppart1 / (101325 - _context.Ppart1)
+				MassflowMoisture = _context.MlDry1 * 0.6215777262180975 * _context.Ppart1 / (Constants.Constants.Pr - _context.Ppart1)
 			};
 
-			var rofl = 1.293 * (273.15 / (indoor.Temperature + 273.15));
+			var rofl = Constants.Constants.Rlucht * (Constants.Constants.T0 / (indoor.Temperature + Constants.Constants.T0));
 			indoor.RhoDryAir = rofl;
 
 			var ffl = 3600.0 * _context.MlDry1 / rofl;
 			indoor.FlowDryAir = ffl;
 
-			indoor.FlowWetAir = ffl + 3600.0 * _context.Mdamp1 / 0.8037 * (273.15 / (indoor.Temperature + 273.15));
+			indoor.FlowWetAir = ffl + 3600.0 * _context.Mdamp1 / Constants.Constants.RDamp * (Constants.Constants.T0 / (indoor.Temperature + Constants.Constants.T0));
 
 			var hstroom = _context.Mcp * indoor.Temperature + 2454110.7086 * _context.Mdamp1;
 			indoor.EnthalphyFlow = hstroom;
@@ -331,9 +331,9 @@ namespace Zenterel.Recuperators
 			indoor.PartialPressureH2O = p;
 
 			// Uses the same product as p two lines above. A zero RHroom makes the result −273.15.
-			indoor.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(_context.Psat1 * _context.RHroom / 100.0)))) - 273.15;
+			indoor.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(_context.Psat1 * _context.RHroom / 100.0)))) - Constants.Constants.T0;
 
-			indoor.SaturationPressure = 100.0 * Math.Exp(17.433 - (19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Troom + 273.15))));
+			indoor.SaturationPressure = 100.0 * Math.Exp(17.433 - (19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Troom + Constants.Constants.T0))));
 
 			return indoor;
 		}

@@ -35,7 +35,7 @@ namespace Zenterel.Recuperators.Context
             {
                 var massMoisterRoom = MassMoistureRoom;
 
-                var rDry = 0.8037 * (_inputParams.Troom + 273.15) / 273.15;
+                var rDry = Constants.Constants.RDamp * (_inputParams.Troom + Constants.Constants.T0) / Constants.Constants.T0;
                 var volumeMoistureRoom = 3600 * massMoisterRoom / rDry;
 
                 return volumeMoistureRoom;
@@ -47,7 +47,7 @@ namespace Zenterel.Recuperators.Context
             get
             {
                 var massMoisterOut = MassMoistureOut;
-                var rDry = 0.8037 * (_inputParams.Tout + 273.15) / 273.15;
+                var rDry = Constants.Constants.RDamp * (_inputParams.Tout + Constants.Constants.T0) / Constants.Constants.T0;
                 var volumeMoistureOut = 3600 * massMoisterOut / rDry;
 
                 return volumeMoistureOut;
@@ -62,7 +62,7 @@ namespace Zenterel.Recuperators.Context
         {
             get
             {
-                return MlDry1 * 0.6215777262180975 * Ppart3 / (101325 - Ppart3);
+                return MlDry1 * 0.6215777262180975 * Ppart3 / (Constants.Constants.Pr - Ppart3);
             }
         }
 
@@ -70,7 +70,7 @@ namespace Zenterel.Recuperators.Context
         {
             get
             {
-                return 1006.45 * MlDry1 / (MlDry1 + MassMoisterJ22) + 1859.74 * MassMoisterJ22 / (MlDry1 + MassMoisterJ22);
+                return Constants.Constants.Cpdry * MlDry1 / (MlDry1 + MassMoisterJ22) + Constants.Constants.CpMoist * MassMoisterJ22 / (MlDry1 + MassMoisterJ22);
             }
         }
 
@@ -110,7 +110,7 @@ namespace Zenterel.Recuperators.Context
 
         internal double Mdamp1
         {
-            get { return MlDry1 * 0.6215777262180975 * Ppart1 / (101325 - Ppart1); }
+            get { return MlDry1 * 0.6215777262180975 * Ppart1 / (Constants.Constants.Pr - Ppart1); }
         }
 
         /// <summary>
@@ -165,7 +165,7 @@ namespace Zenterel.Recuperators.Context
         /// <summary>
         /// Q13/(R15)
         /// </summary>
-        internal double RationMcp => Math.Round(Mcp / McpDryAir, 8);
+        internal double RatioMcp => Math.Round(Mcp / McpDryAir, 8);
 
         /// <summary>
         /// I14
@@ -206,35 +206,35 @@ namespace Zenterel.Recuperators.Context
 
             // Saturation pressure in Pa from temperature in Kelvin; the result in hPa is
             // multiplied by 100.
-            Psat1 = 100.0 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(input.Troom + 273.15)));
-            Psat3 = 100.0 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(input.Tout + 273.15)));
+            Psat1 = 100.0 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(input.Troom + Constants.Constants.T0)));
+            Psat3 = 100.0 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(input.Tout + Constants.Constants.T0)));
             Ppart1 = Psat1 * input.RHroom;
             Ppart3 = Psat3 * _inputParams.RhOut;
 
             // Momentary temperature of the air and to put the excess water vapor condense
-            Tc1 = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(Psat1 * input.RHroom / 100.0)))) - 273.15;
-            Tc3 = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(Psat3 * input.RhOut / 100.0)))) - 273.15;
+            Tc1 = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(Psat1 * input.RHroom / 100.0)))) - Constants.Constants.T0;
+            Tc3 = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(Psat3 * input.RhOut / 100.0)))) - Constants.Constants.T0;
 
             // Computed once at construction; a later change to Height on the inputs is not picked
             // up here.
-            RatioHe = CalculateRationHe(_inputParams.Height);
+            RatioHe = CalculateRatioHe(_inputParams.Height);
         }
 
         /// <summary>
         /// Mass flow rate in and out
         /// I18
         /// </summary>
-        private double MassMoistureRoom => MassDryAirRoom * 0.6215777262180975 * Ppart1 / (101325 - Ppart1);
+        private double MassMoistureRoom => MassDryAirRoom * 0.6215777262180975 * Ppart1 / (Constants.Constants.Pr - Ppart1);
 
         /// <summary>
         /// J18
         /// </summary>
-        private double MassMoistureOut => MassDryAirOut * 0.6215777262180975 * Ppart3 / (101325 - Ppart3);
+        private double MassMoistureOut => MassDryAirOut * 0.6215777262180975 * Ppart3 / (Constants.Constants.Pr - Ppart3);
 
         /// <summary>
         /// I17
         /// </summary>
-        private double MassDryAirRoom => 1.293 * _inputParams.Flow * (273.15 / (_inputParams.Troom + 273.15)) / 3600;
+        private double MassDryAirRoom => Constants.Constants.Rlucht * _inputParams.Flow * (Constants.Constants.T0 / (_inputParams.Troom + Constants.Constants.T0)) / 3600;
 
         /// <summary>
         /// J17
@@ -244,12 +244,12 @@ namespace Zenterel.Recuperators.Context
         /// <summary>
         /// C14
         /// </summary>
-        private double CpWetAir => 1006.45 * MassDryAir1 / (MassDryAir1 + MassMoisture2) + 1859.74 * MassMoisture2 / (MassDryAir1 + MassMoisture2);
+        private double CpWetAir => Constants.Constants.Cpdry * MassDryAir1 / (MassDryAir1 + MassMoisture2) + Constants.Constants.CpMoist * MassMoisture2 / (MassDryAir1 + MassMoisture2);
 
         /// <summary>
         /// I19
         /// </summary>
-        private double McpDryAir => MassDryAirRoom * 1006.45;
+        private double McpDryAir => MassDryAirRoom * Constants.Constants.Cpdry;
 
         /// <summary>
         /// B13 or C13
@@ -291,19 +291,19 @@ namespace Zenterel.Recuperators.Context
         /// <summary>
         /// B32.
         /// </summary>
-        private double C24 => (_inputParams.Troom + 273.15 - 1400) / 200;
+        private double C24 => (_inputParams.Troom + Constants.Constants.T0 - 1400) / 200;
 
         /// <summary>
         /// B33.
         /// </summary>
-        private double C25 => (_inputParams.Tout + 273.15 - 1400) / 200;
+        private double C25 => (_inputParams.Tout + Constants.Constants.T0 - 1400) / 200;
 
         /// <summary>
         /// B34.
         /// </summary>
         private double C26 => -5.534249999999999;
 
-        private double CalculateRationHe(double height)
+        private double CalculateRatioHe(double height)
         {
             return 0.392 / (height - 0.008);
         }
@@ -334,9 +334,9 @@ namespace Zenterel.Recuperators.Context
 
         private double B33(double tWaste) => (B31(tWaste) + _inputParams.Flow) / 2;
 
-        private double B32 => _inputParams.Flow * 293.15 / (Troom + 273.15);
+        private double B32 => _inputParams.Flow * 293.15 / (Troom + Constants.Constants.T0);
 
-        public double B31(double tWaste) => _inputParams.Flow * (tWaste + 273.15) / (Troom + 273.15);
+        public double B31(double tWaste) => _inputParams.Flow * (tWaste + Constants.Constants.T0) / (Troom + Constants.Constants.T0);
 
         public double RatioMoist => (_inputParams.Flow + AvMoist) / _inputParams.Flow;
 

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using Zenterel.Recuperators.Context;
 using Zenterel.Recuperators.Context.Result;
-using Zenterel.Recuperators.Interfaces;
 
 namespace Zenterel.Recuperators.Models
 {
@@ -81,11 +80,11 @@ namespace Zenterel.Recuperators.Models
             _context = context;
 
             // Must come before the estimation, which reads EDroog, which in turn uses this field.
-            _massFlow_H4 = context.Ml * context.RatioHe * context.RationMcp;
+            _massFlow_H4 = context.Ml * context.RatioHe * context.RatioMcp;
 
             // Physical constants: Kelvin offset, densities of air and vapour, standard pressure,
             // latent heat; keep them equal to the literals used in the stream methods.
-            _estimationOfEffectiveness = new EstimationOfEffectiveness(EDroog, context.Tcold, context.Thot, context.TcHot, context.Mcp, 273.15, context.MdampHot, 1.293, 0.8037, 101325, context.MlDryHot, 2454111,
+            _estimationOfEffectiveness = new EstimationOfEffectiveness(EDroog, context.Tcold, context.Thot, context.TcHot, context.Mcp, Constants.Constants.T0, context.MdampHot, Constants.Constants.Rlucht, Constants.Constants.RDamp, Constants.Constants.Pr, context.MlDryHot, Constants.Constants.Hc,
                 context.MdampCold, context.MlDryCold);
         }
 
@@ -177,29 +176,29 @@ namespace Zenterel.Recuperators.Models
             };
 
             // At 20 °C this gives about 1.205 kg/m³, and the volume below is hourly.
-            double rhoDryAir = 1.293 * (273.15 / (result.Temperature + 273.15));
+            double rhoDryAir = Constants.Constants.Rlucht * (Constants.Constants.T0 / (result.Temperature + Constants.Constants.T0));
             result.RhoDryAir = rhoDryAir;
             double flowDryAir = 3600 * _context.MlDry3 / rhoDryAir;
             result.FlowDryAir = flowDryAir;
 
             // Saturation pressure in Pa; partial pressure below scales it by the relative
             // humidity.
-            double saturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(Tfresh + 273.15)));
+            double saturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(Tfresh + Constants.Constants.T0)));
             result.SaturationPressure = saturationPressure;
             double partialPressureH2O = saturationPressure * RHfresh;
             result.PartialPressureH2O = partialPressureH2O;
             // Becomes infinite if the partial pressure reaches 101325.
-            double massflowMoisture = _context.MlDry3 * 0.6215777262180975 * partialPressureH2O / (101325 - partialPressureH2O);
+            double massflowMoisture = _context.MlDry3 * 0.6215777262180975 * partialPressureH2O / (Constants.Constants.Pr - partialPressureH2O);
             result.MassflowMoisture = massflowMoisture;
 
-            result.FlowWetAir = flowDryAir + (3600 * massflowMoisture / 0.8037 * (273.15 / (Tfresh + 273.15)));
+            result.FlowWetAir = flowDryAir + (3600 * massflowMoisture / Constants.Constants.RDamp * (Constants.Constants.T0 / (Tfresh + Constants.Constants.T0)));
 
             double enthalphyFlow = _context.Mcp * Tfresh + 2.454111E+06 * massflowMoisture;
             result.EnthalphyFlow = enthalphyFlow;
             // The denominator is this stream's own moisture and dry-air flow, as in every stream.
             result.Enthalphy = enthalphyFlow / (massflowMoisture + _context.MlDry3) / 1000;
             // Dew point in °C from the inverted saturation curve; zero humidity gives NaN.
-            result.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - 273.15;
+            result.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - Constants.Constants.T0;
             return result;
         }
 
@@ -219,12 +218,12 @@ namespace Zenterel.Recuperators.Models
 
 
 
-            double rhoDryAir = 1.293 * (273.15 / (result.Temperature + 273.15));
+            double rhoDryAir = Constants.Constants.Rlucht * (Constants.Constants.T0 / (result.Temperature + Constants.Constants.T0));
             result.RhoDryAir = rhoDryAir;
             result.FlowDryAir = 3600 * _context.MlDry3 / rhoDryAir;
             // The outdoor moisture flow is taken from the context rather than from relative
             // humidity.
-            result.FlowWetAir = result.FlowDryAir + (3600 * _context.Mdamp3 / 0.8037 * (273.15 / (result.Temperature + 273.15)));
+            result.FlowWetAir = result.FlowDryAir + (3600 * _context.Mdamp3 / Constants.Constants.RDamp * (Constants.Constants.T0 / (result.Temperature + Constants.Constants.T0)));
 
             double enthalphyFlow = _context.Mcp * result.Temperature + 2.454111E+06 * _context.Mdamp3;
             result.EnthalphyFlow = enthalphyFlow;
@@ -233,8 +232,8 @@ namespace Zenterel.Recuperators.Models
 
             double partialPressureH2O = _context.Psat3 * _context.RHout;
             result.PartialPressureH2O = partialPressureH2O;
-            result.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - 273.15;
-            result.SaturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Tout + 273.15)));
+            result.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - Constants.Constants.T0;
+            result.SaturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Tout + Constants.Constants.T0)));
             return result;
         }
         #endregion
@@ -250,25 +249,25 @@ namespace Zenterel.Recuperators.Models
                 MassFlowDryAir = _context.MlDry1
             };
 
-            double saturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(Twaste + 273.15)));
+            double saturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(Twaste + Constants.Constants.T0)));
             result.SaturationPressure = saturationPressure;
             double partialPressureH2O = saturationPressure * RHwaste;
             result.PartialPressureH2O = partialPressureH2O;
             // The waste stream shares the indoor dry mass flow MlDry1.
-            double massflowMoisture = _context.MlDry1 * 0.6215777262180975 * result.PartialPressureH2O / (101325 - result.PartialPressureH2O);
+            double massflowMoisture = _context.MlDry1 * 0.6215777262180975 * result.PartialPressureH2O / (Constants.Constants.Pr - result.PartialPressureH2O);
 
             result.MassflowMoisture = massflowMoisture;
 
 
-            double rhoDryAir = 1.293 * (273.15 / (result.Temperature + 273.15));
+            double rhoDryAir = Constants.Constants.Rlucht * (Constants.Constants.T0 / (result.Temperature + Constants.Constants.T0));
             result.RhoDryAir = rhoDryAir;
             result.FlowDryAir = 3600 * _context.MlDry1 / rhoDryAir;
-            result.FlowWetAir = result.FlowDryAir + (3600 * massflowMoisture / 0.8037 * (273.15 / (result.Temperature + 273.15)));
+            result.FlowWetAir = result.FlowDryAir + (3600 * massflowMoisture / Constants.Constants.RDamp * (Constants.Constants.T0 / (result.Temperature + Constants.Constants.T0)));
 
             double enthalphyFlow = _context.Mcp * Twaste + 2.454111E+06 * massflowMoisture;
             result.EnthalphyFlow = enthalphyFlow;
             result.Enthalphy = enthalphyFlow / (massflowMoisture + _context.MlDry1) / 1000;
-            result.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - 273.15;
+            result.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - Constants.Constants.T0;
             return result;
         }
         #endregion
@@ -282,14 +281,14 @@ namespace Zenterel.Recuperators.Models
                 Temperature = _context.Troom,
                 RelativeHumidity = _context.RHroom,
                 MassFlowDryAir = _context.MlDry1,
-                MassflowMoisture = _context.MlDry1 * 0.6215777262180975 * _context.Ppart1 / (101325 - _context.Ppart1)
+                MassflowMoisture = _context.MlDry1 * 0.6215777262180975 * _context.Ppart1 / (Constants.Constants.Pr - _context.Ppart1)
             };
 
 
-            double rhoDryAir = 1.293 * (273.15 / (result.Temperature + 273.15));
+            double rhoDryAir = Constants.Constants.Rlucht * (Constants.Constants.T0 / (result.Temperature + Constants.Constants.T0));
             result.RhoDryAir = rhoDryAir;
             result.FlowDryAir = 3600 * _context.MlDry1 / rhoDryAir;
-            result.FlowWetAir = result.FlowDryAir + 3600 * _context.Mdamp1 / 0.8037 * (273.15 / (result.Temperature + 273.15));
+            result.FlowWetAir = result.FlowDryAir + 3600 * _context.Mdamp1 / Constants.Constants.RDamp * (Constants.Constants.T0 / (result.Temperature + Constants.Constants.T0));
             double enthalphyFlow = _context.Mcp * result.Temperature + 2.454111E+06 * _context.Mdamp1;
             result.EnthalphyFlow = enthalphyFlow;
             result.Enthalphy = enthalphyFlow / (_context.Mdamp1 + _context.MlDry1) / 1000;
@@ -297,8 +296,8 @@ namespace Zenterel.Recuperators.Models
 
             double partialPressureH2O = _context.Psat1 * _context.RHroom;
             result.PartialPressureH2O = partialPressureH2O;
-            result.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(_context.Psat1 * _context.RHroom / 100)))) - 273.15;
-            result.SaturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Troom + 273.15)));
+            result.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(_context.Psat1 * _context.RHroom / 100)))) - Constants.Constants.T0;
+            result.SaturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Troom + Constants.Constants.T0)));
             return result;
         }
         #endregion

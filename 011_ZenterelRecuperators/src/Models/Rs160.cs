@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using Zenterel.Recuperators.Context;
 using Zenterel.Recuperators.Context.Result;
-using Zenterel.Recuperators.Interfaces;
 
 namespace Zenterel.Recuperators.Models
 {
@@ -113,7 +112,7 @@ namespace Zenterel.Recuperators.Models
             _context = context;
 
             // Must be set before the estimation below, because that evaluates EDroog.
-            _massFlow_H4 = context.Ml * context.RatioHe * context.RationMcp;
+            _massFlow_H4 = context.Ml * context.RatioHe * context.RatioMcp;
 
             _estimationOfEffectiveness =
                 new EstimationOfEffectiveness(
@@ -122,13 +121,13 @@ namespace Zenterel.Recuperators.Models
                     context.Thot,
                     context.TcHot,
                     context.Mcp,
-                    273.15,
+                    Constants.Constants.T0,
                     context.MdampHot,
-                    1.293,
-                    0.8037,
-                    101325,
+                    Constants.Constants.Rlucht,
+                    Constants.Constants.RDamp,
+                    Constants.Constants.Pr,
                     context.MlDryHot,
-                    2454111.0,
+                    Constants.Constants.Hc,
                     context.MdampCold,
                     context.MlDryCold);
         }
@@ -231,7 +230,7 @@ namespace Zenterel.Recuperators.Models
             };
             {
                 // Density at 0 °C scaled to the stream temperature by the Kelvin ratio.
-                var rhoDryAir = 1.293 * (273.15 / (fresh.Temperature + 273.15));
+                var rhoDryAir = Constants.Constants.Rlucht * (Constants.Constants.T0 / (fresh.Temperature + Constants.Constants.T0));
 
                 fresh.RhoDryAir = rhoDryAir;
 
@@ -239,7 +238,7 @@ namespace Zenterel.Recuperators.Models
 
                 fresh.FlowDryAir = flowDryAir;
 
-                var saturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(Tfresh + 273.15)));
+                var saturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(Tfresh + Constants.Constants.T0)));
 
                 fresh.SaturationPressure = saturationPressure;
 
@@ -249,13 +248,13 @@ namespace Zenterel.Recuperators.Models
 
                 // Humidity ratio times dry mass flow. The result is unbounded as the partial
                 // pressure approaches 101325.
-                var massflowMoisture = _context.MlDry3 * 0.6215777262180975 * partialPressureH2O / (101325 - partialPressureH2O);
+                var massflowMoisture = _context.MlDry3 * 0.6215777262180975 * partialPressureH2O / (Constants.Constants.Pr - partialPressureH2O);
 
                 fresh.MassflowMoisture = massflowMoisture;
 
-                fresh.FlowWetAir = flowDryAir + 3600 * massflowMoisture / 0.8037 * (273.15 / (Tfresh + 273.15));
+                fresh.FlowWetAir = flowDryAir + 3600 * massflowMoisture / Constants.Constants.RDamp * (Constants.Constants.T0 / (Tfresh + Constants.Constants.T0));
 
-                var enthalphyFlow = _context.Mcp * Tfresh + 2454111 * massflowMoisture;
+                var enthalphyFlow = _context.Mcp * Tfresh + Constants.Constants.Hc * massflowMoisture;
 
                 fresh.EnthalphyFlow = enthalphyFlow;
 
@@ -263,7 +262,7 @@ namespace Zenterel.Recuperators.Models
 
                 // Dew point by inverting the saturation formula, since 0.78681… equals 1/1.27095.
                 // Zero humidity gives −273.15.
-                fresh.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - 273.15;
+                fresh.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - Constants.Constants.T0;
             };
 
             return fresh;
@@ -282,15 +281,15 @@ namespace Zenterel.Recuperators.Models
                 MassFlowDryAir = _context.MlDry3
             };
             {
-                var rhoDryAir = 1.293 * (273.15 / (outside.Temperature + 273.15));
+                var rhoDryAir = Constants.Constants.Rlucht * (Constants.Constants.T0 / (outside.Temperature + Constants.Constants.T0));
 
                 outside.RhoDryAir = rhoDryAir;
 
                 outside.FlowDryAir = 3600 * _context.MlDry3 / rhoDryAir;
 
-                outside.FlowWetAir = outside.FlowDryAir + 3600 * _context.Mdamp3 / 0.8037 * (273.15 / (outside.Temperature + 273.15));
+                outside.FlowWetAir = outside.FlowDryAir + 3600 * _context.Mdamp3 / Constants.Constants.RDamp * (Constants.Constants.T0 / (outside.Temperature + Constants.Constants.T0));
 
-                var enthalphyFlow = _context.Mcp * outside.Temperature + 2454111 * _context.Mdamp3;
+                var enthalphyFlow = _context.Mcp * outside.Temperature + Constants.Constants.Hc * _context.Mdamp3;
 
                 outside.EnthalphyFlow = enthalphyFlow;
 
@@ -300,9 +299,9 @@ namespace Zenterel.Recuperators.Models
 
                 outside.PartialPressureH2O = partialPressureH2O;
 
-                outside.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - 273.15;
+                outside.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - Constants.Constants.T0;
 
-                outside.SaturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Tout + 273.15)));
+                outside.SaturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Tout + Constants.Constants.T0)));
             };
 
             return outside;
@@ -319,7 +318,7 @@ namespace Zenterel.Recuperators.Models
                 MassFlowDryAir = _context.MlDry1
             };
             {
-                var saturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(Twaste + 273.15)));
+                var saturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(Twaste + Constants.Constants.T0)));
 
                 waste.SaturationPressure = saturationPressure;
 
@@ -329,25 +328,25 @@ namespace Zenterel.Recuperators.Models
 
                 // Reads the partial pressure back from the object, which equals the local
                 // partialPressureH2O just stored.
-                var massflowMoisture = _context.MlDry1 * 0.6215777262180975 * waste.PartialPressureH2O / (101325 - waste.PartialPressureH2O);
+                var massflowMoisture = _context.MlDry1 * 0.6215777262180975 * waste.PartialPressureH2O / (Constants.Constants.Pr - waste.PartialPressureH2O);
 
                 waste.MassflowMoisture = massflowMoisture;
 
-                var rhoDryAir = 1.293 * (273.15 / (waste.Temperature + 273.15));
+                var rhoDryAir = Constants.Constants.Rlucht * (Constants.Constants.T0 / (waste.Temperature + Constants.Constants.T0));
 
                 waste.RhoDryAir = rhoDryAir;
 
                 waste.FlowDryAir = 3600 * _context.MlDry1 / rhoDryAir;
 
-                waste.FlowWetAir = waste.FlowDryAir + 3600 * massflowMoisture / 0.8037 * (273.15 / (waste.Temperature + 273.15));
+                waste.FlowWetAir = waste.FlowDryAir + 3600 * massflowMoisture / Constants.Constants.RDamp * (Constants.Constants.T0 / (waste.Temperature + Constants.Constants.T0));
 
-                var enthalphyFlow = _context.Mcp * Twaste + 2454111 * massflowMoisture;
+                var enthalphyFlow = _context.Mcp * Twaste + Constants.Constants.Hc * massflowMoisture;
 
                 waste.EnthalphyFlow = enthalphyFlow;
 
                 waste.Enthalphy = enthalphyFlow / (massflowMoisture + _context.MlDry1) / 1000;
 
-                waste.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - 273.15;
+                waste.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - Constants.Constants.T0;
             };
 
             return waste;
@@ -363,18 +362,18 @@ namespace Zenterel.Recuperators.Models
 
                 MassFlowDryAir = _context.MlDry1,
 
-                MassflowMoisture = _context.MlDry1 * 0.6215777262180975 * _context.Ppart1 / (101325 - _context.Ppart1)
+                MassflowMoisture = _context.MlDry1 * 0.6215777262180975 * _context.Ppart1 / (Constants.Constants.Pr - _context.Ppart1)
             };
             {
-                var rhoDryAir = 1.293 * (273.15 / (indoor.Temperature + 273.15));
+                var rhoDryAir = Constants.Constants.Rlucht * (Constants.Constants.T0 / (indoor.Temperature + Constants.Constants.T0));
 
                 indoor.RhoDryAir = rhoDryAir;
 
                 indoor.FlowDryAir = 3600 * _context.MlDry1 / rhoDryAir;
 
-                indoor.FlowWetAir = indoor.FlowDryAir + 3600 * _context.Mdamp1 / 0.8037 * (273.15 / (indoor.Temperature + 273.15));
+                indoor.FlowWetAir = indoor.FlowDryAir + 3600 * _context.Mdamp1 / Constants.Constants.RDamp * (Constants.Constants.T0 / (indoor.Temperature + Constants.Constants.T0));
 
-                var enthalphyFlow = _context.Mcp * indoor.Temperature + 2454111 * _context.Mdamp1;
+                var enthalphyFlow = _context.Mcp * indoor.Temperature + Constants.Constants.Hc * _context.Mdamp1;
 
                 indoor.EnthalphyFlow = enthalphyFlow;
 
@@ -385,9 +384,9 @@ namespace Zenterel.Recuperators.Models
                 indoor.PartialPressureH2O = partialPressureH2O;
 
                 // Recomputes Psat1 × RHroom inline, which equals partialPressureH2O above.
-                indoor.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(_context.Psat1 * _context.RHroom / 100)))) - 273.15;
+                indoor.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(_context.Psat1 * _context.RHroom / 100)))) - Constants.Constants.T0;
 
-                indoor.SaturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Troom + 273.15)));
+                indoor.SaturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Troom + Constants.Constants.T0)));
             }
 
             return indoor;

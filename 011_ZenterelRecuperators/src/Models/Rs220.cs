@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using Zenterel.Recuperators.Context;
 using Zenterel.Recuperators.Context.Result;
-using Zenterel.Recuperators.Interfaces;
 
 namespace Zenterel.Recuperators.Models
 {
@@ -119,7 +118,7 @@ namespace Zenterel.Recuperators.Models
 
             // Inlet pressure passed to the estimation, the same standard pressure the other models
             // pass directly.
-            const double inlet = 101325;
+            const double inlet = Constants.Constants.Pr;
 
             // Must be assigned before the estimation below, because EDroog reads _context.
             _context = context;
@@ -133,13 +132,13 @@ namespace Zenterel.Recuperators.Models
                     context.Thot,
                     context.TcHot,
                     context.Mcp,
-                    273.15,
+                    Constants.Constants.T0,
                     context.MdampHot,
-                    1.293,
-                    0.8037,
+                    Constants.Constants.Rlucht,
+                    Constants.Constants.RDamp,
                     inlet,
                     context.MlDryHot,
-                    2454111.0,
+                    Constants.Constants.Hc,
                     context.MdampCold,
                     context.MlDryCold);
         }
@@ -257,7 +256,7 @@ namespace Zenterel.Recuperators.Models
             {
                 // Scales the dry-air density at 0 °C to the stream temperature using the Kelvin
                 // ratio. At 20 °C: 1.293 × 273.15 / 293.15 ≈ 1.205.
-                var rhoDryAir = 1.293 * (273.15 / (fresh.Temperature + 273.15));
+                var rhoDryAir = Constants.Constants.Rlucht * (Constants.Constants.T0 / (fresh.Temperature + Constants.Constants.T0));
 
                 fresh.RhoDryAir = rhoDryAir;
 
@@ -268,7 +267,7 @@ namespace Zenterel.Recuperators.Models
 
                 // Saturation pressure from the absolute temperature. A temperature at or below
                 // −273.15 makes Math.Log return NaN or −∞.
-                var saturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(Tfresh + 273.15)));
+                var saturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(Tfresh + Constants.Constants.T0)));
 
                 fresh.SaturationPressure = saturationPressure;
 
@@ -278,13 +277,13 @@ namespace Zenterel.Recuperators.Models
 
                 // Moisture-to-dry-air mass ratio from partial pressure at 101325 Pa. A partial
                 // pressure equal to 101325 divides by zero.
-                var massflowMoisture = _context.MlDry3 * 0.6215777262180975 * partialPressureH2O / (101325 - partialPressureH2O);
+                var massflowMoisture = _context.MlDry3 * 0.6215777262180975 * partialPressureH2O / (Constants.Constants.Pr - partialPressureH2O);
 
                 fresh.MassflowMoisture = massflowMoisture;
 
-                fresh.FlowWetAir = flowDryAir + 3600 * massflowMoisture / 0.8037 * (273.15 / (Tfresh + 273.15));
+                fresh.FlowWetAir = flowDryAir + 3600 * massflowMoisture / Constants.Constants.RDamp * (Constants.Constants.T0 / (Tfresh + Constants.Constants.T0));
 
-                var enthalphyFlow = _context.Mcp * Tfresh + 2454111 * massflowMoisture;
+                var enthalphyFlow = _context.Mcp * Tfresh + Constants.Constants.Hc * massflowMoisture;
 
                 fresh.EnthalphyFlow = enthalphyFlow;
 
@@ -292,7 +291,7 @@ namespace Zenterel.Recuperators.Models
 
                 // Inverts the saturation formula to get the dew point; 0.78681… is 1/1.27095. At
                 // zero humidity the logs go to −∞, and the result comes out as −273.15.
-                fresh.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - 273.15;
+                fresh.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - Constants.Constants.T0;
             };
 
             return fresh;
@@ -308,15 +307,15 @@ namespace Zenterel.Recuperators.Models
                 MassFlowDryAir = _context.MlDry3
             };
             {
-                var rhoDryAir = 1.293 * (273.15 / (outside.Temperature + 273.15));
+                var rhoDryAir = Constants.Constants.Rlucht * (Constants.Constants.T0 / (outside.Temperature + Constants.Constants.T0));
 
                 outside.RhoDryAir = rhoDryAir;
 
                 outside.FlowDryAir = 3600 * _context.MlDry3 / rhoDryAir;
 
-                outside.FlowWetAir = outside.FlowDryAir + 3600 * _context.Mdamp3 / 0.8037 * (273.15 / (outside.Temperature + 273.15));
+                outside.FlowWetAir = outside.FlowDryAir + 3600 * _context.Mdamp3 / Constants.Constants.RDamp * (Constants.Constants.T0 / (outside.Temperature + Constants.Constants.T0));
 
-                var enthalphyFlow = _context.Mcp * outside.Temperature + 2454111 * _context.Mdamp3;
+                var enthalphyFlow = _context.Mcp * outside.Temperature + Constants.Constants.Hc * _context.Mdamp3;
 
                 outside.EnthalphyFlow = enthalphyFlow;
 
@@ -326,9 +325,9 @@ namespace Zenterel.Recuperators.Models
 
                 outside.PartialPressureH2O = partialPressureH2O;
 
-                outside.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - 273.15;
+                outside.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - Constants.Constants.T0;
 
-                outside.SaturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Tout + 273.15)));
+                outside.SaturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Tout + Constants.Constants.T0)));
             };
 
             return outside;
@@ -343,7 +342,7 @@ namespace Zenterel.Recuperators.Models
                 MassFlowDryAir = _context.MlDry1
             };
             {
-                var saturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(Twaste + 273.15)));
+                var saturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(Twaste + Constants.Constants.T0)));
 
                 waste.SaturationPressure = saturationPressure;
 
@@ -351,25 +350,25 @@ namespace Zenterel.Recuperators.Models
 
                 waste.PartialPressureH2O = partialPressureH2O;
 
-                var massflowMoisture = _context.MlDry1 * 0.6215777262180975 * partialPressureH2O / (101325 - partialPressureH2O);
+                var massflowMoisture = _context.MlDry1 * 0.6215777262180975 * partialPressureH2O / (Constants.Constants.Pr - partialPressureH2O);
 
                 waste.MassflowMoisture = massflowMoisture;
 
-                var rhoDryAir = 1.293 * (273.15 / (waste.Temperature + 273.15));
+                var rhoDryAir = Constants.Constants.Rlucht * (Constants.Constants.T0 / (waste.Temperature + Constants.Constants.T0));
 
                 waste.RhoDryAir = rhoDryAir;
 
                 waste.FlowDryAir = 3600 * _context.MlDry1 / rhoDryAir;
 
-                waste.FlowWetAir = waste.FlowDryAir + 3600 * massflowMoisture / 0.8037 * (273.15 / (waste.Temperature + 273.15));
+                waste.FlowWetAir = waste.FlowDryAir + 3600 * massflowMoisture / Constants.Constants.RDamp * (Constants.Constants.T0 / (waste.Temperature + Constants.Constants.T0));
 
-                var enthalphyFlow = _context.Mcp * Twaste + 2454111 * massflowMoisture;
+                var enthalphyFlow = _context.Mcp * Twaste + Constants.Constants.Hc * massflowMoisture;
 
                 waste.EnthalphyFlow = enthalphyFlow;
 
                 waste.Enthalphy = enthalphyFlow / (massflowMoisture + _context.MlDry1) / 1000;
 
-                waste.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - 273.15;
+                waste.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - Constants.Constants.T0;
             };
 
             return waste;
@@ -382,18 +381,18 @@ namespace Zenterel.Recuperators.Models
                 Temperature = _context.Troom,
                 RelativeHumidity = _context.RHroom,
                 MassFlowDryAir = _context.MlDry1,
-                MassflowMoisture = _context.MlDry1 * 0.6215777262180975 * _context.Ppart1 / (101325 - _context.Ppart1)
+                MassflowMoisture = _context.MlDry1 * 0.6215777262180975 * _context.Ppart1 / (Constants.Constants.Pr - _context.Ppart1)
             };
             {
-                var rhoDryAir = 1.293 * (273.15 / (indoor.Temperature + 273.15));
+                var rhoDryAir = Constants.Constants.Rlucht * (Constants.Constants.T0 / (indoor.Temperature + Constants.Constants.T0));
 
                 indoor.RhoDryAir = rhoDryAir;
 
                 indoor.FlowDryAir = 3600 * _context.MlDry1 / rhoDryAir;
 
-                indoor.FlowWetAir = indoor.FlowDryAir + 3600 * _context.Mdamp1 / 0.8037 * (273.15 / (indoor.Temperature + 273.15));
+                indoor.FlowWetAir = indoor.FlowDryAir + 3600 * _context.Mdamp1 / Constants.Constants.RDamp * (Constants.Constants.T0 / (indoor.Temperature + Constants.Constants.T0));
 
-                var enthalphyFlow = _context.Mcp * indoor.Temperature + 2454111 * _context.Mdamp1;
+                var enthalphyFlow = _context.Mcp * indoor.Temperature + Constants.Constants.Hc * _context.Mdamp1;
 
                 indoor.EnthalphyFlow = enthalphyFlow;
 
@@ -403,9 +402,9 @@ namespace Zenterel.Recuperators.Models
 
                 indoor.PartialPressureH2O = partialPressureH2O;
 
-                indoor.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(_context.Psat1 * _context.RHroom / 100)))) - 273.15;
+                indoor.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(_context.Psat1 * _context.RHroom / 100)))) - Constants.Constants.T0;
 
-                indoor.SaturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Troom + 273.15)));
+                indoor.SaturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Troom + Constants.Constants.T0)));
             }
 
             return indoor;

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using Zenterel.Recuperators.Context;
 using Zenterel.Recuperators.Context.Result;
-using Zenterel.Recuperators.Interfaces;
 
 namespace Zenterel.Recuperators.Models
 {
@@ -100,7 +99,7 @@ namespace Zenterel.Recuperators.Models
 
             // Must run before the estimation is constructed, because EDroog is evaluated there and
             // would otherwise read 0.
-            _h4 = context.Ml * context.RatioHe * context.RationMcp;
+            _h4 = context.Ml * context.RatioHe * context.RatioMcp;
 
             _estimationOfEffectiveness =
                 new EstimationOfEffectiveness(
@@ -109,13 +108,13 @@ namespace Zenterel.Recuperators.Models
                     context.Thot,
                     context.TcHot,
                     context.Mcp,
-                    273.15,
+                    Constants.Constants.T0,
                     context.MdampHot,
-                    1.293,
-                    0.8037,
-                    101325,
+                    Constants.Constants.Rlucht,
+                    Constants.Constants.RDamp,
+                    Constants.Constants.Pr,
                     context.MlDryHot,
-                    2454111.0,
+                    Constants.Constants.Hc,
                     context.MdampCold,
                     context.MlDryCold);
         }
@@ -192,7 +191,7 @@ namespace Zenterel.Recuperators.Models
 
                 // Density at 0 °C scaled by 273.15/(T+273.15). The result goes to infinity as T
                 // approaches −273.15.
-                var rhoDryAir = 1.293 * (273.15 / (fresh.Temperature + 273.15));
+                var rhoDryAir = Constants.Constants.Rlucht * (Constants.Constants.T0 / (fresh.Temperature + Constants.Constants.T0));
 
                 fresh.RhoDryAir = rhoDryAir;
 
@@ -202,7 +201,7 @@ namespace Zenterel.Recuperators.Models
 
                 // Saturation pressure from the absolute temperature, using the same formula as in
                 // the other stream blocks.
-                var saturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(Tfresh + 273.15)));
+                var saturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(Tfresh + Constants.Constants.T0)));
 
                 fresh.SaturationPressure = saturationPressure;
 
@@ -212,15 +211,15 @@ namespace Zenterel.Recuperators.Models
 
                 // Humidity ratio times the dry-air mass flow. The denominator is zero when the
                 // partial pressure reaches 101325.
-                var massflowMoisture = _context.MlDry3 * 0.6215777262180975 * partialPressureH2O / (101325 - partialPressureH2O);
+                var massflowMoisture = _context.MlDry3 * 0.6215777262180975 * partialPressureH2O / (Constants.Constants.Pr - partialPressureH2O);
 
                 fresh.MassflowMoisture = massflowMoisture;
 
                 // The vapour volume is added to the dry-air volume, with the vapour density also
                 // scaled by the Kelvin ratio.
-                fresh.FlowWetAir = flowDryAir + 3600 * massflowMoisture / 0.8037 * (273.15 / (Tfresh + 273.15));
+                fresh.FlowWetAir = flowDryAir + 3600 * massflowMoisture / Constants.Constants.RDamp * (Constants.Constants.T0 / (Tfresh + Constants.Constants.T0));
 
-                var enthalphyFlow = _context.Mcp * Tfresh + 2454111 * massflowMoisture;
+                var enthalphyFlow = _context.Mcp * Tfresh + Constants.Constants.Hc * massflowMoisture;
 
                 fresh.EnthalphyFlow = enthalphyFlow;
 
@@ -228,7 +227,7 @@ namespace Zenterel.Recuperators.Models
 
                 // Dew point from inverting the saturation formula (0.78681… = 1/1.27095). Zero
                 // humidity yields −273.15.
-                fresh.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - 273.15;
+                fresh.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - Constants.Constants.T0;
             };
 
             return fresh;
@@ -243,15 +242,15 @@ namespace Zenterel.Recuperators.Models
                 outside.MassflowMoisture = _context.Mdamp3;
                 outside.MassFlowDryAir = _context.MlDry3;
 
-                var rhoDryAir = 1.293 * (273.15 / (outside.Temperature + 273.15));
+                var rhoDryAir = Constants.Constants.Rlucht * (Constants.Constants.T0 / (outside.Temperature + Constants.Constants.T0));
 
                 outside.RhoDryAir = rhoDryAir;
 
                 outside.FlowDryAir = 3600 * _context.MlDry3 / rhoDryAir;
 
-                outside.FlowWetAir = outside.FlowDryAir + 3600 * _context.Mdamp3 / 0.8037 * (273.15 / (outside.Temperature + 273.15));
+                outside.FlowWetAir = outside.FlowDryAir + 3600 * _context.Mdamp3 / Constants.Constants.RDamp * (Constants.Constants.T0 / (outside.Temperature + Constants.Constants.T0));
 
-                var enthalphyFlow = _context.Mcp * outside.Temperature + 2454111 * _context.Mdamp3;
+                var enthalphyFlow = _context.Mcp * outside.Temperature + Constants.Constants.Hc * _context.Mdamp3;
 
                 outside.EnthalphyFlow = enthalphyFlow;
 
@@ -263,9 +262,9 @@ namespace Zenterel.Recuperators.Models
 
                 outside.PartialPressureH2O = partialPressureH2O;
 
-                outside.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - 273.15;
+                outside.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - Constants.Constants.T0;
 
-                outside.SaturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Tout + 273.15)));
+                outside.SaturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Tout + Constants.Constants.T0)));
             };
 
             return outside;
@@ -279,7 +278,7 @@ namespace Zenterel.Recuperators.Models
                 waste.RelativeHumidity = RHwaste;
                 waste.MassFlowDryAir = _context.MlDry1;
 
-                var saturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(Twaste + 273.15)));
+                var saturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(Twaste + Constants.Constants.T0)));
 
                 waste.SaturationPressure = saturationPressure;
 
@@ -287,25 +286,25 @@ namespace Zenterel.Recuperators.Models
 
                 waste.PartialPressureH2O = partialPressureH2O;
 
-                var massflowMoisture = _context.MlDry1 * 0.6215777262180975 * partialPressureH2O / (101325 - partialPressureH2O);
+                var massflowMoisture = _context.MlDry1 * 0.6215777262180975 * partialPressureH2O / (Constants.Constants.Pr - partialPressureH2O);
 
                 waste.MassflowMoisture = massflowMoisture;
 
-                var rhoDryAir = 1.293 * (273.15 / (waste.Temperature + 273.15));
+                var rhoDryAir = Constants.Constants.Rlucht * (Constants.Constants.T0 / (waste.Temperature + Constants.Constants.T0));
 
                 waste.RhoDryAir = rhoDryAir;
 
                 waste.FlowDryAir = 3600 * _context.MlDry1 / rhoDryAir;
 
-                waste.FlowWetAir = waste.FlowDryAir + 3600 * massflowMoisture / 0.8037 * (273.15 / (waste.Temperature + 273.15));
+                waste.FlowWetAir = waste.FlowDryAir + 3600 * massflowMoisture / Constants.Constants.RDamp * (Constants.Constants.T0 / (waste.Temperature + Constants.Constants.T0));
 
-                var enthalphyFlow = _context.Mcp * Twaste + 2454111 * massflowMoisture;
+                var enthalphyFlow = _context.Mcp * Twaste + Constants.Constants.Hc * massflowMoisture;
 
                 waste.EnthalphyFlow = enthalphyFlow;
 
                 waste.Enthalphy = enthalphyFlow / (massflowMoisture + _context.MlDry1) / 1000;
 
-                waste.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - 273.15;
+                waste.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - Constants.Constants.T0;
             };
 
             return waste;
@@ -320,17 +319,17 @@ namespace Zenterel.Recuperators.Models
                 indoor.MassFlowDryAir = _context.MlDry1;
                 // Indoor moisture comes from Ppart1, while the enthalpy flow below uses Mdamp1.
                 // Both come from the context.
-                indoor.MassflowMoisture = _context.MlDry1 * 0.6215777262180975 * _context.Ppart1 / (101325 - _context.Ppart1);
+                indoor.MassflowMoisture = _context.MlDry1 * 0.6215777262180975 * _context.Ppart1 / (Constants.Constants.Pr - _context.Ppart1);
 
-                var rhoDryAir = 1.293 * (273.15 / (indoor.Temperature + 273.15));
+                var rhoDryAir = Constants.Constants.Rlucht * (Constants.Constants.T0 / (indoor.Temperature + Constants.Constants.T0));
 
                 indoor.RhoDryAir = rhoDryAir;
 
                 indoor.FlowDryAir = 3600 * _context.MlDry1 / rhoDryAir;
 
-                indoor.FlowWetAir = indoor.FlowDryAir + 3600 * _context.Mdamp1 / 0.8037 * (273.15 / (indoor.Temperature + 273.15));
+                indoor.FlowWetAir = indoor.FlowDryAir + 3600 * _context.Mdamp1 / Constants.Constants.RDamp * (Constants.Constants.T0 / (indoor.Temperature + Constants.Constants.T0));
 
-                var enthalphyFlow = _context.Mcp * indoor.Temperature + 2454111 * _context.Mdamp1;
+                var enthalphyFlow = _context.Mcp * indoor.Temperature + Constants.Constants.Hc * _context.Mdamp1;
 
                 indoor.EnthalphyFlow = enthalphyFlow;
 
@@ -340,9 +339,9 @@ namespace Zenterel.Recuperators.Models
 
                 indoor.PartialPressureH2O = partialPressureH2O;
 
-                indoor.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(_context.Psat1 * _context.RHroom / 100)))) - 273.15;
+                indoor.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(_context.Psat1 * _context.RHroom / 100)))) - Constants.Constants.T0;
 
-                indoor.SaturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Troom + 273.15)));
+                indoor.SaturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Troom + Constants.Constants.T0)));
             }
 
             return indoor;

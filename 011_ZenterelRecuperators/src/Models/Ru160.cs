@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using Zenterel.Recuperators.Context;
 using Zenterel.Recuperators.Context.Result;
-using Zenterel.Recuperators.Interfaces;
 
 namespace Zenterel.Recuperators.Models
 {
@@ -88,12 +87,12 @@ namespace Zenterel.Recuperators.Models
 
             // Must be set before the next statement, because EDroog is read while building the
             // estimation.
-            _massFlow_H4 = context.Ml * context.RatioHe * context.RationMcp;
+            _massFlow_H4 = context.Ml * context.RatioHe * context.RatioMcp;
 
             // 273.15 is the Kelvin offset, 1.293 and 0.8037 the normal densities of dry air and
             // vapour, 101325 the standard pressure in Pa and 2454111 the latent heat in J/kg; the
             // same literals appear in the stream methods and must match.
-            _estimationOfEffectiveness = new EstimationOfEffectiveness(EDroog, context.Tcold, context.Thot, context.TcHot, context.Mcp, 273.15, context.MdampHot, 1.293, 0.8037, 101325, context.MlDryHot, 2454111,
+            _estimationOfEffectiveness = new EstimationOfEffectiveness(EDroog, context.Tcold, context.Thot, context.TcHot, context.Mcp, Constants.Constants.T0, context.MdampHot, Constants.Constants.Rlucht, Constants.Constants.RDamp, Constants.Constants.Pr, context.MlDryHot, Constants.Constants.Hc,
                 context.MdampCold, context.MlDryCold);
         }
 
@@ -190,7 +189,7 @@ namespace Zenterel.Recuperators.Models
 
             // Dry air density scaled from 0 °C to the stream temperature; at 20 °C it is
             // 1.293*273.15/293.15 ≈ 1.205.
-            double rhoDryAir = 1.293 * (273.15 / (result.Temperature + 273.15));
+            double rhoDryAir = Constants.Constants.Rlucht * (Constants.Constants.T0 / (result.Temperature + Constants.Constants.T0));
             result.RhoDryAir = rhoDryAir;
             // The factor 3600 turns a per-second mass flow into an hourly volume.
             double flowDryAir = 3600 * _context.MlDry3 / rhoDryAir;
@@ -198,16 +197,16 @@ namespace Zenterel.Recuperators.Models
 
             // Saturation pressure in Pa from absolute temperature; the factor 100 converts from
             // hPa.
-            double saturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(Tfresh + 273.15)));
+            double saturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(Tfresh + Constants.Constants.T0)));
             result.SaturationPressure = saturationPressure;
             double partialPressureH2O = saturationPressure * RHfresh;
             result.PartialPressureH2O = partialPressureH2O;
             // Humidity ratio times dry mass flow; the denominator reaches zero when partial
             // pressure equals 101325.
-            double massflowMoisture = _context.MlDry3 * 0.6215777262180975 * partialPressureH2O / (101325 - partialPressureH2O);
+            double massflowMoisture = _context.MlDry3 * 0.6215777262180975 * partialPressureH2O / (Constants.Constants.Pr - partialPressureH2O);
             result.MassflowMoisture = massflowMoisture;
 
-            result.FlowWetAir = flowDryAir + (3600 * massflowMoisture / 0.8037 * (273.15 / (Tfresh + 273.15)));
+            result.FlowWetAir = flowDryAir + (3600 * massflowMoisture / Constants.Constants.RDamp * (Constants.Constants.T0 / (Tfresh + Constants.Constants.T0)));
 
             double enthalphyFlow = _context.Mcp * Tfresh + 2.454111E+06 * massflowMoisture;
             result.EnthalphyFlow = enthalphyFlow;
@@ -215,7 +214,7 @@ namespace Zenterel.Recuperators.Models
             result.Enthalphy = enthalphyFlow / (massflowMoisture + _context.MlDry3) / 1000;
             // Inverts the saturation curve to give the dew point in °C; the exponent 0.78681 is
             // 1/1.27095. Zero humidity makes the logarithm fail and yields NaN.
-            result.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - 273.15;
+            result.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - Constants.Constants.T0;
             return result;
         }
 
@@ -235,12 +234,12 @@ namespace Zenterel.Recuperators.Models
 
 
 
-            double rhoDryAir = 1.293 * (273.15 / (result.Temperature + 273.15));
+            double rhoDryAir = Constants.Constants.Rlucht * (Constants.Constants.T0 / (result.Temperature + Constants.Constants.T0));
             result.RhoDryAir = rhoDryAir;
             result.FlowDryAir = 3600 * _context.MlDry3 / rhoDryAir;
             // Uses the context's outdoor moisture flow directly instead of deriving it from
             // humidity.
-            result.FlowWetAir = result.FlowDryAir + (3600 * _context.Mdamp3 / 0.8037 * (273.15 / (result.Temperature + 273.15)));
+            result.FlowWetAir = result.FlowDryAir + (3600 * _context.Mdamp3 / Constants.Constants.RDamp * (Constants.Constants.T0 / (result.Temperature + Constants.Constants.T0)));
 
             double enthalphyFlow = _context.Mcp * result.Temperature + 2.454111E+06 * _context.Mdamp3;
             result.EnthalphyFlow = enthalphyFlow;
@@ -249,8 +248,8 @@ namespace Zenterel.Recuperators.Models
 
             double partialPressureH2O = _context.Psat3 * _context.RHout;
             result.PartialPressureH2O = partialPressureH2O;
-            result.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - 273.15;
-            result.SaturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Tout + 273.15)));
+            result.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - Constants.Constants.T0;
+            result.SaturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Tout + Constants.Constants.T0)));
             return result;
         }
         #endregion
@@ -266,25 +265,25 @@ namespace Zenterel.Recuperators.Models
                 MassFlowDryAir = _context.MlDry1
             };
 
-            double saturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(Twaste + 273.15)));
+            double saturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(Twaste + Constants.Constants.T0)));
             result.SaturationPressure = saturationPressure;
             double partialPressureH2O = saturationPressure * RHwaste;
             result.PartialPressureH2O = partialPressureH2O;
             // Uses MlDry1, the same dry mass flow as the indoor stream.
-            double massflowMoisture = _context.MlDry1 * 0.6215777262180975 * result.PartialPressureH2O / (101325 - result.PartialPressureH2O);
+            double massflowMoisture = _context.MlDry1 * 0.6215777262180975 * result.PartialPressureH2O / (Constants.Constants.Pr - result.PartialPressureH2O);
 
             result.MassflowMoisture = massflowMoisture;
 
 
-            double rhoDryAir = 1.293 * (273.15 / (result.Temperature + 273.15));
+            double rhoDryAir = Constants.Constants.Rlucht * (Constants.Constants.T0 / (result.Temperature + Constants.Constants.T0));
             result.RhoDryAir = rhoDryAir;
             result.FlowDryAir = 3600 * _context.MlDry1 / rhoDryAir;
-            result.FlowWetAir = result.FlowDryAir + (3600 * massflowMoisture / 0.8037 * (273.15 / (result.Temperature + 273.15)));
+            result.FlowWetAir = result.FlowDryAir + (3600 * massflowMoisture / Constants.Constants.RDamp * (Constants.Constants.T0 / (result.Temperature + Constants.Constants.T0)));
 
             double enthalphyFlow = _context.Mcp * Twaste + 2.454111E+06 * massflowMoisture;
             result.EnthalphyFlow = enthalphyFlow;
             result.Enthalphy = enthalphyFlow / (massflowMoisture + _context.MlDry1) / 1000;
-            result.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - 273.15;
+            result.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(partialPressureH2O / 100)))) - Constants.Constants.T0;
             return result;
         }
         #endregion
@@ -298,14 +297,14 @@ namespace Zenterel.Recuperators.Models
                 Temperature = _context.Troom,
                 RelativeHumidity = _context.RHroom,
                 MassFlowDryAir = _context.MlDry1,
-                MassflowMoisture = _context.MlDry1 * 0.6215777262180975 * _context.Ppart1 / (101325 - _context.Ppart1)
+                MassflowMoisture = _context.MlDry1 * 0.6215777262180975 * _context.Ppart1 / (Constants.Constants.Pr - _context.Ppart1)
             };
 
 
-            double rhoDryAir = 1.293 * (273.15 / (result.Temperature + 273.15));
+            double rhoDryAir = Constants.Constants.Rlucht * (Constants.Constants.T0 / (result.Temperature + Constants.Constants.T0));
             result.RhoDryAir = rhoDryAir;
             result.FlowDryAir = 3600 * _context.MlDry1 / rhoDryAir;
-            result.FlowWetAir = result.FlowDryAir + 3600 * _context.Mdamp1 / 0.8037 * (273.15 / (result.Temperature + 273.15));
+            result.FlowWetAir = result.FlowDryAir + 3600 * _context.Mdamp1 / Constants.Constants.RDamp * (Constants.Constants.T0 / (result.Temperature + Constants.Constants.T0));
             double enthalphyFlow = _context.Mcp * result.Temperature + 2.454111E+06 * _context.Mdamp1;
             result.EnthalphyFlow = enthalphyFlow;
             result.Enthalphy = enthalphyFlow / (_context.Mdamp1 + _context.MlDry1) / 1000;
@@ -313,8 +312,8 @@ namespace Zenterel.Recuperators.Models
 
             double partialPressureH2O = _context.Psat1 * _context.RHroom;
             result.PartialPressureH2O = partialPressureH2O;
-            result.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(_context.Psat1 * _context.RHroom / 100)))) - 273.15;
-            result.SaturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Troom + 273.15)));
+            result.StartCondensation = Math.Exp(0.7868130138872497 * Math.Log(19513.7 / (17.433 - Math.Log(_context.Psat1 * _context.RHroom / 100)))) - Constants.Constants.T0;
+            result.SaturationPressure = 100 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(_context.Troom + Constants.Constants.T0)));
             return result;
         }
         #endregion

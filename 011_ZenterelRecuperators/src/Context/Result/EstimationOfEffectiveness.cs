@@ -65,7 +65,7 @@ namespace Zenterel.Recuperators.Context.Result
 
             CalculateMetrics(calculateMetricsParameters, 1.0D, 0);
 
-            Psat4 = 100.0 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(_t4[6] + 273.15)));
+            Psat4 = 100.0 * Math.Exp(17.433 - 19513.7 * Math.Exp(-1.27095 * Math.Log(_t4[6] + Constants.Constants.T0)));
             RH4 = mdampCold * rlucht * pr / (rdamp * mldrycold) / (Psat4 * (1 + mdampCold * rlucht / (rdamp * mldrycold)));
 
         }
