@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using CalcCoil.Coils;
-using CalcCoil.Coils.Freon;
 using CalcCoil.States;
 using CalCompSCI;
 using CalcCoil;
